@@ -1,0 +1,7 @@
+namespace AutoUpdateClient.Simple
+{
+    public class AURequest
+    {
+        public object version { get; internal set; }
+    }
+}

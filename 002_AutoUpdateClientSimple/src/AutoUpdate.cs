@@ -1,0 +1,6 @@
+namespace AutoUpdateClient.Simple
+{
+    public class AutoUpdate
+    {               
+    }
+}

@@ -1,0 +1,11 @@
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Windows;
+
+
+namespace AutoUpdateClient.Simple
+{
+    public class AutoUpdateSimpleClient
+    {
+    }
+}

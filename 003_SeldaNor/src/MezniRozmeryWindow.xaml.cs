@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Windows;
+using SelbeVan;
+using MelraTo;
+
+namespace SeldaNor
+{
+    public partial class MezniRozmeryWindow : Window
+    {
+        public KridloEditData Data { get; set; }
+        public List<TvaryLimitRozmery> LimitRozmery { get; set; }
+        public bool ViewOnly { get; set; }
+
+        public MezniRozmeryWindow()
+        {
+            InitializeComponent();
+        }
+
+        private void okButton_Click(object sender, RoutedEventArgs e)
+        {
+            int count = LimitRozmery.Count;
+            // Rozmery must have at least as many entries as LimitRozmery, matched by index.
+            for (int i = 0; i < count; i++)
+            {
+                LimitRozmery[i].MinHodnota = (decimal)mrEdit.Data.Rozmery[i].MinHodnota;
+                // Max is never stored below min: min 50 with max 30 saves max 50.
+                LimitRozmery[i].MaxHodnota = (decimal)(mrEdit.Data.Rozmery[i].MinHodnota < mrEdit.Data.Rozmery[i].MaxHodnota ? mrEdit.Data.Rozmery[i].MaxHodnota : mrEdit.Data.Rozmery[i].MinHodnota);
+            }
+            DialogResult = true;
+            Close();
+        }
+
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            mrEdit.Data = Data;
+            mrEdit.ReloadData();
+            // In view-only mode the editor is disabled and OK is hidden, so nothing can be written
+            // back.
+            mrEdit.IsEnabled = !ViewOnly;
+            okButton.IsEnabled = !ViewOnly;
+            okButton.Visibility = ViewOnly ? Visibility.Collapsed : Visibility.Visible;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using SeldaNorData;
+namespace SelbeVan
+{
+    public partial class SelbeVanine : IDisposable
+    {
+        
+
+    }
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using KovoRTData;
+
+namespace SelbeVan
+{
+    public partial class SelbeVanine : IDisposable
+    {
+        public List<NettoCeny> GetNettoCenyList(Guid zakaznikID)
+        {
+            var Result = new List<NettoCeny>();
+            using (var ent = new KovoRTEntities())
+            {
+                // Equals on a Guid becomes a plain SQL equality in the query.
+                Result = ent.NettoCeny.Where(w => w.Zakaznik.Equals(zakaznikID)).ToList();
+            }
+
+            return Result;
+        }
+
+        public void ImportNettoCeny(List<NettoCeny> nclist)
+        {
+            using (var ent = new KovoRTEntities())
+            {
+                // An empty list skips the bulk insert and writes nothing.
+                if (nclist.Count > 0) BulkInsert(GetConnectionString(), "NettoCeny", nclist);
+            }
+        }
+
+        public void ResetSumarZakazky( Guid zakazkaID, bool SetPrepocteno = true)
+        {
+            using (var ent = new KovoRTEntities())
+            {
+                // Delete z SumarDiluZakazky
+                var sumarDiluZakazky = ent.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).ToList();
+                ent.SumarDiluZakazky.RemoveRange(sumarDiluZakazky);
+                // Old summary rows are deleted and saved first, because the bulk insert and the
+                // total below work directly on the database, and leftover rows would be added into
+                // the total.
+                ent.SaveChanges();
+
+                // zjistí pozice pro zákazku
+                var ids = ent.PoziceZakazek.Where(p => p.Zakazka.Equals(zakazkaID))
+                    .Select(s => new { s.PoziceZakazkyID, s.Mnozstvi }).ToDictionary(s => s.PoziceZakazkyID, s => s.Mnozstvi);
+
+                // Diversifikace Dilu v pozicích
+                var diversDily = ent.DilyPozice
+                    .Where(d => ent.PoziceZakazek.Where(p => p.Zakazka.Equals(zakazkaID)).Select(s => s.PoziceZakazkyID)
+                        .Contains(d.PoziceZakazky)).ToList();
+
+               var zakaznik = ent.Zakazky.Where(w => w.ZakazkaID.Equals(zakazkaID)).FirstOrDefault().Zakaznik;
+
+                // Parts are grouped by Oznaceni, so equal markings from different positions become
+                // one summary row.
+                var sumar = diversDily.Select(s => new DilyPoziceEx()
+                {
+                    Cena = s.Cena,
+                    CisloPodskupiny = s.CisloPodskupiny,
+                    CisloSkupiny = s.CisloSkupiny,
+                    Dil = s.Dil,
+                    DilPoziceID = Guid.NewGuid(),
+                    Mnozstvi = s.Mnozstvi,
+                    Nazev = s.Nazev,
+                    Oznaceni = s.Oznaceni,
+                    PoziceZakazky = Guid.Empty
+                }).OrderBy(o => o.Oznaceni).ToList().GroupBy(x => x.Oznaceni, (key, group) => new { Oznaceni = key, Ids = group.ToList() });
+
+                List<DilyPoziceEx> ret = new List<DilyPoziceEx>();
+
+                // sečtení stejných dilu
+                sumar.ToList().ForEach(x =>
+                {
+                    // Dil, Cena and Nazev come from the first part in the group, so parts sharing
+                    // a marking are expected to share these values.
+                    var d = new DilyPoziceEx();
+                    d.Dil = x.Ids[0].Dil;
+                    d.Oznaceni = x.Oznaceni;
+                    d.Cena = x.Ids[0].Cena;
+                    d.Nazev = x.Ids[0].Nazev;
+                    int mnozstvi = 0;
+
+                    x.Ids.ForEach(item =>
+                    {
+                        // Part quantities are added as they stand, without multiplying by the
+                        // position quantity. Example: 4 in one position and 6 in another give 10.
+                        mnozstvi = mnozstvi + item.Mnozstvi;
+                    });
+                    d.Mnozstvi = mnozstvi;
+
+                    ret.Add(d);
+                });
+
+                var res = new List<SumarDiluZakazky>(ret.Count());
+
+                // vkládání do SumarDiluZakazky
+                ret.ForEach(x =>
+                {
+                    res.Add(new SumarDiluZakazky
+                    {
+                        Zakazka = zakazkaID,
+                        Cena = x.Cena,
+                        CisloSkupiny = x.CisloSkupiny,
+                        CisloPodskupiny = x.CisloPodskupiny,
+                        Dil = x.Dil,
+                        Oznaceni = x.Oznaceni,
+                        Nazev = x.Nazev,
+                        Mnozstvi = x.Mnozstvi,
+                    });
+
+                });
+
+                BulkInsert(GetConnectionString(), "SumarDiluZakazky", res);
+
+                // The total is read back from the database because the bulk-inserted rows are not
+                // tracked by this context. Example: rows with Cena 10 and Mnozstvi 5 and Cena 4
+                // and Mnozstvi 2 give 58. With no rows the total is zero, because an Entity
+                // Framework Sum of non-nullable decimal over an empty set throws.
+                var celkemZakazka = res.Count > 0
+                    ? ent.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).Sum(s => s.Cena * s.Mnozstvi)
+                    : decimal.Zero;
+
+                var zakazka = ent.Zakazky.Where(f => f.ZakazkaID == zakazkaID).FirstOrDefault();
+
+                zakazka.Cena = celkemZakazka;
+                // Defaults to true, so a normal call marks the order as recalculated.
+                zakazka.Prepocteno = SetPrepocteno;
+
+                ent.SaveChanges();
+            }
+        }
+
+        public bool IsVariantaUsed(Guid VariantaID)
+        {
+            var Result = true;
+
+            using (var ent = new KovoRTEntities())
+            {
+                // True when any subgroup linked to the variant appears in the view. A variant with
+                // no links gives false.
+                Result = ent.vw_PodskupinySkupiny.Any(w => ent.VariantyPodskupinySkupin
+                    .Where(v => v.Varianta.Equals(VariantaID))
+                    .Select(s => s.PodskupinaSkupinID)
+                    .Contains(w.PodskupinySkupinID));
+            }
+
+            return Result;
+        }
+
+        public List<PodskupinaSkupiny> GetSkupinyVarianty(Guid VariantaID)
+        {
+            List<PodskupinaSkupiny> Result = new List<PodskupinaSkupiny>();
+
+            using (var ent = new KovoRTEntities())
+            {
+                // The inner join keeps only subgroups whose group exists in Skupiny. Each row
+                // pairs one group with one of its subgroups.
+                Result = ent.vw_PodskupinySkupiny.Where(w => ent.VariantyPodskupinySkupin
+                    .Where(v => v.Varianta.Equals(VariantaID))
+                    .Select(s => s.PodskupinaSkupinID)
+                    .Contains(w.PodskupinySkupinID)).Join(ent.Skupiny, ps => ps.Skupina, sx => sx.SkupinaID, (ps, sx) => new PodskupinaSkupiny()
+                {
+                    SkupinaID = sx.SkupinaID,
+                    SkupinaKlic = sx.Klic,
+                    SkupinaNazev = sx.Nazev,
+                    PodskupinaID = ps.Podskupina,
+                    PodskupinaKlic = ps.Klic,
+                    PodskupinaNazev = ps.Nazev,
+                }).ToList();
+
+            }
+
+            return Result;
+        }
+    }
+}

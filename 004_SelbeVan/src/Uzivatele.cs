@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+
+namespace SelbeVan
+{
+    public partial class Uzivatele
+    {
+        public Uzivatele()
+        {
+            this.Uzivatele2Zakaznici = new HashSet<Uzivatele2Zakaznici>();
+            this.Objednavky = new HashSet<Objednavky>();
+        }
+    
+        /// <summary>
+        /// This is a user account. Its link to customers is many-to-many through
+        /// Uzivatele2Zakaznici.
+        /// </summary>
+        public System.Guid UzivatelID { get; set; }
+        public string Jmeno { get; set; }
+        public string Prijmeni { get; set; }
+        public string PrihlasovaciJmeno { get; set; }
+        /// <summary>
+        /// Heslo is stored as a string, and nothing here shows how it is encoded.
+        /// </summary>
+        public string Heslo { get; set; }
+        /// <summary>
+        /// Opravneni is a plain int with no mapping shown, so its meaning is set elsewhere.
+        /// </summary>
+        public int Opravneni { get; set; }
+        public bool Aktivni { get; set; }
+    
+        public virtual ICollection<Uzivatele2Zakaznici> Uzivatele2Zakaznici { get; set; }
+        public virtual ICollection<Objednavky> Objednavky { get; set; }
+    }
+}
