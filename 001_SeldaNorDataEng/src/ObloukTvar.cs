@@ -39,6 +39,55 @@ namespace SeldaNor.DataEng
                                      new ArcSegment(new Point(110, 60), new System.Windows.Size(50, 50), 180, false, SweepDirection.Clockwise, true)
                                      );
         }
+        /// <summary>
+        /// Vykreslí oblouk s kótami šířky, výšky boku a celkové výšky.
+        /// </summary>
+        protected override DrawingVisual DrawDimImage(bool useAlias)
+        {
+            DrawingVisual drw = new DrawingVisual();
+            DrawingContext dc = drw.RenderOpen();
+
+            DrawDimPolyLineImage(dc, new Point(110, 60),
+                                     new LineSegment(new Point(110, 160), true),
+                                     new LineSegment(new Point(10, 160), true),
+                                     new LineSegment(new Point(10, 60), true),
+                                     new ArcSegment(new Point(110, 60), new System.Windows.Size(50, 50), 180, false, SweepDirection.Clockwise, true)
+                                     );
+
+            List<string> texts = PrepareRozmerText(useAlias);
+            // rozmer 1
+            DrawKota(dc, new System.Drawing.Point(10, 160), 100, texts[0], 50, !Rozmery[0].Zadany, 0, 0, 0, false, 20, false);
+            // rozmer 2 - bok
+            DrawKota(dc, new System.Drawing.Point(10, 120), 100, texts[1], 55, !Rozmery[1].Zadany, 270, 0, 170, false, 20, false);
+            // rozmer 3 - celkova vyska
+            DrawKota(dc, new System.Drawing.Point(10, 120), 150, texts[2], 65, !Rozmery[2].Zadany, 270, -1 * 90 - 25, 180, true, 15, false);
+
+            List<PathFigure> hiLines = new List<PathFigure>();
+            for (int i = 0; i < Rozmery.Count; i++)
+            {
+                if (!Rozmery[i].Zadany)
+                {
+                    switch (i)
+                    {
+                        case 0:
+                            hiLines.Add(new PathFigure(new Point(10, 160), new PathSegment[] { new LineSegment(new Point(110, 160), true) }, false));
+                            break;
+                        case 1:
+                            hiLines.Add(new PathFigure(new Point(110, 60), new PathSegment[] { new LineSegment(new Point(110, 160), true) }, false));
+                            break;
+                        case 2:
+                            hiLines.Add(new PathFigure(new Point(10, 60), new PathSegment[] { new ArcSegment(new Point(110, 60), new System.Windows.Size(50, 50), 180, false, SweepDirection.Clockwise, true) }, false));
+                            break;
+                        default:
+                            break;
+                    }
+                }
+            }
+            DrawHiLines(dc, hiLines);
+
+            dc.Close();
+            return drw;
+        }
         public override void CountRozmery()
         {
             try

@@ -44,6 +44,45 @@ namespace SeldaNor.DataEng
         }
 
         /// <summary>
+        /// Vykreslí půloblouk s kótou tětivy a výšky oblouku.
+        /// </summary>
+        protected override DrawingVisual DrawDimImage(bool useAlias)
+        {
+            DrawingVisual drw = new DrawingVisual();
+            DrawingContext dc = drw.RenderOpen();
+
+            DrawDimPolyLineImage(dc, new Point(10, 115),
+                                     new ArcSegment(new Point(110, 115), new Size(50, 50), 180, false, SweepDirection.Clockwise, true)
+                                     );
+
+            List<string> texts = PrepareRozmerText(useAlias);
+            // rozmer 1 - tetiva
+            DrawKota(dc, new System.Drawing.Point(10, 115), 100, texts[0], 50, !Rozmery[0].Zadany, 0, 0, 0, false, 20, false);
+            // rozmer 2 - vyska oblouku
+            DrawKota(dc, new System.Drawing.Point(10, 120), 50, texts[1], 15, !Rozmery[1].Zadany, 270, 0, 185, false, 20, false);
+
+            List<PathFigure> hiLines = new List<PathFigure>();
+            for (int i = 0; i < Rozmery.Count; i++)
+            {
+                if (!Rozmery[i].Zadany)
+                {
+                    switch (i)
+                    {
+                        case 0:
+                            hiLines.Add(new PathFigure(new Point(10, 115), new PathSegment[] { new LineSegment(new Point(110, 115), true) }, false));
+                            break;
+                        default:
+                            break;
+                    }
+                }
+            }
+            DrawHiLines(dc, hiLines);
+
+            dc.Close();
+            return drw;
+        }
+
+        /// <summary>
         /// Rozměr 1 is the chord and Rozměr 2 its height. The radius comes from the
         /// intersecting-chords relation r = (h² + (c/2)²) / (2h). Example c = 100, h = 25: r = 3125
         /// / 50 = 62.5; alfa = asin(0.8) = 0.9273 rad; arc = 115.91; angle = 53.13; perimeter =

@@ -46,6 +46,58 @@ namespace SeldaNor.DataEng
         }
 
         /// <summary>
+        /// Vykreslí segment s kótami šířky, obou boků a stehu oblouku.
+        /// </summary>
+        protected override DrawingVisual DrawDimImage(bool useAlias)
+        {
+            DrawingVisual drw = new DrawingVisual();
+            DrawingContext dc = drw.RenderOpen();
+
+            DrawDimPolyLineImage(dc, new Point(110, 10),
+                                     new LineSegment(new Point(110, 160), true),
+                                     new LineSegment(new Point(10, 160), true),
+                                     new LineSegment(new Point(10, 60), true),
+                                     new ArcSegment(new Point(110, 10), new Size(150, 150), 90, false, SweepDirection.Clockwise, true)
+                                     );
+
+            List<string> texts = PrepareRozmerText(useAlias);
+            // rozmer 1
+            DrawKota(dc, new System.Drawing.Point(10, 160), 100, texts[0], 50, !Rozmery[0].Zadany, 0, 0, 0, false, 20, false);
+            // rozmer 2 - levy bok
+            DrawKota(dc, new System.Drawing.Point(20, 120), 100, texts[1], 55, !Rozmery[1].Zadany, 270, -1 * 90 - 25, 181, true, 15, false);
+            // rozmer 3 - pravy bok
+            DrawKota(dc, new System.Drawing.Point(10, 120), 150, texts[2], 65, !Rozmery[2].Zadany, 270, 0, 170, false, 20, false);
+            // steh
+            DrawKota(dc, new System.Drawing.Point(10, 60), 20, texts[3], 35, !Rozmery[3].Zadany, 0, 35, -20, true, 10, false);
+
+            List<PathFigure> hiLines = new List<PathFigure>();
+            for (int i = 0; i < Rozmery.Count; i++)
+            {
+                if (!Rozmery[i].Zadany)
+                {
+                    switch (i)
+                    {
+                        case 0:
+                            hiLines.Add(new PathFigure(new Point(10, 160), new PathSegment[] { new LineSegment(new Point(110, 160), true) }, false));
+                            break;
+                        case 1:
+                            hiLines.Add(new PathFigure(new Point(10, 60), new PathSegment[] { new LineSegment(new Point(10, 160), true) }, false));
+                            break;
+                        case 2:
+                            hiLines.Add(new PathFigure(new Point(110, 10), new PathSegment[] { new LineSegment(new Point(110, 160), true) }, false));
+                            break;
+                        default:
+                            break;
+                    }
+                }
+            }
+            DrawHiLines(dc, hiLines);
+
+            dc.Close();
+            return drw;
+        }
+
+        /// <summary>
         /// The chord spans the width Rozměr 1 and the height difference between the two sides, and
         /// Steh is its sagitta. Example 100, 50, 50, Steh 25: a = 100; r = 62.5; arc = 115.91; beta
         /// = 0, giving Úhel 1 = 53.13 + 90 = 143.13; gama = 90°, giving Úhel 2 = 143.13; perimeter

@@ -129,7 +129,7 @@ namespace SeldaNor.DataEng
         /// <summary>
         /// Closed, filled outline drawn onto a context the caller opened and closes.
         /// </summary>
-        protected void DrawDimPolyLineImage(DrawingContext drawingContext, Point start, PathSegment[] segments)
+        protected void DrawDimPolyLineImage(DrawingContext drawingContext, Point start, params PathSegment[] segments)
         {
             PathFigure pathFigure = new PathFigure(start, segments, true);
             var geometry = new PathGeometry(new PathFigure[] { pathFigure });
@@ -283,12 +283,37 @@ namespace SeldaNor.DataEng
         }
 
         /// <summary>
+        /// Nakreslí oblouk úhlu od bodu arcStart do bodu arcEnd a text úhlu na pozici textPos.
+        /// </summary>
+        /// <param name="hilight">Pokud je true, pak text úhlu je rudý jinak černý</param>
+        /// <param name="hilightline">Pokud je true, oblouk je červený</param>
+        protected void DrawUhel(DrawingContext drawingContext, Point arcStart, Point arcEnd, Size arcSize, double rotationAngle, Point textPos, string text,
+            bool hilight = false, SweepDirection SweepDirection = SweepDirection.Counterclockwise, bool hilightline = false)
+        {
+            const int TEXTSIZE = 9;
+
+            PathFigure pathFigure = new PathFigure(arcStart, new PathSegment[] { new ArcSegment(arcEnd, arcSize, rotationAngle, false, SweepDirection, true) }, false);
+            drawingContext.DrawGeometry(null, hilightline ? hiKota : kota, new PathGeometry(new PathFigure[] { pathFigure }));
+
+            FormattedText formattedText =
+                new FormattedText(
+                    text,
+                    CultureInfo.CurrentCulture,
+                    FlowDirection.LeftToRight,
+                    new Typeface("Segoe"),
+                    TEXTSIZE,
+                    hilight ? brHiText : brStdText,
+                    1);
+            drawingContext.DrawText(formattedText, textPos);
+        }
+
+        /// <summary>
         /// Vykreslí tvar podle úsečky definované bodem start a segmenty, zahrnuje standardní vykreslovací kontext.  
         /// </summary>
         /// <param name="start">Vykreslovací offset v (0,0) v kontextu okna</param>
         /// <param name="segments">Série bodu, úseček nebo oblouků kreslených na sobě od poslední koncové pozice (včetně)</param>
         /// <returns>Obrázek tvaru.</returns>
-        protected DrawingVisual DrawPolyLineImage(Point start, PathSegment[] segments)
+        protected DrawingVisual DrawPolyLineImage(Point start, params PathSegment[] segments)
         {
             DrawingVisual dwgVisual = new DrawingVisual();
             DrawingContext drawingContext = dwgVisual.RenderOpen();

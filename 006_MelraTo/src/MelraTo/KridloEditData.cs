@@ -108,7 +108,7 @@ namespace MelraTo
             // becomes a new copy.
             Skupina = new Guid(ked.Skupina.ToByteArray());
             SkupinaNazev = String.Copy(ked.SkupinaNazev);
-            TvarKridla = ked.TvarKridla.DeepCopy();
+            TvarKridla = (Tvar)ked.TvarKridla.DeepCopy();
         }
 
         ///<summary>Hluboké kopírování objektu přes jeho obalovači prostředek.</summary> 
@@ -118,7 +118,7 @@ namespace MelraTo
 
             ked.Skupina = new Guid(Skupina.ToByteArray());
             ked.SkupinaNazev = String.Copy(SkupinaNazev);
-            ked.TvarKridla = TvarKridla.DeepCopy();
+            ked.TvarKridla = (Tvar)TvarKridla.DeepCopy();
             ked.Rozmery = new List<KERozmer>(8);
 
             KERozmer[] rca = new KERozmer[8];
