@@ -67,10 +67,10 @@ namespace SeldaNor
             for (int dorn = 0, dornCount = PocetKridel; dorn < dornCount; dorn++)
             {
                 Guid val = ((KridloDorn)dgKridlaDorn.Items[dorn]).Dorn;
-                if (!val.Equals(list[dorn].Dorn))
+                if (!val.Equals(Data[dorn].Dorn))
                 {
-                    // Only rows whose mandrel differs from the one in the list get a new value
-                    // from the engine; the others keep theirs.
+                    // Only rows whose mandrel differs from the one in Data get a new value from
+                    // the engine; the others keep theirs.
                     Data[dorn].DornValue = eng.GetDorn(val);
                 }
             }

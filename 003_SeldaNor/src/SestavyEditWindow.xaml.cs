@@ -75,6 +75,7 @@ namespace SeldaNor
                 cbZalamovani.SelectedValue = data.Zalamovani;
                 cbTypSestavy.SelectedValue = data.TypSestavy;
                 tbKomentar.Text = data.Komentar;
+                tbHlaseni.Text = data.Hlaseni;
                 cbModel.SelectedValue = data.Model;
                 cbZakaznik.SelectedValue = data.Zakaznik;
             }
@@ -162,6 +163,7 @@ namespace SeldaNor
                 Guid zakaznikID = (Guid)cbZakaznik.SelectedValue;
 
                 SelbeVanine engine = new SelbeVanine();
+                engine.EditSestavy(sestava.SestavaID, klic, nazev, pocetKridei, zalamovani, typSestavyID, tbHlaseni.Text, komentar, modelID, zakaznikID);
             }
 
 

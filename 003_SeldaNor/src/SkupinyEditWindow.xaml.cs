@@ -61,6 +61,12 @@ namespace SeldaNor
             tvary = engine.GetTvarAliasy(tv);
             cbTvary.ItemsSource = tvary;
 
+            //zakaznik
+            var zakaznici = engine.GetZakazniciList();
+            zakaznici.Add(new Zakaznici() { ZakaznikID = Guid.Empty, Nazev = "Obecná položka" });
+            cbZakaznik.ItemsSource = zakaznici;
+            cbZakaznik.SelectedValue = Guid.Empty;
+
 
             if (EditMode == false)   ////načtení první položky
             {
@@ -96,6 +102,7 @@ namespace SeldaNor
                 }
 
                 tbPoznamka.Text = data.Poznamka;
+                tbHlaseni.Text = data.Hlaseni;
             }
         }
 
