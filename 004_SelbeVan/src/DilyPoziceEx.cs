@@ -40,7 +40,7 @@ namespace SelbeVan
 	/// <summary>
 	/// Used for data that comes from the WCF service, which has no entity to copy from.
 	/// </summary>
-	public DilyPoziceEx(SelbeVan.KovoRTServiceReference.TDilyPoziceEx other)
+	public DilyPoziceEx(SelbeVan.SeldaNorServiceReference.TDilyPoziceEx other)
 	{
 		DilPoziceID = other.DilPoziceID;
 		PoziceZakazky = other.PoziceZakazky;

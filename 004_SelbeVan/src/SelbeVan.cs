@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
-using Excel = Microsoft.Office.Interop.Excel;
 using System.Runtime.InteropServices;
 
 namespace SelbeVan
@@ -186,6 +185,7 @@ namespace SelbeVan
             return ret;
         }
 
+#if HODNOTY_HOTOVYCH_SESTAV_POZICE // uncalled; HodnotaHotovychSestav of Sestava.cs is the one built
         /// <summary>
         /// Replaces all assembly values of a position with the given list. An empty list only
         /// clears them.
@@ -243,6 +243,7 @@ namespace SelbeVan
                 entity.SaveChanges();
             }
         }
+#endif
 
         public List<VychoziHodnoty> GetVychoziHodnoty(Guid ZakaznikID)
         {
@@ -357,6 +358,7 @@ namespace SelbeVan
 
     }
 
+#if HODNOTY_HOTOVYCH_SESTAV_POZICE
     /// <summary>
     /// Carries one assembly's values for CopyHodnotyHotovychSestav2Pozice. Null values are copied
     /// through as null.
@@ -375,4 +377,5 @@ namespace SelbeVan
         public String Artikl { set; get; }
         public bool? Bazen { set; get; }
     }
+#endif
 }

@@ -6,7 +6,6 @@ namespace SelbeVan
     using System.Data;
     using System.Data.Entity;
     using System.Data.Entity.Infrastructure;
-    using SeldaNorData;
 
 
 

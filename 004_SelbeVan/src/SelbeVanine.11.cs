@@ -10,7 +10,7 @@ namespace SelbeVan
         #region RabatoveSkupiny
         public void EditRabatovaSkupina(Guid RabatovaSkupinaID, string Oznaceni, decimal Rabat)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // FirstOrDefault yields null for an unknown ID, and the assignment then throws
                 // NullReferenceException; the same applies to the other edit and delete methods.
@@ -24,7 +24,7 @@ namespace SelbeVan
 
         public void EditRabatovaSkupinaZakaznik(Guid RabatovaSkupina2ZakaznikID, decimal Rabat)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 RabatoveSkupiny2Zakaznici rsz = entity.RabatoveSkupiny2Zakaznici.Where(r => r.RabatovaSkupina2ZakaznikID.CompareTo(RabatovaSkupina2ZakaznikID) == 0).FirstOrDefault();
                 rsz.Rabat = Rabat;
@@ -35,7 +35,7 @@ namespace SelbeVan
 
         public void AddRabatovaSkupinaZakaznik(Guid zakaznik, Guid rabatID, decimal rabat)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 RabatoveSkupiny2Zakaznici newrow = new RabatoveSkupiny2Zakaznici() { RabatovaSkupina2ZakaznikID = Guid.NewGuid(), RabatovaSkupina = rabatID, Zakaznik = zakaznik, Rabat = rabat };
                 entity.RabatoveSkupiny2Zakaznici.Add(newrow);
@@ -50,7 +50,7 @@ namespace SelbeVan
         {
             bool b = true; //true - pokud je použito, otestuje se pokud není, otestuje se dále
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 //kontrola díly
                 b = entity.Dily.Any(d => d.RabatovaSkupina.HasValue ? d.RabatovaSkupina.Value.Equals(RabatovaSkupinaID) : false);
@@ -61,7 +61,7 @@ namespace SelbeVan
 
         public void DeleteRabatovaSkupina(Guid RabatovaSkupinaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 RabatoveSkupiny rs = entity.RabatoveSkupiny.Where(r => r.RabatovaSkupinaID.CompareTo(RabatovaSkupinaID) == 0).FirstOrDefault();
                 entity.RabatoveSkupiny.Remove(rs);
@@ -76,7 +76,7 @@ namespace SelbeVan
         /// </summary>
         public void ImportRabatoveSkupiny(List<RabatoveSkupiny> rslist)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Intersect removes duplicates, so a name occurring twice in rslist is updated
                 // once, from its first entry.
@@ -114,7 +114,7 @@ namespace SelbeVan
         /// </summary>
         public void ImportRabatoveSkupiny(List<RabatoveSkupiny> rslist, Guid ZakaznikID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // rabaty skupin projektu
                 List<string> elist = entity.RabatoveSkupiny.Select(s => s.Oznaceni).Intersect(rslist.Select(ds => ds.Oznaceni)).ToList();
@@ -216,7 +216,7 @@ namespace SelbeVan
         {
             List<RabatoveSkupiny> list = new List<RabatoveSkupiny>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Returns the groups with no link row for this customer, sorted by Oznaceni; for a
                 // customer with no rows, all groups.
@@ -238,7 +238,7 @@ namespace SelbeVan
         {
             List<Modely> list = new List<Modely>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 list = entity.Modely.OrderBy(m => m.Nazev).ToList();
             }
@@ -249,7 +249,7 @@ namespace SelbeVan
         public static bool ExistsModelNazev(string Nazev)
         {
             bool b;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Case-insensitive comparison via ToLower on both sides; a null Nazev throws.
                 b = entity.Modely.Any(d => d.Nazev.ToLower().CompareTo(Nazev.ToLower()) == 0);
@@ -260,7 +260,7 @@ namespace SelbeVan
 
         public void AddModel(string Nazev)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Modely newmodel = new Modely();
                 newmodel.ModelID = Guid.NewGuid();
@@ -274,7 +274,7 @@ namespace SelbeVan
 
         public void EditVarianta(Guid ModelID, string Nazev)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 entity.Modely.Where(w => w.ModelID.Equals(ModelID)).FirstOrDefault().Nazev = Nazev;
                 entity.SaveChanges();
@@ -288,7 +288,7 @@ namespace SelbeVan
         {
             bool b = true; //true - pokud je použito, otestuje se pokud není, otestuje se dále
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 //kontrola sestavy
                 b = entity.Sestavy.Any(a => a.Model.Equals(ModelID));
@@ -299,7 +299,7 @@ namespace SelbeVan
 
         public void DeleteModel(Guid ModelID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Modely model = entity.Modely.Where(w => w.ModelID.Equals(ModelID)).FirstOrDefault();
                 entity.Modely.Remove(model);
@@ -317,7 +317,7 @@ namespace SelbeVan
         /// </summary>
         public void EditTvarAliasy(int index, List<SeldaNor.DataEng.Rozmer> list)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 TvaryAliasy tvaryaliasy = entity.TvaryAliasy.Where(t => t.InternalDataID == index).FirstOrDefault();
                 if (tvaryaliasy != null)
@@ -361,7 +361,7 @@ namespace SelbeVan
 
         public List<SeldaNor.DataEng.Tvar> GetTvarAliasy(List<SeldaNor.DataEng.Tvar> list)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // All alias rows are loaded once and searched in memory, instead of one query per
                 // shape.
@@ -426,7 +426,7 @@ namespace SelbeVan
         {
             List<MapaRozmeryVlastnosti> list;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Sorted by Rozmer so callers get the map in dimension order.
                 list = entity.MapaRozmeryVlastnosti.Where(mrv => mrv.PodskupinaSkupiny.CompareTo(PodskupinaSkupinyID) == 0).OrderBy(m => m.Rozmer).ToList();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
 
 namespace SelbeVan
 {
@@ -10,7 +9,7 @@ namespace SelbeVan
         public List<MapaRozmerVlastnost> GetMapaRozmeryVlastnostiEx(Guid PodskupinaSkupinyID)
         {
             List<MapaRozmerVlastnost> res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.MapaRozmeryVlastnosti.Where<MapaRozmeryVlastnosti>(mrv => mrv.PodskupinaSkupiny.Equals(PodskupinaSkupinyID)).Join(entities.Vlastnosti,
                     m => m.Vlastnost,
@@ -34,7 +33,7 @@ namespace SelbeVan
         public TvaryAliasy GetTvarAlias(Guid ID)
         {
             TvaryAliasy item;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 item = entities.TvaryAliasy.Where(t => t.TvarID.Equals(ID) == true).FirstOrDefault();
             }
@@ -44,7 +43,7 @@ namespace SelbeVan
 
         public void UpdateMapaRozmeryVlastnosti(Guid PodskupinaSkupinyID, List<MapaRozmerVlastnost> mapa)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 List<MapaRozmeryVlastnosti> currData = entities.MapaRozmeryVlastnosti.Where<MapaRozmeryVlastnosti>(m => m.PodskupinaSkupiny.CompareTo(PodskupinaSkupinyID) == 0).ToList<MapaRozmeryVlastnosti>();
                 entities.MapaRozmeryVlastnosti.RemoveRange(currData);
@@ -73,7 +72,7 @@ namespace SelbeVan
         public List<Uzivatele> GetUzivateleList()
         {
             List<Uzivatele> res = new List<Uzivatele>();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.OrderBy(z => z.Prijmeni).ToList();
             }
@@ -99,7 +98,7 @@ namespace SelbeVan
         public static bool ExistsUzivatel(string aPrihlasovaciJmeno)
         {
             bool res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.Any<Uzivatele>(u => u.PrihlasovaciJmeno.ToLower().CompareTo(aPrihlasovaciJmeno.ToLower()) == 0);
             }
@@ -108,7 +107,7 @@ namespace SelbeVan
 
         public void AddUzivatel(string Jmeno, string Prijmeni, string PrihlasovaciJmeno, string Heslo, int Opravneni, bool Aktivni = true)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 Uzivatele uzivatel = new Uzivatele();
 
@@ -127,7 +126,7 @@ namespace SelbeVan
 
         public void DeleteUzivatele(Guid anUzivatelID)
         {
-            using(KovoRTEntities entities = new KovoRTEntities())
+            using(SeldaNorEntities entities = new SeldaNorEntities())
             {
                 List<Uzivatele2Zakaznici> u2zList = entities.Uzivatele2Zakaznici.Where(u2 => u2.Uzivatel.CompareTo(anUzivatelID) == 0).ToList();
                 entities.Uzivatele2Zakaznici.RemoveRange(u2zList);
@@ -144,7 +143,7 @@ namespace SelbeVan
 
         public void EditUzivatel(Guid UzivatelID, string Jmeno, string Prijmeni, string PrihlasovaciJmeno, string Heslo, int Opravneni, bool Aktivni = true)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 Uzivatele uzivatel = entities.Uzivatele.Where(u => u.UzivatelID.CompareTo(UzivatelID) == 0).FirstOrDefault(); ;
                 uzivatel.Jmeno = Jmeno;
@@ -161,7 +160,7 @@ namespace SelbeVan
         public bool ExistsJmenoHeslo(string Jmeno, string Heslo)
         {
             bool res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.Any<Uzivatele>(u => u.PrihlasovaciJmeno.CompareTo(Jmeno) == 0 && u.Heslo.CompareTo(Heslo) == 0);
             }
@@ -171,7 +170,7 @@ namespace SelbeVan
         public bool ExistsAktivniJmenoHeslo(string Jmeno, string Heslo)
         {
             bool res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.Any<Uzivatele>(u => u.PrihlasovaciJmeno.CompareTo(Jmeno) == 0 && u.Heslo.CompareTo(Heslo) == 0 && u.Aktivni == true);
             }
@@ -181,7 +180,7 @@ namespace SelbeVan
         public Uzivatele GetUzivatel(string Jmeno, string Heslo)
         {
             Uzivatele res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.Where(u => u.PrihlasovaciJmeno.CompareTo(Jmeno) == 0 && u.Heslo.CompareTo(Heslo) == 0 && u.Aktivni == true).FirstOrDefault();
                 if(res != null)
@@ -195,7 +194,7 @@ namespace SelbeVan
         public List<Uzivatele2Zakaznici> GetUzivatele2Zakaznici(Guid UzivatelID)
         {
             List<Uzivatele2Zakaznici> res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele2Zakaznici.Where(u => u.Uzivatel.CompareTo(UzivatelID) == 0).ToList();
             }
@@ -204,7 +203,7 @@ namespace SelbeVan
 
         public void UpdateUzivatele2Zakaznici(Guid UzivatelID, List<Guid> clist)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 List<Uzivatele2Zakaznici> uzivatelZakaznik = entities.Uzivatele2Zakaznici.Where(u => u.Uzivatel.CompareTo(UzivatelID) == 0).ToList();
                 entities.Uzivatele2Zakaznici.RemoveRange(uzivatelZakaznik);
@@ -228,7 +227,7 @@ namespace SelbeVan
         public List<Zakaznici> GetZakazniciList(Guid UzivatelID)
         {
             List<Zakaznici> res = new List<Zakaznici>();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 List<Guid> usersData = entities.Uzivatele2Zakaznici.Where(u => u.Uzivatel.CompareTo(UzivatelID) == 0).Select(uid => uid.Zakaznik).ToList();
                 res = entities.Zakaznici.Where(z => usersData.Contains(z.ZakaznikID)).OrderBy(z1 => z1.Nazev).ToList();
@@ -240,7 +239,7 @@ namespace SelbeVan
         public List<Zakaznici> GetZakazniciDefaultNotEmptyList(Guid UzivatelID)
         {
             List<Zakaznici> res = new List<Zakaznici>();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 List<Guid> usersData = entities.Uzivatele2Zakaznici.Where(u => u.Uzivatel.CompareTo(UzivatelID) == 0).Select(uid => uid.Zakaznik).ToList();
                 res = entities.Zakaznici.Where(z => usersData.Contains(z.ZakaznikID) && entities.DefaultPoziceZakazek2Zakaznici.Select(s => s.Zakaznik).Contains(z.ZakaznikID)).OrderBy(z1 => z1.Nazev).ToList();
@@ -253,7 +252,7 @@ namespace SelbeVan
         public Zakaznici GetZakaznik(Guid ZakaznikID)
         {
             Zakaznici res = new Zakaznici();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Zakaznici.Where(z => z.ZakaznikID.Equals(ZakaznikID)).FirstOrDefault();
             }
@@ -264,7 +263,7 @@ namespace SelbeVan
         public bool IsPosledniAdmin()
         {
             bool res = true;
-            using(KovoRTEntities entities = new KovoRTEntities())
+            using(SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele.Where(u => u.Opravneni == (int)UOpravneni.Administrator && u.Aktivni == true).Count() < 2;
             }
@@ -276,7 +275,7 @@ namespace SelbeVan
         {
             bool res = true;
 
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele2Zakaznici.Any(u => u.Uzivatel.CompareTo(UserID) == 0);
             }
@@ -287,7 +286,7 @@ namespace SelbeVan
         public Zakaznici GetAssignedZakaznik(Guid UserID)
         {
             Zakaznici res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Uzivatele2Zakaznici.Where(u => u.Uzivatel.CompareTo(UserID) == 0).FirstOrDefault().Zakaznici;
             }
@@ -298,7 +297,7 @@ namespace SelbeVan
         public UOpravneni GetUzivatelOpravneni(Guid UserID)
         {
             UOpravneni res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = (UOpravneni)entities.Uzivatele.Where(u => u.UzivatelID.CompareTo(UserID) == 0).FirstOrDefault().Opravneni;
             }
@@ -309,7 +308,7 @@ namespace SelbeVan
         public List<Materialy> getMaterialyList()
         {
             List<Materialy> res = new List<Materialy>();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Materialy.OrderBy(m => m.Material).ToList();
             }
@@ -319,7 +318,7 @@ namespace SelbeVan
         public static bool ExistsMaterialNazev(string Nazev, Guid MaterialID)
         {
             bool res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 if (MaterialID.CompareTo(Guid.Empty) != 0)
                 {
@@ -335,7 +334,7 @@ namespace SelbeVan
 
         public void AddMaterial(string Nazev)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 Materialy material = new Materialy();
 
@@ -349,7 +348,7 @@ namespace SelbeVan
 
         public void EditMaterial(Guid MaterialID, string Nazev)
         {
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 Materialy material = entities.Materialy.Where(mt => mt.MaterialID.CompareTo(MaterialID) == 0).FirstOrDefault();
                 material.Material = Nazev;
@@ -362,7 +361,7 @@ namespace SelbeVan
         {
             bool res = true;
 
-            using(KovoRTEntities entities = new KovoRTEntities())
+            using(SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.ProfiloveSystemy.Any(p => p.Material.CompareTo(MaterialID) == 0);
             }
@@ -372,7 +371,7 @@ namespace SelbeVan
 
         public void DeleteMaterial(Guid MaterialID)
         {
-            using(KovoRTEntities entities = new KovoRTEntities())
+            using(SeldaNorEntities entities = new SeldaNorEntities())
             {
                 Materialy material = entities.Materialy.Where(mt => mt.MaterialID.CompareTo(MaterialID) == 0).FirstOrDefault();
                 entities.Materialy.Remove(material);
@@ -383,7 +382,7 @@ namespace SelbeVan
         public List<Vule> GetVuleList()
         {
             List<Vule> res = new List<Vule>();
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 res = entities.Vule.OrderBy(v => v.Hodnota).ToList();
             }
@@ -393,7 +392,7 @@ namespace SelbeVan
         public static bool ExistsVuleHodnota(int Hodnota, Guid VuleID)
         {
             bool res;
-            using (KovoRTEntities entities = new KovoRTEntities())
+            using (SeldaNorEntities entities = new SeldaNorEntities())
             {
                 if (VuleID.CompareTo(Guid.Empty) != 0)
                 {

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Collections.Generic;
 
-using KovoRTData;
-using Utils;
 
 namespace SelbeVan
 {
@@ -14,7 +12,7 @@ namespace SelbeVan
         #region Vule
         public void AddVule(int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // The key is generated on the client with Guid.NewGuid, so the database does not
                 // assign it. No duplicate check is done here: call ExistsVule-style checks first
@@ -28,7 +26,7 @@ namespace SelbeVan
         }
         public void EditVule(Guid VuleID, int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // FirstOrDefault returns null for an unknown ID. The next line then throws, so
                 // callers must pass an existing ID.
@@ -46,7 +44,7 @@ namespace SelbeVan
         public Boolean IsVuleUsed(Guid VuleID)
         {
             Boolean used = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // The answer comes only from the database, so a query failure surfaces as an
                 // exception. The initial true is always overwritten.
@@ -58,7 +56,7 @@ namespace SelbeVan
 
         public void DeleteVule(Guid VuleID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // For an unknown ID, vu is null and Remove throws. Check IsVuleUsed first: this
                 // method does not check references itself.
@@ -73,7 +71,7 @@ namespace SelbeVan
         public List<Osy> getOsyList()
         {
             List<Osy> list = new List<Osy>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 list = entity.Osy.OrderBy(o => o.Hodnota).ToList();
             }
@@ -88,7 +86,7 @@ namespace SelbeVan
         public static Boolean ExistsOsaHodnota(int Hodnota, Guid OsaID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // A non-empty OsaID means an existing record is being edited, so that record is
                 // left out and keeping its own value is not reported as a duplicate. Guid.Empty
@@ -107,7 +105,7 @@ namespace SelbeVan
 
         public void AddOsa(int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Osy os = new Osy();
                 os.OsaID = Guid.NewGuid();
@@ -118,7 +116,7 @@ namespace SelbeVan
         }
         public void EditOsa(Guid OsaID, int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Osy o = entity.Osy.Where(os => os.OsaID == OsaID).FirstOrDefault();
                 o.Hodnota = Hodnota;
@@ -129,7 +127,7 @@ namespace SelbeVan
         public Boolean IsOsyUsed(Guid OsaID)
         {
             Boolean used = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 used = entity.ProfiloveSystemy.Any(p => p.Osa.CompareTo(OsaID) == 0);
             }
@@ -139,7 +137,7 @@ namespace SelbeVan
 
         public void DeleteOsy(Guid OsaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Osy os = (from a in entity.Osy where a.OsaID.CompareTo(OsaID) == 0 select a).FirstOrDefault();
                 entity.Osy.Remove(os);
@@ -152,7 +150,7 @@ namespace SelbeVan
         public List<Nalehavky> GetNalehavkyList()
         {
             List<Nalehavky> list = new List<Nalehavky>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 list = entity.Nalehavky.OrderBy(n => n.Hodnota).ToList();
             }
@@ -162,7 +160,7 @@ namespace SelbeVan
         public static Boolean ExistsNalehavkaHodnota(int Hodnota, Guid NalehavkaID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Guid.Empty means a new record. Any other ID is the record being edited and is
                 // excluded from the match.
@@ -180,7 +178,7 @@ namespace SelbeVan
 
         public void AddNalehavka(int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Nalehavky n = new Nalehavky();
                 n.NalehavkaID = Guid.NewGuid();
@@ -191,7 +189,7 @@ namespace SelbeVan
         }
         public void EditNalehavka(Guid NalehavkaID, int Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Nalehavky n = entity.Nalehavky.Where(na => na.NalehavkaID == NalehavkaID).FirstOrDefault();
                 n.Hodnota = Hodnota;
@@ -202,7 +200,7 @@ namespace SelbeVan
         public Boolean IsNalehavkyUsed(Guid NalehavkaID)
         {
             Boolean used = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 used = entity.ProfiloveSystemy.Any(p => p.Nalehavka.CompareTo(NalehavkaID) == 0);
             }
@@ -211,7 +209,7 @@ namespace SelbeVan
         }
         public void DeleteNalehavky(Guid NalehavkaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Nalehavky n = (from a in entity.Nalehavky where a.NalehavkaID.CompareTo(NalehavkaID) == 0 select a).FirstOrDefault();
                 entity.Nalehavky.Remove(n);
@@ -224,7 +222,7 @@ namespace SelbeVan
         public List<Polodrazky> GetPolodrazkyList()
         {
             List<Polodrazky> list = new List<Polodrazky>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 list = entity.Polodrazky.OrderBy(p => p.Hodnota).ToList();
             }
@@ -234,7 +232,7 @@ namespace SelbeVan
         public static Boolean ExistsPolodrazkaHodnota(String Hodnota, Guid PolodrazkaID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 if (PolodrazkaID.CompareTo(Guid.Empty) != 0)
                 {
@@ -252,7 +250,7 @@ namespace SelbeVan
 
         public void AddPolodrazka(String Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Polodrazky p = new Polodrazky();
                 p.PolodrazkaID = Guid.NewGuid();
@@ -263,7 +261,7 @@ namespace SelbeVan
         }
         public void EditPolodrazka(Guid PolodrazkaID, String Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // For an unknown ID, p is null and the assignment throws.
                 Polodrazky p = entity.Polodrazky.Where(po => po.PolodrazkaID.CompareTo(PolodrazkaID) == 0).FirstOrDefault();
@@ -275,7 +273,7 @@ namespace SelbeVan
         public Boolean IsPolodrazkaUsed(Guid PolodrazkaID)
         {
             Boolean used = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 used = entity.ProfiloveSystemy.Any(p => p.Polodrazka.CompareTo(PolodrazkaID) == 0);
             }
@@ -285,7 +283,7 @@ namespace SelbeVan
 
         public void DeletePolodrazka(Guid PolodrazkaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Polodrazky po = (from a in entity.Polodrazky where a.PolodrazkaID.CompareTo(PolodrazkaID) == 0 select a).FirstOrDefault();
                 entity.Polodrazky.Remove(po);
@@ -298,7 +296,7 @@ namespace SelbeVan
         public List<ProfiloveSystemy> getProfiloveSystemyList()
         {
             List<ProfiloveSystemy> list = new List<ProfiloveSystemy>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Materialised before the context is disposed. Lazy navigation access on the
                 // returned entities would fail afterwards.
@@ -312,7 +310,7 @@ namespace SelbeVan
         {
             List<ProfiloveSystemy> profiloveSystemy = new List<ProfiloveSystemy>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Enabled systems are those whose ID appears in ProfiloveSystemy2Zakaznici for
                 // this customer. Both queries are composed before ToList, so Entity Framework
@@ -331,7 +329,7 @@ namespace SelbeVan
         {
             Boolean existPovolene = false;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Same filter as GetPovoleneProfiloveSystemy, but Any stops at the first match
                 // instead of loading the rows. Keep the two predicates identical, or this check
@@ -348,7 +346,7 @@ namespace SelbeVan
         public ProfiloveSystemy GetProfilovySystem(Guid ProfilovySystemID)
         {
             ProfiloveSystemy ps = new ProfiloveSystemy();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Returns null when no system has this ID, replacing the empty instance created
                 // above. The entity is detached after dispose, so navigation properties are not
@@ -361,7 +359,7 @@ namespace SelbeVan
         public static Boolean ExistsProfilovySystemNazev(String Nazev, Guid ProfilovySystemID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Guid.Empty marks a new system. Any other ID excludes that system so it can keep
                 // its own name. The comparison ignores case.
@@ -383,7 +381,7 @@ namespace SelbeVan
         public static Boolean ExistsProfilovySystemOznaceni(int Oznaceni, Guid ProfilovySystemID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 if (ProfilovySystemID.CompareTo(Guid.Empty) != 0)
                 {
@@ -404,7 +402,7 @@ namespace SelbeVan
         /// </summary>
         public void AddProfilovySystem(String Nazev, int Oznaceni, Guid MaterialID, Guid VuleID, Guid OsaID, Guid NalehavkaID, Guid PolodrazkaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 ProfiloveSystemy ps = new ProfiloveSystemy();
                 ps.ProfilovySystemID = Guid.NewGuid();
@@ -426,7 +424,7 @@ namespace SelbeVan
         /// </summary>
         public void EditProfilovySystem(Guid ProfilovySystemID, String Nazev, int Oznaceni, Guid MaterialID, Guid VuleID, Guid OsaID, Guid NalehavkaID, Guid PolodrazkaID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 ProfiloveSystemy system = entity.ProfiloveSystemy.Where(ps => ps.ProfilovySystemID.CompareTo(ProfilovySystemID) == 0).FirstOrDefault();
                 system.Nazev = Nazev;
@@ -444,7 +442,7 @@ namespace SelbeVan
         public Boolean IsProfilovySystemUsed(Guid ProfilovySystemID)
         {
             Boolean used = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // A profile system counts as used when any order (Zakazky) references it. Customer
                 // links in ProfiloveSystemy2Zakaznici are not checked here.
@@ -456,7 +454,7 @@ namespace SelbeVan
 
         public void DeleteProfilovySystem(Guid ProfilovySystemID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // For an unknown ID, ps is null and Remove throws.
                 ProfiloveSystemy ps = (from a in entity.ProfiloveSystemy where a.ProfilovySystemID.CompareTo(ProfilovySystemID) == 0 select a).FirstOrDefault();
@@ -470,7 +468,7 @@ namespace SelbeVan
         public List<Bezpecnosti> GetBezpecnostiList()
         {
             List<Bezpecnosti> list = new List<Bezpecnosti>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 list = entity.Bezpecnosti.OrderBy(p => p.Hodnota).ToList();
             }
@@ -480,7 +478,7 @@ namespace SelbeVan
         public static Boolean ExistsBezpecnostHodnota(String Hodnota, Guid BezpecnostID)
         {
             Boolean found;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 if (BezpecnostID.CompareTo(Guid.Empty) != 0)
                 {
@@ -502,7 +500,7 @@ namespace SelbeVan
         /// </summary>
         public void AddBezpecnost(String Hodnota)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Bezpecnosti b = new Bezpecnosti();
                 b.BezpecnostID = Guid.NewGuid();

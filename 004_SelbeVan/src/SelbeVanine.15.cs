@@ -79,7 +79,7 @@ namespace SelbeVan
         public PodskupinySkupin GetPodskupinySkupin(Guid PodskupinaSkupinyID)
         {
             PodskupinySkupin pp = new PodskupinySkupin();
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Returns null when the subgroup is missing; the instance created above is thrown
                 // away.
@@ -91,7 +91,7 @@ namespace SelbeVan
 
         public void EditPoznamkaPodskupinySkupin(Guid PodskupinaSkupinyID, string Poznamka)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 PodskupinySkupin pss = entity.PodskupinySkupin.Where(ps => ps.PodskupinySkupinID.CompareTo(PodskupinaSkupinyID) == 0).FirstOrDefault<PodskupinySkupin>();
                 // Throws if the subgroup does not exist.
@@ -106,7 +106,7 @@ namespace SelbeVan
         public List<TvaryLimitRozmery> GetLimitRozmery(Guid SkupinaID )
         {
             List<TvaryLimitRozmery > tlr = new List<TvaryLimitRozmery>(8);
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 tlr = entity.TvaryLimitRozmery.Where(t => t.Skupina.CompareTo( SkupinaID) == 0).OrderBy(t => t.Rozmer).ToList<TvaryLimitRozmery >();
             }
@@ -133,7 +133,7 @@ namespace SelbeVan
 
         public void EditSkupinaTvaryLimitRozmery(Guid SkupinaID, List<TvaryLimitRozmery > list)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // The group's limits are replaced wholesale: the old rows are removed and saved
                 // first, then every entry of the list is added again with a new id.
@@ -163,7 +163,7 @@ namespace SelbeVan
         public static bool ExistsHotovaSestavaHodnota(string Klic, Guid HotovaSestavaID)
         {
             bool rtn = false;
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // An empty id means a new assembly, so any assembly with the key counts; otherwise
                 // the assembly itself is left out so it can keep its own key.
@@ -182,7 +182,7 @@ namespace SelbeVan
 
         public void AddHotovaSestava(string Klic, string Nazev, Guid SestavaID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 HotoveSestavy hs = new HotoveSestavy();
                 hs.HotovaSestavaID  = Guid.NewGuid();
@@ -196,7 +196,7 @@ namespace SelbeVan
 
         public void DeleteHotovaSestava(Guid HSestavaID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Remove throws if no assembly has this id.
                 HotoveSestavy hss = entity.HotoveSestavy.FirstOrDefault<HotoveSestavy>(h => h.HotovaSestavaID.Equals(HSestavaID));
@@ -232,7 +232,7 @@ namespace SelbeVan
         public bool IsHotovaSkupinaUsed(Guid HSestavaID)
         {
             bool rtn = false;
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 rtn = entity.PoziceZakazek.Any(a => a.HotovaSestava.Equals(HSestavaID));
             }
@@ -241,7 +241,7 @@ namespace SelbeVan
 
         public void EditHotovaSestava(Guid HSestavaID, string Klic, string Nazev, Guid SestavaID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Throws if no assembly has this id; the key is not checked for uniqueness here.
                 HotoveSestavy hss = entity.HotoveSestavy.Where(s => s.HotovaSestavaID.CompareTo(HSestavaID) == 0).FirstOrDefault<HotoveSestavy>();
@@ -255,7 +255,7 @@ namespace SelbeVan
         public List<HotovaSestava> GetHotoveSestavyList()
         {
             List<HotovaSestava> hslist = new List<HotovaSestava>();
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Each assembly is flattened with the id and name of its Sestavy.
                 hslist = entity.HotoveSestavy.Select(h => new HotovaSestava
@@ -274,7 +274,7 @@ namespace SelbeVan
         public List<HotoveSestavy2Materialy> GetHotoveSestavyMaterialyList()
         {
             List<HotoveSestavy2Materialy> hsmlist = new List<HotoveSestavy2Materialy>();
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 hsmlist = entity.HotoveSestavy2Materialy.ToList<HotoveSestavy2Materialy>();
             }
@@ -308,7 +308,7 @@ namespace SelbeVan
                     sqlRM.Add(hsm);
                 });
             }
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Every assignment is deleted before the bulk insert, so the table ends up holding
                 // exactly the rows built above, one per row of the default table and material.
@@ -323,7 +323,7 @@ namespace SelbeVan
         public List<HotoveSestavy> GetPovoleneHotoveSestavy(Guid ZakaznikID )
         {
             List<HotoveSestavy> hss = new List<HotoveSestavy>();
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Only assemblies linked to the customer are returned, ordered by key; an unknown
                 // customer gives an empty list.

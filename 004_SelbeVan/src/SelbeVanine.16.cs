@@ -1,4 +1,3 @@
-using KovoRTData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -6,8 +5,6 @@ using System.Linq.Expressions;
 using System.Data.Entity;
 using System.Net.Mail;
 using System.Data.SqlClient;
-using KovoRTSecurity;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SelbeVan
 {
@@ -18,7 +15,7 @@ namespace SelbeVan
         {
             List<HotovaSestava> itmList = new List<HotovaSestava>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Returns only assemblies linked to the customer through HotoveSestavy2Zakaznici,
                 // sorted by Klic; an unknown customer gives an empty list. The projection copies
@@ -44,7 +41,7 @@ namespace SelbeVan
 
             List<HotovaSestava> itmList = new List<HotovaSestava>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // The order, its profile system and that system's material must all exist;
                 // FirstOrDefault returns null for an unknown order and the property access then
@@ -74,7 +71,7 @@ namespace SelbeVan
         {
             bool Exist = false;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Uses the same customer filter as the list methods, so this is true exactly when
                 // the one-argument list would be non-empty.
@@ -89,7 +86,7 @@ namespace SelbeVan
         {
             HotovaSestava itm = new HotovaSestava();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // An unknown ID makes hs null and the next line throws.
                 var hs = entity.HotoveSestavy.Where(s => s.HotovaSestavaID.CompareTo(aHSID) == 0).FirstOrDefault();
@@ -108,7 +105,7 @@ namespace SelbeVan
         {
             List<Zakazky> itmList = new List<Zakazky>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Orders are matched through their positions in vw_PoziceZakazek, so an order
                 // using the assembly in several positions still appears once.
@@ -120,7 +117,7 @@ namespace SelbeVan
 
         public void AddZakazka(string anOznaceni, DateTime aDatumDodani, DateTime aDatumVytvoreni, string aPoznamka, Guid aProfilovySystem, Guid aZakaznik, Guid Uzivatel)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Zakazky itm = new Zakazky();
 
@@ -142,7 +139,7 @@ namespace SelbeVan
 
         public void EditZakazka(Guid ZakazkaID, string anOznaceni, DateTime aDatumDodani, string aPoznamka, Guid aProfilovySystem, Guid aZakaznik)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // An unknown ID leaves itm null and the assignments throw. DatumVytvoreni and
                 // Osoba keep the values set at creation.

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Data.Entity;
 using System.Data;
 using System.Linq.Expressions;
-using KovoRTData;
 namespace SelbeVan
 {
     public partial class SelbeVanine : IDisposable
@@ -19,7 +18,7 @@ namespace SelbeVan
         /// </summary>
         public void DeleteZakazka(Guid ZakazkaID)
         {
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 var d2z = kovoRegEntities.Dily2Zakazky.Where(w => w.Zakazka.Equals(ZakazkaID)).ToList();
                 kovoRegEntities.Dily2Zakazky.RemoveRange(d2z);
@@ -67,7 +66,7 @@ namespace SelbeVan
         public static bool ExistsZakazkaHodnota(string Oznaceni, Guid ZakazkaID)
         {
             bool bret;
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 if(ZakazkaID.CompareTo(Guid.Empty) != 0)
                     bret = kovoRegEntities.Zakazky.Any(z => z.Oznaceni.ToLower().CompareTo(Oznaceni.ToLower()) == 0 && z.ZakazkaID.CompareTo(ZakazkaID) != 0);
@@ -83,7 +82,7 @@ namespace SelbeVan
         /// </summary>
         public void UpdateCenaZakazky(Guid ZakazkaID, Decimal? Cena)
         {
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 Zakazky zak = kovoRegEntities.Zakazky.Where(x => x.ZakazkaID.Equals(ZakazkaID)).FirstOrDefault();
                 zak.Cena = Cena;
@@ -97,7 +96,7 @@ namespace SelbeVan
         public bool IsZakazkaUsed(Guid ZakazkaID)
         {
             bool bRet = true;
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 bRet = kovoRegEntities.Zakazky2Objednavky.Any(a => a.Zakazka.Equals(ZakazkaID));
             }
@@ -111,7 +110,7 @@ namespace SelbeVan
         public bool AddHodnotaHotovychSestav(HodnotaHotovychSestav hvs)
         {
             bool bRet = true;
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 try
                 {

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.ServiceModel;
 using System.Data.Entity;
-using static SelbeVan.SelbeVanineOptGen;
 
 #region Namespace SelbeVan :
 namespace SelbeVan {
@@ -18,7 +17,7 @@ namespace SelbeVan {
     /// </summary>
     public List<vw_DataPropHotoveSestavyHodnoty> GetDataPropHotoveSestavyEx(Guid PoziceID, Guid ZakaznikID) {
       List<vw_DataPropHotoveSestavyHodnoty> ret = new List<vw_DataPropHotoveSestavyHodnoty>();
-      using (var entity = new KovoRTEntities()) {
+      using (var entity = new SeldaNorEntities()) {
         // If no position matches, pozice is null and reading pozice.HotovaSestava throws.
         var pozice = entity.PoziceZakazek.Where(w => w.PoziceZakazkyID.Equals(PoziceID)).FirstOrDefault();
         ret = entity.vw_DataPropHotoveSestavyHodnoty

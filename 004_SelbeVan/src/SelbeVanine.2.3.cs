@@ -1,5 +1,4 @@
 using System;
-using SeldaNorData;
 namespace SelbeVan
 {
     public partial class SelbeVanine : IDisposable

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
-using Excel = Microsoft.Office.Interop.Excel;
 
 namespace SelbeVan
 {
@@ -13,7 +11,7 @@ namespace SelbeVan
         {
             List<Varianty> vl = new List<Varianty>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 vl = entity.Varianty.OrderBy(v => v.Klic).ToList();
             }
@@ -25,7 +23,7 @@ namespace SelbeVan
         {
             Varianty v = new Varianty();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Returns null when no variant has this ID; the empty object created above is
                 // replaced.
@@ -39,7 +37,7 @@ namespace SelbeVan
         {
             Varianty v = new Varianty();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // If no link row matches KlikaID, FirstOrDefault yields null and reading Varianta
                 // from it fails, so the method throws instead of returning null.
@@ -53,7 +51,7 @@ namespace SelbeVan
         {
             List<Vlastnosti> vl = new List<Vlastnosti>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 vl = entity.Vlastnosti2Varianty.Where(v => v.Varianta.CompareTo(VariantaID) == 0).Select(va => va.Vlastnosti).ToList();
             }
@@ -64,7 +62,7 @@ namespace SelbeVan
         {
             List<Vlastnosti> vl = new List<Vlastnosti>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // The result is every property not yet linked to the variant, sorted by name, for
                 // offering new assignments.
@@ -78,7 +76,7 @@ namespace SelbeVan
         {
             List<Jednotky> jednotky = new List<Jednotky>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 jednotky = entity.Jednotky.OrderBy(o => o.Zkratka).ToList();
             }
@@ -90,7 +88,7 @@ namespace SelbeVan
         {
             Jednotky jednotky = new Jednotky();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Throws if no part has this ID; a part with no unit returns null.
                 jednotky = entity.Dily.FirstOrDefault(f => f.DilID == DilID).Jednotky;
@@ -103,7 +101,7 @@ namespace SelbeVan
         {
             List<Dily> dily = new List<Dily>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 dily = entity.Dily.OrderBy(d => d.Oznaceni).ToList();
             }
@@ -114,7 +112,7 @@ namespace SelbeVan
         {
             List<Dily> dily = new List<Dily>();
 
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Parts whose IDs are not found are simply missing from the result; an empty ID
                 // list gives an empty list.
@@ -126,7 +124,7 @@ namespace SelbeVan
         // Kopírování skupiny
         public void CopySkupina(KopirovatSkupinu ks)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
 
                 // An empty TargetID means a new group is created from the source and TargetID is

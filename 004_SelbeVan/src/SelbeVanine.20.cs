@@ -1,5 +1,3 @@
-using Excel;
-using KovoRTData;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -56,7 +54,7 @@ namespace SelbeVan
                 System.Diagnostics.Trace.WriteLine("glist end.");
             }
 
-            using (KovoRTEntities ctx = new KovoRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 List<DilyPozice> dpToDel = ctx.DilyPozice.Where(dp => dp.PoziceZakazky.Equals(PoziceID)).ToList();
 

@@ -24,7 +24,7 @@ namespace SelbeVan
         /// <param name="podskupina"></param>
         /// <param name="varianta"></param>
         /// <returns></returns>
-        private static List<DilyPoziceExtInfo> ProcessVarianta(PoziceZakazky pozice, List<DilyPoziceExtInfo> dplist, List<string> log, LorvelixRTEntities entity, ProfiloveSystemy profilsys, List<vw_DataPropHotoveSestavyHodnoty> hsvarlist, vw_SkupinySestav skupinaSestavy, int KridloIdx, vw_PodskupinySkupiny podskupina, Varianty varianta, int Mnozstvi = 1)
+        private static List<DilyPoziceExtInfo> ProcessVarianta(PoziceZakazky pozice, List<DilyPoziceExtInfo> dplist, List<string> log, SeldaNorEntities entity, ProfiloveSystemy profilsys, List<vw_DataPropHotoveSestavyHodnoty> hsvarlist, vw_SkupinySestav skupinaSestavy, int KridloIdx, vw_PodskupinySkupiny podskupina, Varianty varianta, int Mnozstvi = 1)
         {
             // A null list is replaced by a new one, so callers may pass null and use the returned
             // list; otherwise parts are appended to the caller's list.

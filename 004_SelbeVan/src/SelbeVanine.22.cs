@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
-using static SelbeVan.SazeniEngine;
 using System.Xml.Serialization;
 
 
@@ -38,7 +36,7 @@ namespace SelbeVan
         {
             bool ret = true;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 foreach (var item in (from x in entity.vw_DataPropPodskupinySkupinyHodnoty
                                       where x.PodskupinaSkupiny.Equals(podskupinaSkupinyID)
@@ -177,7 +175,7 @@ namespace SelbeVan
         public List<vw_PoziceZakazek> GetPoziceZakazkyList(Guid ZakazkaID)
         {
             List<vw_PoziceZakazek> ret = new List<vw_PoziceZakazek>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 ret = (from p in entity.vw_PoziceZakazek where p.Zakazka.Equals(ZakazkaID) == true orderby p.DatumVytvoreni descending select p).ToList();
                 // Changes are applied in the order the query returns them, so when one input has
@@ -241,7 +239,7 @@ namespace SelbeVan
         public vw_PoziceZakazek GetPoziceZakazky(Guid PoziceZakazkyID)
         {
             vw_PoziceZakazek ret = new vw_PoziceZakazek();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 ret = (from p in entity.vw_PoziceZakazek where p.PoziceZakazkyID.Equals(PoziceZakazkyID) == true select p).FirstOrDefault();
                 // ret is null when the ID does not exist, and this line then throws.
@@ -267,7 +265,7 @@ namespace SelbeVan
             Guid ret = Guid.Empty;
             if (Pozice.HotSestava != null)
             {
-                using (KovoRTEntities entity = new KovoRTEntities())
+                using (SeldaNorEntities entity = new SeldaNorEntities())
                 {
                     PoziceZakazek pz = new PoziceZakazek();
                     ret = pz.PoziceZakazkyID = Guid.NewGuid();

@@ -1,4 +1,3 @@
-using KovoRTData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +41,7 @@ namespace SelbeVan
         public Dictionary<int, dynamic> GetPoziceZakazkyTech(Guid PoziceID)
         {
             Dictionary<int, dynamic> list = new Dictionary<int, dynamic>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Input codes below 20000 are technical settings; codes above 20000 are dimension
                 // changes read by GetPoziceZakazkyRozmeryTech. Code 20000 itself is read by
@@ -87,7 +86,7 @@ namespace SelbeVan
         public Dictionary<int, double> GetPoziceZakazkyRozmeryTech(Guid PoziceID)
         {
             Dictionary<int, double> list = new Dictionary<int, double>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 var pozDataZmeny = entity.PoziceZakazekDataZmeny.Where(p => p.PoziceZakazek.Equals(PoziceID) == true && p.Vstup > 20000);
                 var rozmZmeny = entity.PoziceZakazekRozmeryZmeny;
@@ -103,7 +102,7 @@ namespace SelbeVan
 
         public void DeletePoziceZakazky(Guid PoziceZakazkyID)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 PoziceZakazek pz = entity.PoziceZakazek.Where(p => p.PoziceZakazkyID.Equals(PoziceZakazkyID) == true).FirstOrDefault();
                 List<RozmeryPoziceZakazek> rPozZakList = entity.RozmeryPoziceZakazek.Where(r => r.PoziceZakazky.Equals(pz.PoziceZakazkyID) == true).ToList();
@@ -140,7 +139,7 @@ namespace SelbeVan
         public List<DilyPozice> GetDilyPoziceZakazkyPerKridloList(Guid PoziceID)
         {
             List<DilyPozice> list = new List<DilyPozice>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
 
                 // Parts are returned ordered by Oznaceni. A position with no parts gives an empty

@@ -4,7 +4,6 @@ namespace SelbeVan
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Data.Entity;
-	using KovoRTData;
 	using System.ServiceModel;
 	using System.Data.SqlClient;
 	using System.Data.OleDb;
@@ -19,7 +18,7 @@ namespace SelbeVan
 		{
 			List<DilyPozice> ret = new List<DilyPozice>();
 
-			using (KovoRTEntities cont = new KovoRTEntities())
+			using (SeldaNorEntities cont = new SeldaNorEntities())
 			{
 				// Grouping keys include DilPoziceID, so rows are merged only when every key field
 				// matches; rows for the same part with different IDs stay separate.
@@ -68,7 +67,7 @@ namespace SelbeVan
 		{
 			List<DilyPoziceJednotky> ret = new List<DilyPoziceJednotky>();
 
-			using (KovoRTEntities cont = new KovoRTEntities())
+			using (SeldaNorEntities cont = new SeldaNorEntities())
 			{
 
 				// Rows are loaded into memory before grouping, so FirstOrDefault takes the ID,
@@ -125,7 +124,7 @@ namespace SelbeVan
 		{
 			List<SumarDiluZakazky> ret = new List<SumarDiluZakazky>();
 
-			using (KovoRTEntities cont = new KovoRTEntities())
+			using (SeldaNorEntities cont = new SeldaNorEntities())
 			{
 				// Returns an empty list for an order with no summary rows.
 				ret = cont.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).OrderBy(o => o.Oznaceni).ToList();

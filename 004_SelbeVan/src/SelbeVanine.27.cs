@@ -16,7 +16,7 @@ namespace SelbeVan
         public List<SumarDiluZakazkyJednotky> GetSumarZakazkyJednotky(Guid zakazkaID)
         {
             List<SumarDiluZakazkyJednotky> ll = new List<SumarDiluZakazkyJednotky>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 List<SumarDiluZakazky> l = entity.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).OrderBy(o => o.Oznaceni).ToList();
 
@@ -34,7 +34,7 @@ namespace SelbeVan
         public List<Dily> GetDilyZakazky(Guid ZakazkaID)
         {
             List<Dily> ll = new List<Dily>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 List<Dily2Zakazky> pomList = entity.Dily2Zakazky.Where(w => w.Zakazka.Equals(ZakazkaID)).ToList();
 
@@ -58,7 +58,7 @@ namespace SelbeVan
 
             List<DilyPoziceEx> retDilyPoziceExList;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Zakazky Z = entity.Zakazky.FirstOrDefault(w => w.ZakazkaID == zakazkaID);
                 if (Z == null)
@@ -117,7 +117,7 @@ namespace SelbeVan
 
             List<DilyPoziceEx> retDilyPoziceExList;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Zakazky Z = entity.Zakazky.FirstOrDefault(w => w.ZakazkaID == zakazkaID);
                 if (Z == null)
@@ -171,7 +171,7 @@ namespace SelbeVan
 
             List<DilyPoziceEx> retDilyPoziceExList;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 Zakazky Z = entity.Zakazky.FirstOrDefault(w => w.ZakazkaID == zakazkaID);
                 if (Z == null)
@@ -236,7 +236,7 @@ namespace SelbeVan
         public Dily2Zakazky GetDilZakazky(Guid DilID, Guid ZakazkaID)
         {
             Dily2Zakazky dz = new Dily2Zakazky();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Returns null when the part is not linked to the order. The new instance created
                 // above is always replaced.
@@ -253,7 +253,7 @@ namespace SelbeVan
         /// </summary>
         public void AddDilSumareZakazky(Guid zakazkaID, Guid dilID, decimal count)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 AddDilSumareZakazky(zakazkaID, dilID, count, entity);
                 entity.SaveChanges();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
 
 namespace SelbeVan
 {
@@ -18,7 +17,7 @@ namespace SelbeVan
 
             List<VariantaKlikySkupina> listVartaKlikySkupina = new List<VariantaKlikySkupina>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Left outer join: a row whose customer has no match still appears, with the
                 // customer name null, and the int? cast lets the customer number come out null
@@ -55,7 +54,7 @@ namespace SelbeVan
             // Stays Guid.Empty when neither a customer row nor a default row exists.
             Guid VariantaKlikyDefault = Guid.Empty;
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
 
                 // A variant assigned to this customer in any of the assembly's groups wins over

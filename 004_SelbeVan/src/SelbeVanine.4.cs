@@ -14,7 +14,7 @@ namespace SelbeVan
         public bool IsTypOtvirkyUsed(Guid TypOtvirkyID)
         {
             bool res = false;
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 res = ctx.Skupiny.Any(x => x.TypOtvirky != null && x.TypOtvirky.Value.Equals(TypOtvirkyID));
             }
@@ -25,7 +25,7 @@ namespace SelbeVan
         /// </summary>
         public void DeleteTypOtvirky(Guid TypOtvirkyID)
         {
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 TypyOtvirky to = ctx.TypyOtvirky.FirstOrDefault(x => x.TypOtvirkyID.Equals(TypOtvirkyID));
                 ctx.TypyOtvirky.Remove(to);
@@ -39,7 +39,7 @@ namespace SelbeVan
         public List<TypyOtvirky> GetTypyOtvirkyList()
         {
             List<TypyOtvirky> res = new List<TypyOtvirky>();
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 res = ctx.TypyOtvirky.OrderBy(x => x.Kod).ToList();
             }
@@ -52,7 +52,7 @@ namespace SelbeVan
         public static bool ExistsTvar(string nazev)
         {
             bool exists = false;
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 exists = ctx.Tvary.Any(t => t.Nazev.ToLower().CompareTo(nazev.ToLower()) == 0);
             }
@@ -64,7 +64,7 @@ namespace SelbeVan
         public static bool ExistsZakaznikNazev(string Nazev)
         {
             bool exists = false;
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 exists = ctx.Zakaznici.Any(z => z.Nazev.ToLower().CompareTo(Nazev.ToLower()) == 0);
             }
@@ -75,7 +75,7 @@ namespace SelbeVan
         /// </summary>
         public void AddTvar(string nazev, Byte[] data, string r1, string r2, string r3, string r4, string r5)
         {
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 Tvary t = new Tvary();
                 t.TvarID = Guid.NewGuid();
@@ -95,7 +95,7 @@ namespace SelbeVan
         /// </summary>
         public void AddZakaznik(string Nazev, int Oznaceni)
         {
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 Zakaznici z = new Zakaznici();
                 z.ZakaznikID = Guid.NewGuid();
@@ -110,7 +110,7 @@ namespace SelbeVan
         /// </summary>
         public void AddZakaznik(Zakaznik zak, List<ProfiloveSystemy> povProfiloveSystemy, List<HotovaSestava> povHotoveSestavy, List<Barvy> povBarvy, List<Dorny> povDorny)
         {
-            using (LorvelixRTEntities ctx = new LorvelixRTEntities())
+            using (SeldaNorEntities ctx = new SeldaNorEntities())
             {
                 Zakaznici z = new Zakaznici();
                 z.ZakaznikID = Guid.NewGuid();

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using KovoRTData;
 using System.Data.Entity;
-using Excel = Microsoft.Office.Interop.Excel;
 
 using System.Collections.Concurrent;
 
@@ -25,7 +23,7 @@ namespace SelbeVan
         {
             List<Skupiny> returnedList = new List<Skupiny>();
 
-            using (KovoRTData.KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // The inner subquery is materialized with ToList before Contains, so the group IDs
                 // of the assembly are fetched first and the outer query becomes an IN list over
@@ -50,11 +48,11 @@ namespace SelbeVan
         /// <param name="Poznamka">Poznámka</param>
         public void EditSkupiny(Guid SkupinaID, String Klic, String Nazev, Guid Otvirka, Boolean Klika, int PosKliky, Guid Tvar, Guid Zakaznik, String Hlaseni, String Poznamka)
         {
-            using (KovoRTData.KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // FirstOrDefault returns null for an unknown SkupinaID, and the assignments below
                 // then throw before anything is saved.
-                KovoRTData.Skupiny sk = entity.Skupiny.Where(s => s.SkupinaID.CompareTo(SkupinaID) == 0).FirstOrDefault();
+                SelbeVan.Skupiny sk = entity.Skupiny.Where(s => s.SkupinaID.CompareTo(SkupinaID) == 0).FirstOrDefault();
 
                 // Zakaznik is accepted but not written to the group; only the listed fields
                 // change.
@@ -76,11 +74,11 @@ namespace SelbeVan
         /// <param name="SkupinaID">Identifikace skupiny</param>
         public void DeleteSkupina(Guid SkupinaID)
         {
-            using (KovoRTEntities entity = new KovoRTData.KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // If no group matches, skddel is null and Remove throws before anything is saved,
                 // so the dependent rows queued above are not deleted either.
-                KovoRTData.Skupiny skddel = entity.Skupiny.Where(w => w.SkupinaID.CompareTo(SkupinaID) == 0).FirstOrDefault();
+                SelbeVan.Skupiny skddel = entity.Skupiny.Where(w => w.SkupinaID.CompareTo(SkupinaID) == 0).FirstOrDefault();
 
                 //Odstranění variant klik ke skupině
                 List<VariantyKliky2Skupiny> vk2sdel = entity.VariantyKliky2Skupiny.Where(w => w.Skupina.Equals(SkupinaID)).ToList();
@@ -91,24 +89,24 @@ namespace SelbeVan
                 entity.TvaryLimitRozmery.RemoveRange(tvardel);
 
                 //Odstranění podskupin ke skupině
-                List<KovoRTData.PodskupinySkupin> pssdel = entity.PodskupinySkupin.Where(w => w.Skupina.Equals(SkupinaID)).ToList();
+                List<SelbeVan.PodskupinySkupin> pssdel = entity.PodskupinySkupin.Where(w => w.Skupina.Equals(SkupinaID)).ToList();
                 // Rows linked to the subgroups are deleted before the subgroups themselves, so
                 // that no dependent property, variant or map row is left pointing at a removed
                 // subgroup when SaveChanges runs.
-                List<KovoRTData.Vlastnosti2PodskupinySkupin> vpssdel = entity.Vlastnosti2PodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupiny)).ToList();
+                List<SelbeVan.Vlastnosti2PodskupinySkupin> vpssdel = entity.Vlastnosti2PodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupiny)).ToList();
                 entity.Vlastnosti2PodskupinySkupin.RemoveRange(vpssdel);
-                List<KovoRTData.VariantyPodskupinySkupin> vpsdel = entity.VariantyPodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupinID)).ToList();
+                List<SelbeVan.VariantyPodskupinySkupin> vpsdel = entity.VariantyPodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupinID)).ToList();
                 entity.VariantyPodskupinySkupin.RemoveRange(vpsdel);
                 // The subgroup IDs are collected once into a list, so the map query below sends
                 // them as a plain IN list instead of projecting them again inside the query.
                 List<Guid> psglist = pssdel.Select(sel => sel.PodskupinySkupinID).ToList();
-                List<KovoRTData.MapaRozmeryVlastnosti> mrdel = entity.MapaRozmeryVlastnosti.Where(w => psglist.Contains(w.PodskupinaSkupiny)).ToList();
+                List<SelbeVan.MapaRozmeryVlastnosti> mrdel = entity.MapaRozmeryVlastnosti.Where(w => psglist.Contains(w.PodskupinaSkupiny)).ToList();
                 entity.MapaRozmeryVlastnosti.RemoveRange(mrdel);
                 entity.PodskupinySkupin.RemoveRange(pssdel);
 
 
                 //Odstranění závěrů skupiny
-                List<KovoRTData.Zavery> zavdel = entity.Zavery.Where(w => w.Skupina.Equals(SkupinaID)).ToList();
+                List<SelbeVan.Zavery> zavdel = entity.Zavery.Where(w => w.Skupina.Equals(SkupinaID)).ToList();
                 entity.Zavery.RemoveRange(zavdel);
 
                 // The group is removed last, after all handle variants, shape limits, subgroups
@@ -126,7 +124,7 @@ namespace SelbeVan
         {
             List<Sestavy> returnedList = new List<Sestavy>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
               // Assembly IDs are read from vw_SkupinySestav and materialized first, then matched
               // against Sestavy; an empty result means the group is in no assembly.
@@ -139,7 +137,7 @@ namespace SelbeVan
         public void EditSkupinaPodskupiny(Guid SkupinaID, List<Podskupiny> dls)
         {
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
 
             }
@@ -152,7 +150,7 @@ namespace SelbeVan
         public List<vw_PodskupinySkupiny> GetPodskupinyList(Guid SkupinaID)
         {
             List<vw_PodskupinySkupiny> returnedList = new List<vw_PodskupinySkupiny>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Subgroups are returned in order of TimeStmp, which keeps them in the order they
                 // were created.
@@ -172,7 +170,7 @@ namespace SelbeVan
         {
             List<vw_DataSkupinyHodnoty> returnedList = new List<vw_DataSkupinyHodnoty>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Both the subgroup and the group must match, because the same subgroup can carry
                 // different values in different groups.
@@ -187,7 +185,7 @@ namespace SelbeVan
         {
             List<Zalamovani> returnedList = new List<Zalamovani>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Folding options are sorted by Nazev so lists show them alphabetically.
                 returnedList = entity.Zalamovani.OrderBy(z => z.Nazev).ToList();

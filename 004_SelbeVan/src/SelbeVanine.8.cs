@@ -1,5 +1,3 @@
-using Excel;
-using SeldaNorData;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -91,9 +89,9 @@ namespace SelbeVan
         #endregion
 
         #region Enum TypySestavy
-        public List<SeldaNorData.TypySestav> GetTypySestavList()
+        public List<SelbeVan.TypySestav> GetTypySestavList()
         {
-            List<SeldaNorData.TypySestav> ret = new List<SeldaNorData.TypySestav>();
+            List<SelbeVan.TypySestav> ret = new List<SelbeVan.TypySestav>();
             using (SeldaNorEntities eng = new SeldaNorEntities())
             {
                 ret = eng.TypySestav.OrderBy(ts => ts.Nazev).ToList();

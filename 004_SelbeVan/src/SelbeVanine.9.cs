@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
 using System.Data.SqlClient;
 using System.Data.Entity;
 using System.Linq.Expressions;
@@ -24,7 +23,7 @@ namespace SelbeVan
         public decimal GetNettoCena(Guid DilID, Guid ZakaznikID)
         {
             decimal houxev = 0.0M;
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 var dil = this.GetDil(DilID);
 
@@ -65,7 +64,7 @@ namespace SelbeVan
         {
             var dil = default(Dily);
             decimal houxev = 0.0M;
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 dil = this.GetDil(DilID);
 
@@ -97,7 +96,7 @@ namespace SelbeVan
         /// <param name="SadaDiluID"></param>
         public void AddSadaDilu(Guid ZakazkaID, Guid SadaDiluID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 var tmpshit = entity.Dily2SadyDilu.Where(w => w.SadaDilu.Equals(SadaDiluID)).ToList();
                 tmpshit.ForEach(dil =>
@@ -126,7 +125,7 @@ namespace SelbeVan
         /// <param name="VariantaID"></param>
         public void AddDil2Varianta(Guid DilID, Guid VariantaID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 Guid dil2varID = Guid.Empty;
                 var vlastnosti = oCTX.Vlastnosti2Varianty.Where(v => v.Varianta.CompareTo(VariantaID) == 0).ToList();
@@ -165,7 +164,7 @@ namespace SelbeVan
         public List<Varianty> GetVariantyNotAssignedList(Guid PodskupinaID)
         {
             List<Varianty> vh = new List<Varianty>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
 
                 var varianty = oCTX.VariantyPodskupinySkupin.Where(vps => vps.PodskupinaSkupinID.CompareTo(PodskupinaID) == 0).Select(v => v.Varianta).Distinct().ToList();
@@ -184,7 +183,7 @@ namespace SelbeVan
         /// <param name="ZakaznikID"></param>
         public void AddVarianta2Podskupina(Guid VariantaID, Guid PodskupinaSkupinyID, bool Aktivni, Guid ZakaznikID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 VariantyPodskupinySkupin vh = new VariantyPodskupinySkupin();
                 vh.VariantyPodskupinySkupinID = Guid.NewGuid();
@@ -199,7 +198,7 @@ namespace SelbeVan
 
         public void EditVarianta2Podskupina(Guid VariantaPodskupinySkupinID, bool Aktivni, Guid ZakaznikID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 // The record is expected to exist; a missing ID makes the next line throw.
                 var vh = oCTX.VariantyPodskupinySkupin.Where(vpp => vpp.VariantyPodskupinySkupinID.CompareTo(VariantaPodskupinySkupinID) == 0).FirstOrDefault();
@@ -217,7 +216,7 @@ namespace SelbeVan
         public List<Podskupiny> GetPodskupinyNotAssignedList(Guid SkupinaID)
         {
             List<Podskupiny> vh = new List<Podskupiny>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
 
                 var podskupiny = oCTX.vw_DataSkupinyHodnoty.Where(sv => sv.Skupina.CompareTo(SkupinaID) == 0).Select(p => p.Podskupina).Distinct().ToList();
@@ -232,7 +231,7 @@ namespace SelbeVan
         /// <param name="SkupinaID"></param>
         public void AddPodskupina2Skupina(Guid PodskupinaID, Guid SkupinaID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 PodskupinySkupin ps = new PodskupinySkupin();
                 ps.PodskupinySkupinID = Guid.NewGuid();
@@ -246,7 +245,7 @@ namespace SelbeVan
         }
         public void DeletePodskupinaSkupiny(Guid SkupinaID, Guid PodskupinaSkupinyID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 // Child rows are removed before the parent so the single save below deletes them
                 // in an order the foreign keys accept.
@@ -271,7 +270,7 @@ namespace SelbeVan
         public List<Skupiny> GetPodskupinySkupinList(Guid podskupinaID)
         {
             List<Skupiny> vh = new List<Skupiny>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 vh = oCTX.PodskupinySkupin.Where(w => w.Podskupina.Equals(podskupinaID)).Select(s => s.Skupiny).ToList();
             }//using
@@ -283,7 +282,7 @@ namespace SelbeVan
         {
 
             List<vw_DataPropPodskupinySkupinyHodnoty> vh = new List<vw_DataPropPodskupinySkupinyHodnoty>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 vh = oCTX.vw_DataPropPodskupinySkupinyHodnoty.Where(d => d.PodskupinaSkupiny.CompareTo(PodskupinaSKupinyID) == 0).ToList();
             }
@@ -293,7 +292,7 @@ namespace SelbeVan
         {
 
             List<vw_DataPropVariantyHodnoty> vh = new List<vw_DataPropVariantyHodnoty>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 vh = oCTX.vw_DataPropVariantyHodnoty.Where(v => v.Varianta.CompareTo(VariantaID) == 0).ToList();
             }
@@ -308,7 +307,7 @@ namespace SelbeVan
                 // Every item is assumed to belong to the same variant as the first; only that
                 // variant's old values are cleared.
                 Guid VariantaID = hvl[0].VariantaID;
-                using (var oCTX = new KovoRTEntities())
+                using (var oCTX = new SeldaNorEntities())
                 {
                     // Only links that already point to a value are collected; their old values are
                     // removed before new ones are created, so each call replaces the whole set.
@@ -355,7 +354,7 @@ namespace SelbeVan
                 // As with variants, all items are assumed to share the first item's subgroup
                 // assignment.
                 Guid PodskupinaSkupinyID = hps[0].PodskupinaSkupinyID;
-                using (var oCTX = new KovoRTEntities())
+                using (var oCTX = new SeldaNorEntities())
                 {
                     var dataVarianty = oCTX.Vlastnosti2PodskupinySkupin.Where(vv => vv.PodskupinaSkupiny.CompareTo(PodskupinaSkupinyID) == 0 && vv.HodnotaVlastnosti.CompareTo(Guid.Empty) != 0).ToList();
                     foreach (Guid vlast in dataVarianty.Select(x => x.HodnotaVlastnosti).ToList())
@@ -391,7 +390,7 @@ namespace SelbeVan
         public void UpdateDilyVariantMnozstvi(List<GuidDecimal> gil)
         {
             int recordcount = gil.Count;
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
 
                 for (int i = 0; i < recordcount; i++)
@@ -413,7 +412,7 @@ namespace SelbeVan
         {
             // The starting true is always overwritten by the query result.
             bool houx = true;
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 houx = entity.Dily2Varianty.Any(d2v => d2v.Dil.CompareTo(DilID) == 0);
             }
@@ -421,7 +420,7 @@ namespace SelbeVan
         }
         public void DeleteDil(Guid DilID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Removing a part that is still referenced fails at save; IsDilUsed can be checked
                 // before.
@@ -432,7 +431,7 @@ namespace SelbeVan
         }
         public void DeleteDilVarianty(Guid Dil2VariantyID)
         {
-            using (var entity = new KovoRTEntities())
+            using (var entity = new SeldaNorEntities())
             {
                 // Value rows are deleted and saved first so the link they reference can be removed
                 // without a foreign key conflict.
@@ -448,7 +447,7 @@ namespace SelbeVan
         public List<Varianty> GetDilyListUsing(Guid DilID)
         {
             List<Varianty> vh = new List<Varianty>();
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 vh = oCTX.Dily2Varianty.Where(w => w.Dil.Equals(DilID)).Select(s => s.Varianty).Distinct().ToList();
             }//using
@@ -457,7 +456,7 @@ namespace SelbeVan
 
         public void AddVlastnost2Podskupina(Guid VlastnostID, Guid PodskupinaSkupinyID)
         {
-            using (var oCTX = new KovoRTEntities())
+            using (var oCTX = new SeldaNorEntities())
             {
                 Vlastnosti2PodskupinySkupin v2ps = new Vlastnosti2PodskupinySkupin();
                 v2ps.Vlastnosti2PodskupinySkupinID = Guid.NewGuid();

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
 using System.Data.Entity;
-using Excel;
 using System.Data;
 using System.Linq.Expressions;
-using KovoRTData;
 
 namespace SelbeVan
 {
@@ -25,7 +23,7 @@ namespace SelbeVan
             // Collects type 4 properties that are not tied to a dimension slot, plus the slot 0
             // property of subgroups that have no properties of their own.
             List<Vlastnosti> proplist = new List<Vlastnosti>();
-            using (KovoRTEntities kovoRegEntities = new KovoRTEntities())
+            using (SeldaNorEntities kovoRegEntities = new SeldaNorEntities())
             {
                 var skups = (from s in kovoRegEntities.Sestavy
                              where s.SestavaID.CompareTo(SestavaID) == 0

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace SelbeVan
 {
-    public class SelbeVanine : IDisposable
+    public partial class SelbeVanine : IDisposable
     {
         private const String conn_str = "connection string";
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
 
 namespace SelbeVan
 {
@@ -10,7 +9,7 @@ namespace SelbeVan
         public List<NettoCeny> GetNettoCenyList(Guid zakaznikID)
         {
             var Result = new List<NettoCeny>();
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // Equals on a Guid becomes a plain SQL equality in the query.
                 Result = ent.NettoCeny.Where(w => w.Zakaznik.Equals(zakaznikID)).ToList();
@@ -21,7 +20,7 @@ namespace SelbeVan
 
         public void ImportNettoCeny(List<NettoCeny> nclist)
         {
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // An empty list skips the bulk insert and writes nothing.
                 if (nclist.Count > 0) BulkInsert(GetConnectionString(), "NettoCeny", nclist);
@@ -30,7 +29,7 @@ namespace SelbeVan
 
         public void ResetSumarZakazky( Guid zakazkaID, bool SetPrepocteno = true)
         {
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // Delete z SumarDiluZakazky
                 var sumarDiluZakazky = ent.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).ToList();
@@ -134,7 +133,7 @@ namespace SelbeVan
         {
             var Result = true;
 
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // True when any subgroup linked to the variant appears in the view. A variant with
                 // no links gives false.
@@ -151,7 +150,7 @@ namespace SelbeVan
         {
             List<PodskupinaSkupiny> Result = new List<PodskupinaSkupiny>();
 
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // The inner join keeps only subgroups whose group exists in Skupiny. Each row
                 // pairs one group with one of its subgroups.

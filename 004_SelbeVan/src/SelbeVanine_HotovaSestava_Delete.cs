@@ -14,7 +14,7 @@ namespace SelbeVan
         {        
 
             bool processOK = true;
-            using (KovoRTEntities entity = new KovoRTEntities ())
+            using (SeldaNorEntities entity = new SeldaNorEntities ())
             {
                 List<Vlastnosti2HotoveSestavy> lVlastnosti2HotoveSestavy = entity.Vlastnosti2HotoveSestavy.Where(v => v.HotovaSestava.CompareTo(HotovaSestavaID) == 0).ToList();
                 // Values are found through the links while the links still exist, so this query
@@ -37,7 +37,7 @@ namespace SelbeVan
 
 
             bool processOK = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 List<Vlastnosti2HotoveSestavy> lVlastnosti2HotoveSestavy = entity.Vlastnosti2HotoveSestavy.Where(v => v.HotovaSestava.Equals(HotovaSestavaID) && v.Vlastnosti2HotoveSestavyID.Equals(Vlastnosti2HotoveSestavyID)).ToList();
                 List<HodnotyVlastnosti> lHodnoty = entity.HodnotyVlastnosti.Where(hv => entity.Vlastnosti2HotoveSestavy.Where(v => v.HotovaSestava.Equals(HotovaSestavaID) && v.Vlastnosti2HotoveSestavyID.Equals(Vlastnosti2HotoveSestavyID)).Select(vx => vx.Hodnota).Contains(hv.HodnotaVlastnostiID)).ToList();

@@ -9,7 +9,7 @@ namespace SelbeVan
         public List<vw_DataPropHotoveSestavyHodnoty> GetDataPropHotoveSestavy(Guid HotovaSestavaID)
         {
             List<vw_DataPropHotoveSestavyHodnoty> allData = new List<vw_DataPropHotoveSestavyHodnoty>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 allData = entity.vw_DataPropHotoveSestavyHodnoty
                     .Where(vw => vw.HotovaSestava.CompareTo(HotovaSestavaID) == 0).ToList();
@@ -27,7 +27,7 @@ namespace SelbeVan
         public List<vw_DataPropHotoveSestavyHodnoty> GetDataPropHotoveSestavy(Guid HotovaSestavaID, Guid ZakaznikID)
         {
             List<vw_DataPropHotoveSestavyHodnoty> allData = new List<vw_DataPropHotoveSestavyHodnoty>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {                
                 // A general row is kept only when the customer has no row for the same
                 // VlastnostID, so no property appears twice.
@@ -45,7 +45,7 @@ namespace SelbeVan
         public List<vw_DataPropHotoveSestavyHodnoty> GetBasicDataPropHotoveSestavy(Guid HotovaSestavaID)
         {
             List<vw_DataPropHotoveSestavyHodnoty> lHodnotyVlastnosti = new List<vw_DataPropHotoveSestavyHodnoty>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 lHodnotyVlastnosti = entity.vw_DataPropHotoveSestavyHodnoty
                     .Where(vw => vw.HotovaSestava.Equals(HotovaSestavaID) && vw.Zakaznik == Guid.Empty).ToList();

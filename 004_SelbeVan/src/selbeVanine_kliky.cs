@@ -1,4 +1,3 @@
-using KovoRTData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +17,7 @@ namespace SelbeVan
             // Guid.Empty is the result when neither a customer-specific nor a default handle
             // matches any group of the assembly.
             Guid ret = Guid.Empty;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // A row for this customer in any group linked to the assembly wins; FirstOrDefault
                 // without ordering means that with several matching groups the chosen row is not
@@ -50,7 +49,7 @@ namespace SelbeVan
         {
             List<Guid> ret = new List<Guid>();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // The keys are deduplicated so the IN query sends each handle key once, while the
                 // loop below still yields one entry per input item in input order.
@@ -76,7 +75,7 @@ namespace SelbeVan
             // The initial true is always overwritten by the query.
             bool Result = true;
                            
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                     // True when at least one group linked to the assembly is marked as offering
                     // handles; false also for an assembly with no groups.
@@ -92,7 +91,7 @@ namespace SelbeVan
             Guid ret = Guid.Empty;
             bool vratitKliku = true;
             bool useMc = true;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 PoziceZakazek poziceZakazky = entity.PoziceZakazek.FirstOrDefault(f => f.PoziceZakazkyID.Equals(PoziceZakazkyID));
                 // Input 2010 in the position's change data, when it parses as a bool, overrides
@@ -134,7 +133,7 @@ namespace SelbeVan
         {
             Guid ret = new Guid();
                         
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Position and sash order together pick at most one row; Guid.Empty means no
                 // handle stored for that sash.
@@ -154,7 +153,7 @@ namespace SelbeVan
         {
             Guid ret = new Guid();
             PoziceZakazekKliky klika = null;
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 long? minkridlo = null;
                 // The Min below would fail on an empty set, so it only runs when the position has
@@ -181,7 +180,7 @@ namespace SelbeVan
         public System.Collections.Generic.List<PoziceZakazekKliky> GetPoziceZakazekKlikyList(Guid PoziceZakazkyID)
         {
             System.Collections.Generic.List<PoziceZakazekKliky> ret = new System.Collections.Generic.List<PoziceZakazekKliky>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Entities are read in a context that is disposed on return, so navigation
                 // properties not already loaded are not available to the caller.
@@ -198,7 +197,7 @@ namespace SelbeVan
         public System.Collections.Generic.List<Guid> GetPoziceZakazekKlikyVariantaKlikyList(Guid PoziceZakazkyID)
         {
             System.Collections.Generic.List<Guid> ret = new System.Collections.Generic.List<Guid>();
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Ordered by sash so the list lines up with GetPoziceZakazekKlikyList for the same
                 // position.
@@ -213,7 +212,7 @@ namespace SelbeVan
         /// <param name="klist"></param>
         public void EditPoziceZakazekKliky(List<PoziceZakazekKliky> klist)
         {
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Each item is matched by position and sash: an existing row is updated, otherwise
                 // a new one is inserted.
@@ -251,7 +250,7 @@ namespace SelbeVan
         protected Varianty GetVariantaKlikyEx(Guid KlikaID)
         {
             Varianty ret = new Varianty(); // V TOMTO TO JE TEDY VARIANTA VARIANTY
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // Null when the key is unknown, replacing the empty instance created above.
                 ret = entity.Varianty2Kliky.FirstOrDefault(f => f.Varianty2KlikyID.Equals(KlikaID))?.Varianty;
@@ -264,7 +263,7 @@ namespace SelbeVan
         {
             Guid ret = new Guid();
 
-            using (KovoRTEntities entity = new KovoRTEntities())
+            using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 PoziceZakazekDorny poziceZakazekDorny = entity.PoziceZakazekDorny.Where(f => f.PoziceZakazky.Equals(PoziceZakazkyID) && f.Kridlo == PoradiKridla)?.FirstOrDefault();
                 // Returns the pin stored for that position and sash, or Guid.Empty when none is

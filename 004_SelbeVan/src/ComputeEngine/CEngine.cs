@@ -94,7 +94,7 @@ namespace ComputeEngine
             await Task.Run(async () => {
                     Trace.WriteLine($"Start Task - param = {param.Pozice.PoziceID}");
                     SelbeVanine ke = new SelbeVanine();
-                    SelbeVan.KovoRTServiceReference.KovoRTServiceClient client = new SelbeVan.KovoRTServiceReference.KovoRTServiceClient();
+                    SelbeVan.SeldaNorServiceReference.SeldaNorServiceClient client = new SelbeVan.SeldaNorServiceReference.SeldaNorServiceClient();
                     
                     await client.CalcAsync(param.Pozice.PoziceID);
                     client.Close();

@@ -4,6 +4,20 @@ namespace SelbeVan.SeldaNorServiceReference {
     using System.ServiceModel;
     
     
+    [System.Runtime.Serialization.DataContractAttribute(Name="TDilyPoziceEx", Namespace="http://schemas.datacontract.org/2004/07/SeldaNorService")]
+    public partial class TDilyPoziceEx {
+        
+        [System.Runtime.Serialization.DataMemberAttribute()] public System.Guid DilPoziceID { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public System.Guid PoziceZakazky { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public System.Guid Dil { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public string Oznaceni { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public string Nazev { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public decimal Mnozstvi { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public decimal Cena { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public string CisloSkupiny { get; set; }
+        [System.Runtime.Serialization.DataMemberAttribute()] public string CisloPodskupiny { get; set; }
+    }
+    
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="SeldaNorServiceReference.ISeldaNorService")]
     public partial interface ISeldaNorService {
@@ -25,19 +39,20 @@ namespace SelbeVan.SeldaNorServiceReference {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     public partial class SeldaNorServiceClient : System.ServiceModel.ClientBase<ISeldaNorService>, ISeldaNorService {
         
-        public SeldaNorServiceClient() {
+        public SeldaNorServiceClient() : 
+                base(SeldaNorServiceClient.GetDefaultBinding(), SeldaNorServiceClient.GetDefaultEndpointAddress()) {
         }
         
         public SeldaNorServiceClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
+                base(SeldaNorServiceClient.GetDefaultBinding(), SeldaNorServiceClient.GetDefaultEndpointAddress()) {
         }
         
         public SeldaNorServiceClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
+                base(SeldaNorServiceClient.GetDefaultBinding(), new System.ServiceModel.EndpointAddress(remoteAddress)) {
         }
         
         public SeldaNorServiceClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
+                base(SeldaNorServiceClient.GetDefaultBinding(), remoteAddress) {
         }
         
         public SeldaNorServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
@@ -58,6 +73,15 @@ namespace SelbeVan.SeldaNorServiceReference {
         
         public System.Threading.Tasks.Task<TDilyPoziceEx[]> AddZakazkaAsync(System.Guid zakazkaID) {
             return base.Channel.AddZakazkaAsync(zakazkaID);
+        }
+        
+        // No .NET Framework config file: BasicHttpBinding and the address from the appSettings key "SeldaNorServiceAddress".
+        private static System.ServiceModel.Channels.Binding GetDefaultBinding() {
+            return new System.ServiceModel.BasicHttpBinding() { MaxReceivedMessageSize = int.MaxValue };
+        }
+        
+        private static System.ServiceModel.EndpointAddress GetDefaultEndpointAddress() {
+            return new System.ServiceModel.EndpointAddress(System.Configuration.ConfigurationManager.AppSettings["SeldaNorServiceAddress"]);
         }
     }
 }
