@@ -28,6 +28,24 @@ namespace SelbeVan
       /// </summary>
       public bool Valid { get; set; }
 
+      public Guid Zakaznik { get; set; }
+      public string Nazev { get; set; }
+      public string Misto { get; set; }
+      public string Cislo { get; set; }
+      public string Telefon { get; set; }
+      public string EMAIL { get; set; }
+      public string Kontaktni_osoba { get; set; }
+      public string CisloPovoleni { get; set; }
+      public DateTime? PlatnostPovoleni { get; set; }
+      public string Poznamka { get; set; }
+      public string Mobil { get; set; }
+      public string KontaktniOsobaMobil { get; set; }
+      public int TypKontaktu { get; set; }
+      public bool KocovkaAccess { get; set; }
+      public bool PotlacovacAccess { get; set; }
+      public bool ImportNaKoceVychozi { get; set; }
+      public bool VychoziFakturacni { get; set; }
+
 
       public Adresa()
       {

@@ -29,6 +29,22 @@ namespace SelbeVan
         /// </summary>
         public System.Guid Zeme { get; set; }
         public bool Platne { get; set; }
+        public string Nazev { get; set; }
+        public string Misto { get; set; }
+        public string Cislo { get; set; }
+        public string Telefon { get; set; }
+        public string EMAIL { get; set; }
+        public string Kontaktni_osoba { get; set; }
+        public string CisloPovoleni { get; set; }
+        public Nullable<System.DateTime> PlatnostPovoleni { get; set; }
+        public string Poznamka { get; set; }
+        public string Mobil { get; set; }
+        public string KontaktniOsobaMobil { get; set; }
+        public int TypKontaktu { get; set; }
+        public bool KocovkaAccess { get; set; }
+        public bool PotlacovacAccess { get; set; }
+        public bool ImportNaKoceVychozi { get; set; }
+        public bool VychoziFakturacni { get; set; }
     
         public virtual TypAdresy TypAdresy1 { get; set; }
         public virtual Zakaznici Zakaznici { get; set; }

@@ -39,5 +39,15 @@ namespace SelbeVan {
     }
     #endregion GetDataPropHotoveSestavyEx :
   }
+
+  public partial class SeldaNorEntities {
+    /// <summary>
+    /// Name of the property for display; an unknown property gives an empty string instead of
+    /// an exception.
+    /// </summary>
+    public string GetTranslateVlastnostName_Safe(Guid vlastnostID, Guid hotovaSestava) {
+      return Vlastnosti.Where(w => w.VlastnostID == vlastnostID).Select(s => s.Nazev).FirstOrDefault() ?? string.Empty;
+    }
+  }
 }
 #endregion Namespace SelbeVan :

@@ -38,7 +38,7 @@ namespace SelbeVan
                 // wings in ascending PoradiKridla order.
                 var poradikridel = skupinysestavy.GroupBy(g => g.PoradiKridla).OrderBy(o => o.Key).ToList();
                 var hsvarlist = entity.vw_DataPropHotoveSestavyHodnoty.Where(x => x.HotovaSestava.Equals(hs.HotovaSestavaID) == true).ToList();
-                hsvarlist.ForEach(hsh => log.Add($"hsvarlist:\t{hsh.HotovaSestavaID}\t{hsh.AtributSeznamHodnotID}\t"));
+                hsvarlist.ForEach(hsh => log.Add($"hsvarlist:\t{hsh.HotovaSestava}\t{hsh.HodnotaVlastnosti}\t"));
 
                 skupinysets.Clear();
                 for (int k = 0; k < poradikridel.Count; k++)

@@ -112,14 +112,14 @@ namespace SelbeVan
                     // in pozice.Kridla; a missing row leaves rozmery null and the assignment
                     // throws.
                     var rozmery = pz.RozmeryPoziceZakazek.Where(r => r.PoradiKridla == i + 1).FirstOrDefault();
-                    rozmery.Rozmer1 = pozice.Kridla[i].Rozmer1;
-                    rozmery.Rozmer2 = pozice.Kridla[i].Rozmer2;
-                    rozmery.Rozmer3 = pozice.Kridla[i].Rozmer3;
-                    rozmery.Rozmer4 = pozice.Kridla[i].Rozmer4;
-                    rozmery.Rozmer5 = pozice.Kridla[i].Rozmer5;
-                    rozmery.Rozmer6 = pozice.Kridla[i].Rozmer6;
-                    rozmery.Rozmer7 = pozice.Kridla[i].Rozmer7;
-                    rozmery.Rozmer8 = pozice.Kridla[i].Rozmer8;
+                    rozmery.Rozmer1 = (decimal)pozice.Kridla[i].Rozmer1;
+                    rozmery.Rozmer2 = (decimal)pozice.Kridla[i].Rozmer2;
+                    rozmery.Rozmer3 = (decimal)pozice.Kridla[i].Rozmer3;
+                    rozmery.Rozmer4 = (decimal)pozice.Kridla[i].Rozmer4;
+                    rozmery.Rozmer5 = (decimal)pozice.Kridla[i].Rozmer5;
+                    rozmery.Rozmer6 = (decimal)pozice.Kridla[i].Rozmer6;
+                    rozmery.Rozmer7 = (decimal)pozice.Kridla[i].Rozmer7;
+                    rozmery.Rozmer8 = (decimal)pozice.Kridla[i].Rozmer8;
                 }
 
                 #endregion
@@ -304,13 +304,13 @@ namespace SelbeVan
         /// Adds one dimension row and the data-change row that refers to it; i is the 0-based leaf,
         /// RozmerIdx the 1-based dimension.
         /// </summary>
-        private void AddChangedRozmerToLists(ref List<PoziceZakazekDataZmeny> data, ref List<PoziceZakazekRozmeryZmeny> rozmerydata, Guid PoziceID, decimal Rozmer, int i, int RozmerIdx)
+        private void AddChangedRozmerToLists(ref List<PoziceZakazekDataZmeny> data, ref List<PoziceZakazekRozmeryZmeny> rozmerydata, Guid PoziceID, double Rozmer, int i, int RozmerIdx)
         {
             PoziceZakazekRozmeryZmeny rozm = new PoziceZakazekRozmeryZmeny();
             rozm.PoziceZakazekRozmeryZmenyID = Guid.NewGuid();
             // Only the value is kept in this row; the leaf and dimension index travel in the
             // linked data-change row's Vstup.
-            rozm.Hodnota = Rozmer;
+            rozm.Hodnota = (decimal)Rozmer;
 
             rozmerydata.Add(rozm);
 

@@ -66,7 +66,7 @@ namespace SelbeVan
                     // An unknown order yields an empty list rather than null or an exception.
                     return new List<DilyPoziceEx>();
                 }
-                Zakaznici Zak = Z.Zakaznik;
+                Zakaznici Zak = Z.Zakaznici;
 
                 DateTime ct1 = DateTime.Now;
                 // The Trace lines log the time of each step and the running total since st in
@@ -124,7 +124,7 @@ namespace SelbeVan
                 {
                     return new List<DilyPoziceEx>();
                 }
-                Zakaznici Zak = Z.Zakaznik;
+                Zakaznici Zak = Z.Zakaznici;
                 
                 DateTime ct1 = DateTime.Now;
                 Trace.WriteLine(string.Format("Init: {0}[ms]", ct1.Subtract(st).TotalMilliseconds));
@@ -178,7 +178,7 @@ namespace SelbeVan
                 {
                     return new List<DilyPoziceEx>();
                 }
-                Zakaznici Zak = Z.Zakaznik;
+                Zakaznici Zak = Z.Zakaznici;
 
                 DateTime ct1 = DateTime.Now;
                 Trace.WriteLine(string.Format("InitA: {0}[ms]", ct1.Subtract(st).TotalMilliseconds));

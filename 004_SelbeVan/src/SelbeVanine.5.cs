@@ -38,7 +38,7 @@ namespace SelbeVan
                     Adresy newAdresa = Z.Adresy.Where(na => na.AdresaID.Equals(a.AdresaID)).FirstOrDefault();
                     if (newAdresa != null)
                     {
-                        newAdresa.TypAdresy = a.TypAdresy;
+                        newAdresa.TypAdresy = (byte)a.TypAdresy;
                         newAdresa.Nazev = a.Nazev;
                         newAdresa.Misto = a.Misto;
                         newAdresa.PSC = a.PSC;
@@ -64,7 +64,7 @@ namespace SelbeVan
                         alist.Add(new Adresy
                         {
                             AdresaID = a.AdresaID,
-                            TypAdresy = a.TypAdresy,
+                            TypAdresy = (byte)a.TypAdresy,
                             Nazev = a.Nazev,
                             Misto = a.Misto,
                             PSC = a.PSC,
@@ -94,13 +94,13 @@ namespace SelbeVan
                 List<Guid> curulist = entity.Uzivatele.Where(w => w.Opravneni > 2).Select(s => s.UzivatelID).ToList();
                 zak.Uzivatele.ForEach(new Action<Uzivatel>((Uzivatel u) =>
                 {
-                    if (curulist.Contains(u.Uzivatel))
+                    if (curulist.Contains(u.UzivatelID))
                     {
-                        Uzivatele newUzivatel = Z.Uzivatele2Zakaznici.Where(uz => uz.Uzivatel == u.Uzivatel).Select(s => s.Uzivatele).FirstOrDefault();
+                        Uzivatele newUzivatel = Z.Uzivatele2Zakaznici.Where(uz => uz.Uzivatel == u.UzivatelID).Select(s => s.Uzivatele).FirstOrDefault();
                         if (newUzivatel != null)
                         {
                             newUzivatel.Jmeno = u.Jmeno;
-                            newUzivatel.Login = u.Login;
+                            newUzivatel.PrihlasovaciJmeno = u.PrihlasovaciJmeno;
                             newUzivatel.Heslo = u.Heslo;
                             newUzivatel.Email = u.Email;
                             newUzivatel.Telefon = u.Telefon;
@@ -119,7 +119,7 @@ namespace SelbeVan
                             {
                                 UzivatelID = Guid.NewGuid(),
                                 Jmeno = u.Jmeno,
-                                Login = u.Login,
+                                PrihlasovaciJmeno = u.PrihlasovaciJmeno,
                                 Heslo = u.Heslo,
                                 Email = u.Email,
                                 Telefon = u.Telefon,
@@ -135,7 +135,7 @@ namespace SelbeVan
                             u2zlist.Add(
                                 new Uzivatele2Zakaznici
                                 {
-                                    Uzivatel = u.Uzivatel,
+                                    Uzivatel = u.UzivatelID,
                                     Zakaznik = zak.ZakaznikID
                                 }
                                 );
@@ -155,9 +155,9 @@ namespace SelbeVan
                     entity.RabatoveSkupiny2Zakaznici.Add(new RabatoveSkupiny2Zakaznici
                     {
                         Rabat = r.Rabat,
-                        Skupina = r.Skupina,
+                        RabatovaSkupina = r.RabatovaSkupinaID,
                         Zakaznik = r.Zakaznik,
-                        RabatoveSkupiny2ZakazniciID = Guid.NewGuid()
+                        RabatovaSkupina2ZakaznikID = Guid.NewGuid()
                     });
                 }));
                 var removePS2ZList = entity.ProfiloveSystemy2Zakaznici.Where(w => w.Zakaznik.Equals(zak.ZakaznikID)).ToList();
@@ -168,7 +168,7 @@ namespace SelbeVan
                     ps2zList.Add(
                         new ProfiloveSystemy2Zakaznici
                         {
-                            ProfiloveSystemy = p.ProfiloveSystemyID,
+                            ProfilovySystem = p.ProfilovySystemID,
                             Zakaznik = zak.ZakaznikID
                         }
                         );
@@ -182,7 +182,7 @@ namespace SelbeVan
                     hs2zList.Add(
                         new HotoveSestavy2Zakaznici
                         {
-                            HotovaSestava = h.HotovaSestavaID,
+                            HotovaSestava = h.HSestavaID,
                             Zakaznik = zak.ZakaznikID
                         }
                         );

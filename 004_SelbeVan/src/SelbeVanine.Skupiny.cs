@@ -349,5 +349,32 @@ namespace SelbeVan
 
             return skupina;
         }
+
+        /// <summary>
+        /// Groups of one wing as the customer sees them (see Filter).
+        /// </summary>
+        public IEnumerable<vw_SkupinySestav> GetSkupinaSestavyHodnotyEx(List<vw_SkupinySestav> skupinySestav, Guid ZakaznikID)
+        {
+            using (var seldaNorEntities = new SeldaNorEntities())
+            {
+                return skupinySestav.Filter(seldaNorEntities, ZakaznikID).ToList();
+            }
+        }
     }      
+
+    public static class SkupinySestavExtensions
+    {
+        /// <summary>
+        /// Keeps the customer's groups and the general groups (Zakaznik Guid.Empty); per
+        /// PoradiKridla the customer's groups win, as in GetSkupinyListWithOrder. Order is kept.
+        /// </summary>
+        public static IEnumerable<vw_SkupinySestav> Filter(this IEnumerable<vw_SkupinySestav> skupinySestav, SeldaNorEntities entity, Guid ZakaznikID)
+        {
+            List<Guid> ids = skupinySestav.Select(s => s.Skupina2SestavaID).ToList();
+            Dictionary<Guid, Guid> zakaznici = entity.Skupiny2Sestavy.Where(w => ids.Contains(w.Skupina2SestavaID)).ToDictionary(k => k.Skupina2SestavaID, v => v.Zakaznik);
+            List<byte> zakaznikOrderSkupiny = skupinySestav.Where(w => zakaznici[w.Skupina2SestavaID].Equals(ZakaznikID)).Select(s => s.PoradiKridla).ToList();
+            return skupinySestav.Where(w => zakaznici[w.Skupina2SestavaID].Equals(ZakaznikID)
+                || (zakaznici[w.Skupina2SestavaID] == Guid.Empty && zakaznikOrderSkupiny.Contains(w.PoradiKridla) == false)).ToList();
+        }
+    }
 }

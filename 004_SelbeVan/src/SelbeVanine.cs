@@ -15,6 +15,49 @@ namespace SelbeVan
             System.GC.SuppressFinalize(this);
         }
 
+        /// <summary>
+        /// Provider connection string of the "SeldaNorEntities" entry of the application config.
+        /// </summary>
+        public static string GetConnectionString()
+        {
+            return new System.Data.Entity.Core.EntityClient.EntityConnectionStringBuilder(System.Configuration.ConfigurationManager.ConnectionStrings["SeldaNorEntities"].ConnectionString).ProviderConnectionString;
+        }
+
+        /// <summary>
+        /// Inserts the rows into the table in one transaction, on its own connection. Columns are
+        /// the scalar properties of T that the table has; values go in as parameters.
+        /// </summary>
+        public static void BulkInsert<T>(string connStr, string table, IEnumerable<T> rows)
+        {
+            using (var conn = new System.Data.SQLite.SQLiteConnection(connStr))
+            {
+                conn.Open();
+                var sloupce = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+                using (var info = new System.Data.SQLite.SQLiteCommand("PRAGMA table_info([" + table + "])", conn))
+                using (var reader = info.ExecuteReader())
+                    while (reader.Read()) sloupce.Add(reader.GetString(1));
+                var props = typeof(T).GetProperties().Where(p => p.CanRead && p.CanWrite && sloupce.Contains(p.Name) && IsScalar(p.PropertyType)).ToList();
+                using (var tran = conn.BeginTransaction())
+                using (var cmd = new System.Data.SQLite.SQLiteCommand(string.Format("INSERT INTO [{0}] ({1}) VALUES ({2})", table,
+                    string.Join(", ", props.Select(p => "[" + p.Name + "]")), string.Join(", ", props.Select((p, i) => "@p" + i))), conn, tran))
+                {
+                    for (int i = 0; i < props.Count; i++) cmd.Parameters.Add(new System.Data.SQLite.SQLiteParameter("@p" + i));
+                    foreach (T row in rows)
+                    {
+                        for (int i = 0; i < props.Count; i++) cmd.Parameters[i].Value = props[i].GetValue(row) ?? DBNull.Value;
+                        cmd.ExecuteNonQuery();
+                    }
+                    tran.Commit();
+                }
+            }
+        }
+
+        private static bool IsScalar(Type t)
+        {
+            t = Nullable.GetUnderlyingType(t) ?? t;
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Guid) || t == typeof(decimal) || t == typeof(DateTime) || t == typeof(byte[]);
+        }
+
         #region Vlastnosti
         public List<Vlastnosti> GetVlastnostiList()
         {

@@ -77,7 +77,7 @@ namespace SelbeVan
                     d.Oznaceni = x.Oznaceni;
                     d.Cena = x.Ids[0].Cena;
                     d.Nazev = x.Ids[0].Nazev;
-                    int mnozstvi = 0;
+                    decimal mnozstvi = 0;
 
                     x.Ids.ForEach(item =>
                     {

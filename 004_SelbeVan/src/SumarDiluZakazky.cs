@@ -16,6 +16,8 @@ namespace SelbeVan
         public decimal Mnozstvi { get; set; }
         public decimal Cena { get; set; }
         public decimal CenaCelkem { get; set; }
+        public string CisloSkupiny { get; set; }
+        public string CisloPodskupiny { get; set; }
     
         public virtual Zakazky Zakazky { get; set; }
         public virtual Dily Dily { get; set; }

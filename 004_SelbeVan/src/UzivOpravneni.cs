@@ -20,5 +20,9 @@ namespace SelbeVan
          this.Popis = aPopis;
       }
 
+      public UzivOpravneni(UOpravneni anID, string aPopis) : this((int)anID, aPopis)
+      {
+      }
+
    }
 }

@@ -26,6 +26,16 @@ namespace SelbeVan
 
       public bool Aktivni { get; set; }
 
+      public string Email { get; set; }
+      public string Telefon { get; set; }
+      public string Adresa { get; set; }
+      public bool Administrator { get; set; }
+      public bool VazbaNaAD { get; set; }
+      public string AnyDeskId { get; set; }
+      public string Pobocka { get; set; }
+      public string Upo { get; set; }
+      public string Prostredi { get; set; }
+
       public Uzivatel()
       {
 

@@ -28,6 +28,15 @@ namespace SelbeVan
         /// </summary>
         public int Opravneni { get; set; }
         public bool Aktivni { get; set; }
+        public string Email { get; set; }
+        public string Telefon { get; set; }
+        public System.Guid Adresa { get; set; }
+        public bool Administrator { get; set; }
+        public bool VazbaNaAD { get; set; }
+        public string AnyDeskId { get; set; }
+        public string Pobocka { get; set; }
+        public string Upo { get; set; }
+        public string Prostredi { get; set; }
     
         public virtual ICollection<Uzivatele2Zakaznici> Uzivatele2Zakaznici { get; set; }
         public virtual ICollection<Objednavky> Objednavky { get; set; }

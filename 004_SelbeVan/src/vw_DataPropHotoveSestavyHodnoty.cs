@@ -17,5 +17,11 @@ namespace SelbeVan
         public string Hodnota { get; set; }
         public Nullable<System.Guid> Vlastnost { get; set; }
         public System.Guid Zakaznik { get; set; }
+        public System.Guid Skupina { get; set; }
+        public System.Guid Podskupina { get; set; }
+        /// <summary>
+        /// Not a column: set in memory by GetDataPropHotoveSestavyEx.
+        /// </summary>
+        public string VlastnostName { get; set; }
     }
 }

@@ -15,5 +15,7 @@ namespace SelbeVan
         public string Hodnota { get; set; }
         public string NazevVlastnosti { get; set; }
         public Nullable<int> Typ { get; set; }
+        public System.Guid ZavisejiciSkupina { get; set; }
+        public System.Guid ZavisejiciPodskupina { get; set; }
     }
 }
