@@ -123,10 +123,9 @@ namespace SelbeVan
                 // uložené rabaty projektu
                 List<RabatoveSkupiny> editlist = rslist.Where(d => elist.Contains(d.Oznaceni) == true).ToList();
 
-                // rsadd holds the same objects as addlist, so zeroing Rabat below also zeroes it
-                // in addlist and rslist; the link rows built afterwards from addlist therefore get
-                // Rabat 0, not the imported rate.
-                List<RabatoveSkupiny> rsadd = new List<RabatoveSkupiny>(addlist);
+                // rsadd holds copies of addlist, so zeroing Rabat below leaves the imported rate
+                // for the link rows built afterwards.
+                List<RabatoveSkupiny> rsadd = addlist.Select(r => new RabatoveSkupiny { RabatovaSkupinaID = r.RabatovaSkupinaID, Oznaceni = r.Oznaceni, Rabat = r.Rabat }).ToList();
 
                 string connectionstring = GetConnectionString();
 
@@ -210,6 +209,26 @@ namespace SelbeVan
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Discount groups of the customer from a spreadsheet: columns Označení, Rabat. Known groups
+        /// keep their stored ID, as the list import matches them by it.
+        /// </summary>
+        public void ImportRabatoveSkupiny(string file, Guid ZakaznikID)
+        {
+            Dictionary<string, Guid> ids;
+            using (SeldaNorEntities entity = new SeldaNorEntities())
+            {
+                ids = entity.RabatoveSkupiny.ToList().GroupBy(g => g.Oznaceni).ToDictionary(k => k.Key, v => v.First().RabatovaSkupinaID);
+            }
+            List<RabatoveSkupiny> rslist = new List<RabatoveSkupiny>();
+            foreach (object[] r in ReadImportRows(file))
+            {
+                string oznaceni = r[0].ToString().Trim();
+                rslist.Add(new RabatoveSkupiny { RabatovaSkupinaID = ids.ContainsKey(oznaceni) ? ids[oznaceni] : Guid.NewGuid(), Oznaceni = oznaceni, Rabat = Convert.ToDecimal(r[1]) });
+            }
+            ImportRabatoveSkupiny(rslist, ZakaznikID);
         }
 
         public List<RabatoveSkupiny> GetRabatoveSkupinyNotUsedList(Guid zakaznik)

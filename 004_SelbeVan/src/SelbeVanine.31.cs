@@ -71,6 +71,21 @@ namespace SelbeVan
             }
         }
         /// <summary>
+        /// The part becomes a favourite of exactly the given customers; an empty list clears it.
+        /// </summary>
+        public void EditOblibenePolozky(Guid DilID, List<Guid> zakaznici)
+        {
+            using (SeldaNorEntities entity = new SeldaNorEntities())
+            {
+                List<OblibenePolozky> stavajici = entity.OblibenePolozky.Where(w => w.Dil == DilID).ToList();
+                entity.OblibenePolozky.RemoveRange(stavajici.Where(w => !zakaznici.Contains(w.Zakaznik)));
+                entity.OblibenePolozky.AddRange(zakaznici.Distinct().Where(z => !stavajici.Any(a => a.Zakaznik == z))
+                    .Select(z => new OblibenePolozky { OblibenaPolozkaID = Guid.NewGuid(), Dil = DilID, Zakaznik = z }));
+                entity.SaveChanges();
+            }
+        }
+
+        /// <summary>
         /// Deleting a pair that is not stored is a no-op; only the first matching row is removed.
         /// </summary>
         public void DeleteOblibenaPolozka(Guid ZakaznikID, Guid DilID)

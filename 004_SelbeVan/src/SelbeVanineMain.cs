@@ -27,6 +27,44 @@ namespace SelbeVan
             }
         }
 
+        /// <summary>
+        /// Net prices of the customer from a spreadsheet: columns Označení dílu, Cena, Název.
+        /// </summary>
+        public void ImportNettoCeny(string file, Guid zakaznikID)
+        {
+            ImportNettoCeny(ReadImportRows(file).Select(r => new NettoCeny
+            {
+                NettoCenyID = Guid.NewGuid(),
+                Zakaznik = zakaznikID,
+                OznaceniDilu = r[0].ToString().Trim(),
+                Cena = Convert.ToDecimal(r[1]),
+                Nazev = r.Length > 2 ? r[2]?.ToString() : null
+            }).ToList());
+        }
+
+        /// <summary>
+        /// Rows of the first sheet under its header row; rows with an empty first cell are left out.
+        /// </summary>
+        private static List<object[]> ReadImportRows(string file)
+        {
+            var rows = new List<object[]>();
+            // ExcelDataReader needs code page 1252, which .NET only has with this provider
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            using (var stream = System.IO.File.Open(file, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            using (var reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+            {
+                // první řádek je záhlaví
+                reader.Read();
+                while (reader.Read())
+                {
+                    var row = new object[reader.FieldCount];
+                    for (int i = 0; i < row.Length; i++) row[i] = reader.GetValue(i);
+                    if (!string.IsNullOrWhiteSpace(row[0]?.ToString())) rows.Add(row);
+                }
+            }
+            return rows;
+        }
+
         public void ResetSumarZakazky( Guid zakazkaID, bool SetPrepocteno = true)
         {
             using (var ent = new SeldaNorEntities())
@@ -127,6 +165,35 @@ namespace SelbeVan
 
                 ent.SaveChanges();
             }
+        }
+
+        /// <summary>
+        /// True while the order is marked as recalculated (see ResetSumarZakazky).
+        /// </summary>
+        public bool GetSumarZakazkyChecked(Guid zakazkaID)
+        {
+            using (var ent = new SeldaNorEntities())
+            {
+                return ent.Zakazky.Where(w => w.ZakazkaID == zakazkaID).Select(s => s.Prepocteno).FirstOrDefault();
+            }
+        }
+
+        public void SetZakazkaPrepocteno(Guid zakazkaID, bool prepocteno)
+        {
+            using (var ent = new SeldaNorEntities())
+            {
+                var zakazka = ent.Zakazky.Where(f => f.ZakazkaID == zakazkaID).FirstOrDefault();
+                zakazka.Prepocteno = prepocteno;
+                ent.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// True when the text can be used as a file name (exports are named after it).
+        /// </summary>
+        public static bool IsValidFileName(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
         }
 
         public bool IsVariantaUsed(Guid VariantaID)
