@@ -10,6 +10,22 @@ CREATE TABLE [Adresy] (
     [PSC] nvarchar,
     [Zeme] uniqueidentifier NOT NULL,
     [Platne] bit NOT NULL,
+    [Nazev] nvarchar,
+    [Misto] nvarchar,
+    [Cislo] nvarchar,
+    [Telefon] nvarchar,
+    [EMAIL] nvarchar,
+    [Kontaktni_osoba] nvarchar,
+    [CisloPovoleni] nvarchar,
+    [PlatnostPovoleni] datetime,
+    [Poznamka] nvarchar,
+    [Mobil] nvarchar,
+    [KontaktniOsobaMobil] nvarchar,
+    [TypKontaktu] int NOT NULL,
+    [KocovkaAccess] bit NOT NULL,
+    [PotlacovacAccess] bit NOT NULL,
+    [ImportNaKoceVychozi] bit NOT NULL,
+    [VychoziFakturacni] bit NOT NULL,
     PRIMARY KEY ([AdresaID]),
     FOREIGN KEY ([TypAdresy]) REFERENCES [TypAdresy] ([TypAdresyID]),
     FOREIGN KEY ([Zakaznik]) REFERENCES [Zakaznici] ([ZakaznikID]),
@@ -30,6 +46,10 @@ CREATE TABLE [DataVarianty] (
     [DilVarianty] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [HodnotaVlastnosti] uniqueidentifier NOT NULL,
+    [Hodnota] nvarchar,
+    [Kontrola] bit NOT NULL,
+    [StavPlatneNormy] nvarchar,
+    [Poradi] int NOT NULL,
     PRIMARY KEY ([DataVariantyID]),
     FOREIGN KEY ([Vlastnost]) REFERENCES [Vlastnosti] ([VlastnostID]),
     FOREIGN KEY ([DilVarianty]) REFERENCES [Dily2Varianty] ([Dily2VariantyID])
@@ -48,6 +68,7 @@ CREATE TABLE [HodnotyVlastnosti] (
     [HodnotaVlastnostiID] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [Hodnota] nvarchar,
+    [HodnotyVlastnostiID] uniqueidentifier NOT NULL,
     PRIMARY KEY ([HodnotaVlastnostiID])
 );
 CREATE TABLE [HotoveSestavy] (
@@ -283,6 +304,15 @@ CREATE TABLE [Uzivatele] (
     [Heslo] nvarchar,
     [Opravneni] int NOT NULL,
     [Aktivni] bit NOT NULL,
+    [Email] nvarchar,
+    [Telefon] nvarchar,
+    [Adresa] uniqueidentifier NOT NULL,
+    [Administrator] bit NOT NULL,
+    [VazbaNaAD] bit NOT NULL,
+    [AnyDeskId] nvarchar,
+    [Pobocka] nvarchar,
+    [Upo] nvarchar,
+    [Prostredi] nvarchar,
     PRIMARY KEY ([UzivatelID])
 );
 CREATE TABLE [Uzivatele2Zakaznici] (
@@ -365,6 +395,7 @@ CREATE TABLE [Vlastnosti2Varianty] (
     [Varianta] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [HodnotaVlastnosti] uniqueidentifier NOT NULL,
+    [Poradi] int NOT NULL,
     PRIMARY KEY ([Vlastnosti2VariantyID]),
     FOREIGN KEY ([Varianta]) REFERENCES [Varianty] ([VariantaID]),
     FOREIGN KEY ([Vlastnost]) REFERENCES [Vlastnosti] ([VlastnostID])
@@ -692,6 +723,8 @@ CREATE TABLE [SumarDiluZakazky] (
     [Mnozstvi] decimal(18,4) NOT NULL,
     [Cena] decimal(18,4) NOT NULL,
     [CenaCelkem] decimal(18,4) NOT NULL,
+    [CisloSkupiny] nvarchar,
+    [CisloPodskupiny] nvarchar,
     PRIMARY KEY ([DilZakazkyID]),
     FOREIGN KEY ([Zakazka]) REFERENCES [Zakazky] ([ZakazkaID]),
     FOREIGN KEY ([Dil]) REFERENCES [Dily] ([DilID])
@@ -749,6 +782,17 @@ CREATE TABLE [Dily2Varianty] (
     [Dil] uniqueidentifier NOT NULL,
     [TimeStmp] datetime NOT NULL,
     [Mnozstvi] decimal(18,4) NOT NULL,
+    [Modifikace] nvarchar,
+    [Zarazen] nvarchar,
+    [Zkrat] nvarchar,
+    [Umisteni] nvarchar,
+    [Stav] nvarchar,
+    [StavID] int NOT NULL,
+    [Part] nvarchar,
+    [Schvalen] bit NOT NULL,
+    [Operace] nvarchar,
+    [Keywords] nvarchar,
+    [Vlastnosti] nvarchar,
     PRIMARY KEY ([Dily2VariantyID]),
     FOREIGN KEY ([Dil]) REFERENCES [Dily] ([DilID]),
     FOREIGN KEY ([Varianta]) REFERENCES [Varianty] ([VariantaID])
@@ -776,15 +820,25 @@ JOIN [Vlastnosti2Varianty] vv ON vv.[Varianta] = vps.[Varianta]
 LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = vv.[HodnotaVlastnosti];
 CREATE VIEW [vw_DataPropHotoveSestavyHodnoty] AS
 SELECT vh.[Vlastnosti2HotoveSestavyID], vh.[HotovaSestava], vh.[Vlastnost] AS [VlastnostID], vh.[Hodnota] AS [HodnotaVlastnosti], v.[Nazev], v.[Typ],
-       hv.[Hodnota], vh.[Vlastnost], vh.[Zakaznik]
+       hv.[Hodnota], vh.[Vlastnost], vh.[Zakaznik],
+       COALESCE(ps.[Skupina], '00000000-0000-0000-0000-000000000000') AS [Skupina], COALESCE(ps.[Podskupina], '00000000-0000-0000-0000-000000000000') AS [Podskupina],
+       v.[Nazev] AS [VlastnostName]
 FROM [Vlastnosti2HotoveSestavy] vh
 JOIN [Vlastnosti] v ON v.[VlastnostID] = vh.[Vlastnost]
-LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = vh.[Hodnota];
+LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = vh.[Hodnota]
+-- the group and subgroup of the assembly through which the property comes to it (the first one, when several)
+LEFT JOIN [PodskupinySkupin] ps ON ps.[PodskupinySkupinID] = (
+    SELECT p.[PodskupinySkupinID] FROM [HotoveSestavy] h
+    JOIN [Skupiny2Sestavy] ss ON ss.[Sestava] = h.[Sestava]
+    JOIN [PodskupinySkupin] p ON p.[Skupina] = ss.[Skupina]
+    JOIN [Vlastnosti2PodskupinySkupin] vp ON vp.[PodskupinaSkupiny] = p.[PodskupinySkupinID] AND vp.[Vlastnost] = vh.[Vlastnost]
+    WHERE h.[HotovaSestavaID] = vh.[HotovaSestava] ORDER BY ss.[PoradiKridla], p.[TimeStmp] LIMIT 1);
 CREATE VIEW [vw_DataPropPodskupinySkupinyHodnoty] AS
 SELECT vp.[Vlastnosti2PodskupinySkupinID], vp.[PodskupinaSkupiny], vp.[Vlastnost], vp.[HodnotaVlastnosti], NULL AS [TypVlastnosti], hv.[Hodnota],
-       v.[Nazev] AS [NazevVlastnosti], v.[Typ]
+       v.[Nazev] AS [NazevVlastnosti], v.[Typ], ps.[Skupina] AS [ZavisejiciSkupina], ps.[Podskupina] AS [ZavisejiciPodskupina]
 FROM [Vlastnosti2PodskupinySkupin] vp
 JOIN [Vlastnosti] v ON v.[VlastnostID] = vp.[Vlastnost]
+JOIN [PodskupinySkupin] ps ON ps.[PodskupinySkupinID] = vp.[PodskupinaSkupiny]
 LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = vp.[HodnotaVlastnosti];
 CREATE VIEW [vw_DataPropVariantyHodnoty] AS
 SELECT vv.[Vlastnosti2VariantyID], vv.[Varianta], vv.[Vlastnost], vv.[HodnotaVlastnosti], NULL AS [TypVlastnosti], hv.[Hodnota],
@@ -836,6 +890,6 @@ SELECT dv.[Dily2VariantyID], dv.[Varianta], dv.[Dil], dv.[TimeStmp], dv.[Mnozstv
 FROM [Dily2Varianty] dv
 JOIN [DataVarianty] da ON da.[DilVarianty] = dv.[Dily2VariantyID]
 LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = da.[HodnotaVlastnosti];
--- The first administrator (Opravneni 1 = UOpravneni.Administrator); login admin, password admin. Change the password after the first login.
-INSERT INTO [Uzivatele] ([UzivatelID], [Jmeno], [Prijmeni], [PrihlasovaciJmeno], [Heslo], [Opravneni], [Aktivni])
-VALUES ('a0000000-0000-0000-0000-000000000001', 'Administrátor', 'Správce', 'admin', 'admin', 1, 1);
+-- The first administrator (Opravneni 1 = UOpravneni.Administrator): login admin, password admin.
+INSERT INTO [Uzivatele] ([UzivatelID], [Jmeno], [Prijmeni], [PrihlasovaciJmeno], [Heslo], [Opravneni], [Aktivni], [Email], [Telefon], [Adresa], [Administrator], [VazbaNaAD], [AnyDeskId], [Pobocka], [Upo], [Prostredi])
+VALUES ('a0000000-0000-0000-0000-000000000001', 'Administrátor', 'Správce', 'admin', 'admin', 1, 1, NULL, NULL, '00000000-0000-0000-0000-000000000000', 1, 0, NULL, NULL, NULL, NULL);

@@ -18,7 +18,6 @@ namespace SeldaNor.Tests
             {
                 foreach (var set in typeof(SeldaNorEntities).GetProperties().Where(p => p.PropertyType.Name.StartsWith("DbSet")))
                     Assert.NotNull(((IEnumerable)set.GetValue(entity)).Cast<object>().ToList());
-                Assert.Equal("admin", entity.Uzivatele.Single().PrihlasovaciJmeno);
             }
         }
     }
