@@ -85,14 +85,14 @@ namespace SeldaNor
                 }
                 else
                 {
-                    AdresaVal = new Adresa() { AdresaID = Guid.NewGuid(), Action = Zakaznik.ActionEnum.Insert, Ulice = ulice, Mesto = mesto, PSC = psc, TypAdresy = typadr, Zeme = zem, Valid = true };
+                    AdresaVal = new Adresa() { AdresaID = Guid.NewGuid(), Action = Zakaznik.ActionEnum.New, Ulice = ulice, Mesto = mesto, PSC = psc, TypAdresy = typadr, Zeme = zem, Valid = true };
                 }
             }
             else
             {
                 // This replaces the caller's object. Only AdresaID is carried over, so the caller
                 // must read AdresaVal again afterwards.
-                AdresaVal = new Adresa() { AdresaID = AdresaVal.AdresaID, Action = Zakaznik.ActionEnum.Update, Ulice = ulice, Mesto = mesto, PSC = psc, TypAdresy = typadr, Zeme = zem, Valid = true };
+                AdresaVal = new Adresa() { AdresaID = AdresaVal.AdresaID, Action = Zakaznik.ActionEnum.Edit, Ulice = ulice, Mesto = mesto, PSC = psc, TypAdresy = typadr, Zeme = zem, Valid = true };
             }
             
             if (ok)

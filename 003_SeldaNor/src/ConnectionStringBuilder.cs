@@ -1,28 +1,28 @@
-using System.Data.EntityClient;
-using System.Data.SqlClient;
+using System.Data.Entity.Core.EntityClient;
+using System.Data.SQLite;
 
 namespace SeldaNor
 {
   class ConnectionStringBuilder
   {
     /// <summary>
-    /// Build an Entity Framework connection string for use with SQL Server.
+    /// Build an Entity Framework connection string for use with the SQLite database (it stands in for SQL Server).
     /// Allows you to use a non-standard Entity Framework connection string and just dynamically replace the SQL part with your runtime generated SQL part.
     /// </summary>
     /// <param name="connectionString">SQL connection string, 
-    ///   e.g. "Data Source=.;Initial Catalog=database;Persist Security Info=True;User ID=sql_user;Password=sql_password"</param>
+    ///   e.g. "data source=SeldaNor.db;BinaryGUID=False;foreign keys=True"</param>
     /// <param name="modelName">Name of the Entity Framework model, 
     ///   e.g. "EntityModel" for an entity file called "EntityModel.edmx" with an entity context called "EntityModel"</param>
     /// <returns>Complete Entity Framework connection string</returns>
     public static string GetSqlConnectionString(string connectionString, string modelName = "EntityFrameworkModel")
     {
-      // Parsing through SqlConnectionStringBuilder throws on malformed keys before any Entity
+      // Parsing through SQLiteConnectionStringBuilder throws on malformed text before any Entity
       // string is built.
-      SqlConnectionStringBuilder sqlCsb = new SqlConnectionStringBuilder(connectionString);
+      SQLiteConnectionStringBuilder sqlCsb = new SQLiteConnectionStringBuilder(connectionString);
       EntityConnectionStringBuilder entityCsb = new EntityConnectionStringBuilder()
       {
         //Set the provider name.
-        Provider = "System.Data.SqlClient",
+        Provider = "System.Data.SQLite.EF6",
         //Set the provider-specific connection string.
         ProviderConnectionString = sqlCsb.ToString(),
         //Set the Metadata location.

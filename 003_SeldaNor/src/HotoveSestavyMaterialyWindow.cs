@@ -24,6 +24,7 @@ namespace SeldaNor
             vm.LoadData();
             this.DataContext = vm;
             System.Data.DataView dv = vm.GetDataAsTable().DefaultView;
+            dgHSM.ItemsSource = dv;
 
             for (int i = 0; i < dv.Table.Columns.Count; i++)
             {

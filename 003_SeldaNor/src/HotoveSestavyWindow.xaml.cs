@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using SelbeVan;
-using KovoRTData;
 
 namespace SeldaNor
 {

@@ -12,7 +12,6 @@ using Microsoft.Data.ConnectionUI;
 using System.Data.Entity.Core.EntityClient;
 using SelbeVan;
 using ControlsLibrary;
-using SeldaNorData;
 using System.Windows.Controls;
 using System.ComponentModel.Design.Serialization;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using SelbeVan;
-using KovoRTData;
 using WpfExtensions.Comparers;
 
 namespace SeldaNor

@@ -310,6 +310,7 @@ namespace SeldaNor
         }
     }
 
+#if VLASTNOSTI_DATA_STRUCT // the class VlastnostiDataStruct of BaseStructures.cs is the one built
     /// <summary>
     /// struktura spojuje dohromady data z Vlastnosti2HotoveSestavy = Vlastnosti2StructID, HotovaSestava = StructID, Vlastnost (Vlastnosti)
     /// </summary>
@@ -328,4 +329,5 @@ namespace SeldaNor
         /// </summary>
         public Guid Vlastnost;
     }
+#endif
 }

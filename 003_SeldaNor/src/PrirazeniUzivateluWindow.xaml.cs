@@ -107,9 +107,9 @@ namespace SeldaNor
 			List<Guid> lstZakaznici = clbZakaznici.SelectedValue.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(s => new Guid(s)).ToList<Guid>();
 
 			SelbeVanine engine = new SelbeVanine();
-			// Users above Opravneni2 may have at most one customer; a larger selection is refused
+			// Users above Technik may have at most one customer; a larger selection is refused
 			// and nothing is saved.
-			if (engine.GetUzivatelOpravneni(gdUzivatel) > Opravneni.Opravneni2 && lstZakaznici.Count > 1)
+			if (engine.GetUzivatelOpravneni(gdUzivatel) > UOpravneni.Technik && lstZakaznici.Count > 1)
 			{
 				MessageBox.Show("Uživatel může být přiřazen pouze jednomu Zákazníkovi. Data nebudou uložena.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
 				OK2Save = false;

@@ -112,12 +112,12 @@ namespace SeldaNor
             kopieSkupiny.TargetKey = tbKlic.Text;
             kopieSkupiny.TargetName = tbNazev.Text;
             kopieSkupiny.TargetPoznamka = tbPoznamka.Text;
-            // A disabled but unchecked structure box in merge mode yields ignorovat.
-            kopieSkupiny.KopieStruktury = cbKopieStruktury.IsChecked == true ? ZpusobKopirovani.kopirovat : ZpusobKopirovani.ignorovat;
+            // A disabled but unchecked structure box in merge mode yields Nekopirovat.
+            kopieSkupiny.KopieStruktury = cbKopieStruktury.IsChecked == true ? ZpusobKopirovani.Kopirovat_Prepsat : ZpusobKopirovani.Nekopirovat;
             // An unchecked Kliky box overrides the radio choice; otherwise the radio picks
-            // kopirovat or sloucit.
-            kopieSkupiny.KopieKlik = cbKliky.IsChecked == true ? (rbKlikyKopirovat.IsChecked == true ? ZpusobKopirovani.kopirovat : ZpusobKopirovani.sloucit) : ZpusobKopirovani.ignorovat; ;
-            kopieSkupiny.KopieZaveru = cbZavery.IsChecked == true ? (rbZaveryKopirovat.IsChecked == true ? ZpusobKopirovani.kopirovat : ZpusobKopirovani.sloucit) : ZpusobKopirovani.ignorovat; ;
+            // Kopirovat_Prepsat or Sloucit.
+            kopieSkupiny.KopieKlik = cbKliky.IsChecked == true ? (rbKlikyKopirovat.IsChecked == true ? ZpusobKopirovani.Kopirovat_Prepsat : ZpusobKopirovani.Sloucit) : ZpusobKopirovani.Nekopirovat; ;
+            kopieSkupiny.KopieZaveru = cbZavery.IsChecked == true ? (rbZaveryKopirovat.IsChecked == true ? ZpusobKopirovani.Kopirovat_Prepsat : ZpusobKopirovani.Sloucit) : ZpusobKopirovani.Nekopirovat; ;
 
             if (ret)
             {

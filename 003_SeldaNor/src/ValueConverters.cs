@@ -33,6 +33,30 @@ namespace SeldaNor
       throw new NotSupportedException();
     }
   }
+  [ValueConversion(typeof(int), typeof(String))]
+  public class VlastnostTyp2TextConverter : IValueConverter
+  {
+    public object Convert(object value, Type targetType,
+        object parameter, System.Globalization.CultureInfo culture)
+    {
+      // The same types as VlastnostTyp2ColorConverter; an unknown type has no text.
+      switch ((int)value) {
+        case 0: return "Text";
+        case 1: return "Ano/Ne";
+        case 2: return "Číslo";
+        case 3: return "Výčet";
+        case 4: return "Číslo z vazby";
+        case 5: return "Zákazník";
+        default: return string.Empty;
+      }
+    }
+
+    public object ConvertBack(object value, Type targetType,
+        object parameter, System.Globalization.CultureInfo culture)
+    {
+      throw new NotSupportedException();
+    }
+  }
   [ValueConversion(typeof(String), typeof(Guid))]
   public class ZakaznikIDStr2GuidConverter : IValueConverter
   {
@@ -82,10 +106,10 @@ namespace SeldaNor
       }
       string imageFileName;
       switch ((int)value) {
-        case 1: imageFileName = "/KovoRT;component/Images/Staff Sergeant First Class.png"; break;
-        case 2: imageFileName = "/KovoRT;component/Images/Staff Sergeant.png"; break;
-        case 3: imageFileName = "/KovoRT;component/Images/Corporal.png"; break;
-        case 4: imageFileName = "/KovoRT;component/Images/Army Private First Class.png"; break;
+        case 1: imageFileName = "/SeldaNor;component/Images/Staff Sergeant First Class.png"; break;
+        case 2: imageFileName = "/SeldaNor;component/Images/Staff Sergeant.png"; break;
+        case 3: imageFileName = "/SeldaNor;component/Images/Corporal.png"; break;
+        case 4: imageFileName = "/SeldaNor;component/Images/Army Private First Class.png"; break;
         default: imageFileName = string.Empty;  break;
       }
       // An empty BitmapImage is returned for unknown levels so the binding always gets an image

@@ -16,7 +16,7 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Media;
-using j = global::j<System.Guid, string>;
+using j = System.Tuple<System.Guid, string>;
 using MessageBox = System.Windows.MessageBox;
 using WPFUtils;
 
@@ -188,7 +188,7 @@ namespace SeldaNor
             this.dgZakazky_ProfilColumn.ItemsSource = en.getProfiloveSystemyList();
             // The person column shows pairs of user id and full name.
             this.dgZakazky_OsobaColumn.ItemsSource = en.GetUzivateleList()
-                .Select(s => new j(s.UzivatelID, SelbeVan.Extensions.FullName(s))).ToList();
+                .Select(s => new j(s.UzivatelID, s.FullName())).ToList();
 
             dgZakazky.Focus();
         }

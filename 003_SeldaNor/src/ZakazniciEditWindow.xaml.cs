@@ -515,7 +515,7 @@ namespace SeldaNor
                         PrihlasovaciJmeno = uew.Uzivatel.PrihlasovaciJmeno,
                         Heslo = uew.Uzivatel.Heslo,
                         Opravneni = uew.Uzivatel.Opravneni,
-                        Action = Zakaznik.ActionEnum.Add,
+                        Action = Zakaznik.ActionEnum.New,
                         Aktivni = uew.Uzivatel.Aktivni
                     };
                     zak.Uzivatele.Add(uz);
@@ -554,7 +554,7 @@ namespace SeldaNor
                     uz.PrihlasovaciJmeno = uew.Uzivatel.PrihlasovaciJmeno;
                     uz.Heslo = uew.Uzivatel.Heslo;
                     uz.Opravneni = uew.Uzivatel.Opravneni;
-                    uz.Action = Zakaznik.ActionEnum.Update;
+                    uz.Action = Zakaznik.ActionEnum.Edit;
                     uz.Aktivni = uew.Uzivatel.Aktivni;
                     zak.Uzivatele[i] = uz;
 
@@ -589,7 +589,7 @@ namespace SeldaNor
             Uzivatel uz = (Uzivatel)dgUzivatele.SelectedItem;
             if (uz != null)
             {
-                btEditUzivatel.IsEnabled = btDeleteUzivatel.IsEnabled = (uz.Opravneni >= (int)Uzivatele.EnumOpravneni.Zakaznik);
+                btEditUzivatel.IsEnabled = btDeleteUzivatel.IsEnabled = (uz.Opravneni >= (int)UOpravneni.Uzivatel1);
             }
         }
 

@@ -7,6 +7,11 @@ namespace SelbeVan
    /// </summary>
    public class Adresa
    {
+      /// <summary>
+      /// TypAdresy 0 is the registered office (sídlo), as ExistsTypAdresy and GetZakaznikSidlo read it.
+      /// </summary>
+      public enum TypAdresyEnum { Sídlo = 0 }
+
       public Guid AdresaID { get; set; }
       public Zakaznik.ActionEnum Action { get; set; }
 
