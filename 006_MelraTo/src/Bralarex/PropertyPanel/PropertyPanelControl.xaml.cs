@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Soldafen.Common.WPF;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
-using KovoRT.Comps;
 
 namespace Bralarex.PropertyPanel
 

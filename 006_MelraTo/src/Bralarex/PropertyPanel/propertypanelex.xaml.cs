@@ -19,7 +19,18 @@ namespace Bralarex.PropertyPanel
         IntervalBox,
         CheckBox,
         ComboBox,
-        EnumBox // Typový
+        EnumBox, // Typový
+        // Jména, pod kterými je volá program: každé staví editor, který panel už má.
+        PlainText = TextBox,
+        String = TextBox,
+        FormattedText = NumberBox,
+        Number = NumberBox,
+        Interval = IntervalBox,
+        Boolean = CheckBox,
+        List = ComboBox,
+        List1 = ComboBox,
+        IndirectaList = ComboBox,
+        ComboBoxReadOnly = ComboBox
     };
     /// <summary>
     /// The panel addresses each item by DPID, and what Value holds depends on DisplayAs.
