@@ -10,7 +10,7 @@ namespace SeldaNor
 {
     public static class Extensions
     {
-        public static IEnumerable<T> FindVisualChildren<T>(DependencyObject depObj) where T : DependencyObject => WpfExtensions.Extensions.FindVisualChildren<T>(depObj);
+        public static IEnumerable<T> FindVisualChildren<T>(this DependencyObject depObj) where T : DependencyObject => WpfExtensions.Extensions.FindVisualChildren<T>(depObj);
         public static string NazevOznaceni(this HotoveSestavy hs)
         {
             return "[" + hs.Klic + "] " + hs.Nazev;
