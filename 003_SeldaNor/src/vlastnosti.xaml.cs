@@ -7,6 +7,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using SeldaNor.ExportEng;
 using SelbeVan;
+using SelbeVan.ReportModel;
 
 
 namespace SeldaNor
