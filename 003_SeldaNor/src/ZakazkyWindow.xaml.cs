@@ -4,7 +4,6 @@ using SeldaNor.ExportEng;
 using SeldaNor.Properties;
 using SeldaNor.ViewModels;
 using SelbeVan;
-using SeldaNorExportEng;
 using MelraTo;
 using Microsoft.Win32;
 using System;
@@ -711,7 +710,7 @@ namespace SeldaNor
         {
                 var ex = new ExportEngine();
                 ex.ExportDir = Settings.Default.ExportDir;
-                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, SeldaNorExportEng.FormatExportSestavy.Tisknout);
+                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, FormatExportSestavy.Tisknout);
         }
 
         private void btExportSumar_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -736,7 +735,7 @@ namespace SeldaNor
                 var ex = new ExportEngine();
                 ex.FileName = sfd.FileName;
                 ex.ExportDir = Settings.Default.ExportDir;
-                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, SeldaNorExportEng.FormatExportSestavy.Exportovat);
+                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, FormatExportSestavy.Exportovat);
                 hg.Show(false);
             }
         }

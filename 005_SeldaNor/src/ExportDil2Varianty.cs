@@ -1,13 +1,13 @@
 using System.Collections.Generic;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using SeldaNor.ExportEng;
 using SelbeVan;
-using Color = MigraDoc.DocumentObjectModel.Color;
+using Color = MigraDocCore.DocumentObjectModel.Color;
 
 namespace SeldaNor
 {
@@ -33,7 +33,7 @@ namespace SeldaNor
         {
             var section = document.AddSection();
             Paragraph footer = CreateFooter(section);
-            XPdfFontOptions pdfFontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Always);
+            XPdfFontOptions pdfFontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
             XFont font = new XFont("Times New Roman", 12, XFontStyle.Regular, pdfFontOptions);
             Font fontFooter = footer.Format.Font.Clone();
             fontFooter.Bold = true;

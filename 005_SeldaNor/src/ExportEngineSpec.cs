@@ -1,14 +1,13 @@
 using System.Collections.Generic;
-using System.Windows.Controls;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using SeldaNor.ExportEng;
 using SelbeVan;
-using Color = MigraDoc.DocumentObjectModel.Color;
+using Color = MigraDocCore.DocumentObjectModel.Color;
 
 namespace SeldaNor
 {

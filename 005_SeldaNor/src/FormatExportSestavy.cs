@@ -26,7 +26,31 @@ namespace SeldaNor
         /// <summary>
         /// JavaScript Object Notation pro výměnu dat
         /// </summary>
-        JSON
+        JSON,
+        /// <summary>
+        /// Sestava do PDF, které se po uložení otevře v prohlížeči systému
+        /// </summary>
+        Tisknout,
+        /// <summary>
+        /// Dokument Wordu, tj. Rich text formát
+        /// </summary>
+        Word = RTF,
+        /// <summary>
+        /// Sestava do PDF (výchozí volba výběru sestavy k tisku)
+        /// </summary>
+        Excel = PDF,
+        /// <summary>
+        /// Řádky sestavy do souboru CSV
+        /// </summary>
+        Csv = CSV,
+        /// <summary>
+        /// Řádky sestavy do souboru CSV pro Excel
+        /// </summary>
+        FormaExcel = CSV,
+        /// <summary>
+        /// Řádky sestavy do souboru CSV
+        /// </summary>
+        Exportovat = CSV
     }
 
 }

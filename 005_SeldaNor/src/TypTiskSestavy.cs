@@ -32,6 +32,34 @@ namespace SeldaNor
         /// <summary>
         /// přehled výskytu variant u vlastnosti
         /// </summary>
-        PrehledPouzitiVlastnosti
+        PrehledPouzitiVlastnosti,
+        /// <summary>
+        /// Výrobní list (jméno, pod kterým sestavu volí program)
+        /// </summary>
+        Vyrobni = VyrobniList,
+        /// <summary>
+        /// Cenový list
+        /// </summary>
+        Cenova = CenovyList,
+        /// <summary>
+        /// seznam pozic
+        /// </summary>
+        Sestavy = SeznamPozic,
+        /// <summary>
+        /// sumarizační list výrobních dílů celé zakázky
+        /// </summary>
+        ExportVse = SumarKomponent,
+        /// <summary>
+        /// sumář dílů zakázky
+        /// </summary>
+        ExportSumar = SumarDilu,
+        /// <summary>
+        /// objednávkový list
+        /// </summary>
+        Objednavka = SumarDiluObjednavky,
+        /// <summary>
+        /// objednávkový list (z editace objednávky)
+        /// </summary>
+        Objednavky = SumarDiluObjednavky
     }
 }

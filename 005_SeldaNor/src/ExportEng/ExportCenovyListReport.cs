@@ -1,6 +1,6 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -78,17 +78,17 @@ namespace SeldaNor.ExportEng
 		protected override void CreatePage()
 		{
 			var paragraph = CreateFooter(this.document.AddSection());
-			var pdfFontOptions = new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.Always);
-			var mainFont = new PdfSharp.Drawing.XFont("Times New Roman", 12, PdfSharp.Drawing.XFontStyle.Regular, pdfFontOptions);
+			var pdfFontOptions = new PdfSharpCore.Drawing.XPdfFontOptions(PdfSharpCore.Pdf.PdfFontEncoding.Unicode);
+			var mainFont = new PdfSharpCore.Drawing.XFont("Times New Roman", 12, PdfSharpCore.Drawing.XFontStyle.Regular, pdfFontOptions);
 			Font bold = paragraph.Format.Font.Clone();
 			bold.Bold = true;
 			Font title = paragraph.Format.Font.Clone();
 			title.Italic = true;
 			title.Bold = true;
-			title.Color = MigraDoc.DocumentObjectModel.Colors.RoyalBlue;
+			title.Color = MigraDocCore.DocumentObjectModel.Colors.RoyalBlue;
 
 			Font logoFont = new Font("Times New Roman", 16);
-			logoFont.Color = MigraDoc.DocumentObjectModel.Colors.DarkGreen;
+			logoFont.Color = MigraDocCore.DocumentObjectModel.Colors.DarkGreen;
 			logoFont.Bold = true;
 
 			//Hlavička
@@ -98,7 +98,7 @@ namespace SeldaNor.ExportEng
 			paragraph = headerFrame.AddParagraph();
 			paragraph.Style = "Reference";
 			paragraph.Format.LineSpacingRule = LineSpacingRule.OnePtFive;
-			paragraph.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+			paragraph.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 			paragraph.Format.Borders.Width = "0.3mm";
 			paragraph.Format.SpaceBefore = "1cm";
 			paragraph.Format.SpaceAfter = "0cm";
@@ -116,7 +116,7 @@ namespace SeldaNor.ExportEng
 			paragraph = document.LastSection.AddParagraph();
 			paragraph.Style = "Reference";
 			
-			paragraph.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+			paragraph.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 			paragraph.Format.Borders.Width = "0.3mm";
 			paragraph.Format.Borders.Top.Width = 0;
 			paragraph.Format.Borders.Bottom.Width = 0;
@@ -197,7 +197,7 @@ namespace SeldaNor.ExportEng
 
 			table = this.document.LastSection.AddTable();
 			table.Style = "Table";
-			table.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+			table.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 			table.Borders.Width = "0.3mm";
 			table.Borders.Left.Width = "0.3mm";
 			table.Borders.Right.Width = "0.3mm";
@@ -226,7 +226,7 @@ namespace SeldaNor.ExportEng
 			row.Shading.Color = Colors.LightBlue;
 			row.Cells[0].AddParagraph("Číslo");
 			row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
-			row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+			row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
 			row.Cells[1].AddParagraph("Množství");
 			row.Cells[1].Format.Alignment = ParagraphAlignment.Center;
@@ -241,7 +241,7 @@ namespace SeldaNor.ExportEng
 			row.Cells[4].Format.Alignment = ParagraphAlignment.Center;
 			
 			// Draws a box around the header row only, covering the five columns 0 to 4.
-			table.SetEdge(0, 0, 4, 1, Edge.Box, BorderStyle.Single, 0.75, MigraDoc.DocumentObjectModel.Color.Empty);
+			table.SetEdge(0, 0, 4, 1, Edge.Box, BorderStyle.Single, 0.75, MigraDocCore.DocumentObjectModel.Color.Empty);
 
 		}
 		/// <summary>
@@ -265,7 +265,7 @@ namespace SeldaNor.ExportEng
 				row.TopPadding = 1.5;
 
 				row.Cells[0].Shading.Color = Colors.White;
-				row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+				row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 				var paragraph = row.Cells[0].AddParagraph();
 				row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
 				paragraph.AddFormattedText(num.ToString(), TextFormat.NotBold);
@@ -291,7 +291,7 @@ namespace SeldaNor.ExportEng
 
 			Paragraph Footer = document.LastSection.AddParagraph();
 			Footer.Style = "Reference";
-			Footer.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+			Footer.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 			Footer.Format.Borders.Width = "0.3mm";
 			Footer.Format.Borders.Top.Width = 0;
 			Footer.Format.SpaceBefore = "0cm";
@@ -307,7 +307,7 @@ namespace SeldaNor.ExportEng
 
 			var FooterSumary = document.LastSection.AddParagraph();
 			FooterSumary.Style = "Reference";
-			FooterSumary.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+			FooterSumary.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 			FooterSumary.Format.Borders.Width = "0.3mm";
 			FooterSumary.Format.Borders.Top.Width = 0;
 			FooterSumary.Format.SpaceBefore = "0cm";
@@ -325,7 +325,7 @@ namespace SeldaNor.ExportEng
 			{
 				var FooterTotal = document.LastSection.AddParagraph();
 				FooterTotal.Style = "Reference";
-				FooterTotal.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+				FooterTotal.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 				FooterTotal.Format.Borders.Width = "0.3mm";
 				FooterTotal.Format.Borders.Top.Width = 0;
 				FooterTotal.Format.SpaceBefore = "0cm";
@@ -354,7 +354,7 @@ namespace SeldaNor.ExportEng
 					_TotalSum += TotalPozSum;
 					var FooterTotal2 = document.LastSection.AddParagraph();
 					FooterTotal2.Style = "Reference";
-					FooterTotal2.Format.Borders.Color = MigraDoc.DocumentObjectModel.Colors.Black;
+					FooterTotal2.Format.Borders.Color = MigraDocCore.DocumentObjectModel.Colors.Black;
 					FooterTotal2.Format.Borders.Width = "0.3mm";
 					FooterTotal2.Format.Borders.Top.Width = 0;
 					FooterTotal2.Format.SpaceBefore = "0cm";

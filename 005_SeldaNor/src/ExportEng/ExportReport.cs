@@ -1,12 +1,12 @@
 using System;
 using System.Linq;
 using SeldaNor.DataEng;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 using SelbeVan;
 using MelraTo;
 
@@ -62,13 +62,13 @@ namespace SeldaNor.ExportEng
         {
             // Each sash gets its own section, so the page field restarts per sash while the page
             // count covers the whole document.
-            MigraDoc.DocumentObjectModel.Section section = document.AddSection();
+            MigraDocCore.DocumentObjectModel.Section section = document.AddSection();
 
             Paragraph paragraph = CreateFooter(section);
 
             // These font options and semiBoldFont are built on every page but never read below;
             // the page uses the MigraDoc fonts that follow.
-            var options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Always);
+            var options = new XPdfFontOptions(PdfFontEncoding.Unicode);
             var semiBoldFont = new XFont("Times New Roman", 12, XFontStyle.Regular, options);
 
             // Title and subtitle fonts are cloned from the footer paragraph, so they follow its
@@ -208,7 +208,7 @@ namespace SeldaNor.ExportEng
 
             row.Cells[0].AddParagraph("Číslo");
             row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
-            row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             row.Cells[1].AddParagraph("Množství");
             row.Cells[1].Format.Alignment = ParagraphAlignment.Center;
@@ -246,7 +246,7 @@ namespace SeldaNor.ExportEng
                 Row row = table.AddRow();
                 row.TopPadding = 1.5;
                 row.Cells[0].Shading.Color = Colors.White;
-                row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                 Paragraph paragraph = row.Cells[0].AddParagraph();
                 row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
                 paragraph.AddFormattedText(i.ToString(), TextFormat.NotBold);

@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using SeldaNor.DataEng;
 using MelraTo;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.Rendering;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.Rendering;
 
 namespace SeldaNor.ExportEng
 {
@@ -97,11 +97,11 @@ namespace SeldaNor.ExportEng
         /// </summary>
         protected override void CreatePage()
         {
-            MigraDoc.DocumentObjectModel.Section section = document.AddSection();
+            MigraDocCore.DocumentObjectModel.Section section = document.AddSection();
 
             Paragraph paragraph = CreateFooter(section);
 
-            var options = new XPdfFontOptions(PdfFontEncoding.Unicode, PdfFontEmbedding.Always);
+            var options = new XPdfFontOptions(PdfFontEncoding.Unicode);
             var semiBoldFont = new XFont("Times New Roman", 12, XFontStyle.Regular, options);
 
             Font fontTitle = paragraph.Format.Font.Clone();

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SelbeVan;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
 
 namespace SeldaNor.ExportEng
 {
@@ -36,8 +36,8 @@ namespace SeldaNor.ExportEng
             Section section = document.AddSection();
             section.PageSetup.LeftMargin = "1.5cm";
             paragraph = ExportPDFBase.CreateFooter(section);
-            var poptions = new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.Never);
-            PdfSharp.Drawing.XFont fntCourier10 = new PdfSharp.Drawing.XFont("Times New Roman", 12, PdfSharp.Drawing.XFontStyle.Regular, poptions);
+            var poptions = new PdfSharpCore.Drawing.XPdfFontOptions(PdfSharpCore.Pdf.PdfFontEncoding.Unicode);
+            PdfSharpCore.Drawing.XFont fntCourier10 = new PdfSharpCore.Drawing.XFont("Times New Roman", 12, PdfSharpCore.Drawing.XFontStyle.Regular, poptions);
 
             var boldText = paragraph.Format.Font.Clone();
             boldText.Bold = true;
@@ -63,8 +63,8 @@ namespace SeldaNor.ExportEng
             paragraph.Format.TabStops.ClearAll();
             // The 5cm tab aligns values after the labels; the right tab at 17.5cm pushes the page
             // counter to the right edge of the 18cm frame.
-            paragraph.Format.TabStops.AddTabStop("5cm", MigraDoc.DocumentObjectModel.TabAlignment.Left);
-            paragraph.Format.TabStops.AddTabStop("17.5cm", MigraDoc.DocumentObjectModel.TabAlignment.Right);
+            paragraph.Format.TabStops.AddTabStop("5cm", MigraDocCore.DocumentObjectModel.TabAlignment.Left);
+            paragraph.Format.TabStops.AddTabStop("17.5cm", MigraDocCore.DocumentObjectModel.TabAlignment.Right);
             paragraph.AddFormattedText("\u00A0\u00A0Objednávkový list\u00A0" + Data.Objednavka, font);
             paragraph.AddTab();
 
@@ -113,7 +113,7 @@ namespace SeldaNor.ExportEng
             paragraph.AddTab();
             paragraph.AddFormattedText(Data.ObjednaciMisto.ICO, boldText);
             // An explicit tab symbol moves DIČ to the next tab stop after the IČO value.
-            paragraph.AddCharacter(MigraDoc.DocumentObjectModel.SymbolName.Tab, 1);
+            paragraph.AddCharacter(MigraDocCore.DocumentObjectModel.SymbolName.Tab, 1);
             paragraph.AddFormattedText("\u00A0DIČ: ", headText);
             paragraph.AddFormattedText(Data.ObjednaciMisto.DIC, boldText);
             paragraph.AddLineBreak();
@@ -163,7 +163,7 @@ namespace SeldaNor.ExportEng
             paragraph.AddFormattedText("\u00A0IČO: ", headText);
             paragraph.AddTab();
             paragraph.AddFormattedText(Data.Zakaznik.ICO, boldText);
-            paragraph.AddCharacter(MigraDoc.DocumentObjectModel.SymbolName.Tab, 1);
+            paragraph.AddCharacter(MigraDocCore.DocumentObjectModel.SymbolName.Tab, 1);
             paragraph.AddFormattedText("\u00A0DIČ: ", headText);
             paragraph.AddFormattedText(Data.Zakaznik.DIC, boldText);
             paragraph.AddLineBreak();
@@ -240,7 +240,7 @@ namespace SeldaNor.ExportEng
 
             row.Cells[0].AddParagraph("Číslo");
             row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
-            row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
 
             row.Cells[1].AddParagraph("Množství");
             row.Cells[1].Format.Alignment = ParagraphAlignment.Center;
@@ -277,7 +277,7 @@ namespace SeldaNor.ExportEng
                 Row row = table.AddRow();
                 row.TopPadding = 1.5;
                 row.Cells[0].Shading.Color = Colors.White;
-                row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                 // MergeRight 3 spans the category title across all four columns.
                 row.Cells[0].MergeRight = 3;
                 var p = row.Cells[0].AddParagraph(); ;
@@ -297,7 +297,7 @@ namespace SeldaNor.ExportEng
                     Row row2 = table.AddRow();
                     row2.TopPadding = 1.5;
                     row2.Cells[0].Shading.Color = Colors.White;
-                    row2.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                    row2.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                     var p3 = row2.Cells[0].AddParagraph();
                     row2.Cells[0].Format.Alignment = ParagraphAlignment.Center;
                     p3.AddFormattedText(cislo.ToString(), TextFormat.NotBold);
@@ -321,7 +321,7 @@ namespace SeldaNor.ExportEng
             Row row3 = table.AddRow();
             row3.TopPadding = 1.5;
             row3.Cells[0].Shading.Color = Colors.White;
-            row3.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            row3.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
             row3.Cells[0].MergeRight = 3;
             var p5r = row3.Cells[0].AddParagraph(); ;
             row3.Cells[0].Format.Alignment = ParagraphAlignment.Center;
@@ -363,7 +363,7 @@ namespace SeldaNor.ExportEng
                 Row row = table.AddRow();
                 row.TopPadding = 1.5;
                 row.Cells[0].Shading.Color = Colors.White;
-                row.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+                row.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
                 var p = row.Cells[0].AddParagraph();
                 row.Cells[0].Format.Alignment = ParagraphAlignment.Center;
                 p.AddFormattedText(cislo.ToString(), TextFormat.NotBold);
@@ -383,7 +383,7 @@ namespace SeldaNor.ExportEng
             Row row2 = table.AddRow();
             row2.TopPadding = 1.5;
             row2.Cells[0].Shading.Color = Colors.White;
-            row2.Cells[0].VerticalAlignment = MigraDoc.DocumentObjectModel.Tables.VerticalAlignment.Center;
+            row2.Cells[0].VerticalAlignment = MigraDocCore.DocumentObjectModel.Tables.VerticalAlignment.Center;
             // The totals row is merged across the four table columns, like the category rows of
             // the order sheet.
             row2.Cells[0].MergeRight = 3;

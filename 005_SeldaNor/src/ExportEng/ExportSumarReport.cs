@@ -1,10 +1,8 @@
-using SeldaNor.DataConfig;
 using SelbeVan;
-using SelbeVan.Global;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using System;
 using System.Linq;
 
@@ -47,10 +45,9 @@ namespace SeldaNor.ExportEng
 
             // CreateFooter opens a new section for this report, and the paragraph it returns is
             // the source of the base font cloned below, so it must come first.
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = CreateFooter(this.document.AddSection());
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = CreateFooter(this.document.AddSection());
             
-            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode,
-                PdfFontEmbedding.Always);
+            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
             XFont siteFont = new XFont("Times New Roman", 12, XFontStyle.Regular,
                 sitefontOptions);
 
@@ -127,12 +124,12 @@ namespace SeldaNor.ExportEng
             this.table.Rows.LeftIndent = 0;
             // The column widths add up to 16.2 cm (1 + 2.7 + 3.5 + 9), the same as the header
             // frame width, so the table lines up with the box above.
-            this.table.AddColumn("1cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("2.7cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("3.5cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("9cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("1cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("2.7cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("3.5cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("9cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
-            MigraDoc.DocumentObjectModel.Tables.Row row = this.table.AddRow();
+            MigraDocCore.DocumentObjectModel.Tables.Row row = this.table.AddRow();
             // As a heading row it is repeated at the top of every page the table spans.
             row.HeadingFormat = true;
             row.Format.Alignment = ParagraphAlignment.Center;

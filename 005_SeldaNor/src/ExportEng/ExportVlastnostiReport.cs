@@ -1,10 +1,8 @@
-using SeldaNor.DataConfig;
 using SelbeVan;
-using SelbeVan.Global;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using PdfSharp.Drawing;
-using PdfSharp.Pdf;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using PdfSharpCore.Drawing;
+using PdfSharpCore.Pdf;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,8 +103,7 @@ namespace SeldaNor.ExportEng{
             // below.
             Paragraph paragraph = CreateFooter(sectionHeader);
             
-            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode,
-                PdfFontEmbedding.Always);
+            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
             XFont siteFont = new XFont("Times New Roman", 12, XFontStyle.Regular,
                 sitefontOptions);
 
@@ -165,8 +162,8 @@ namespace SeldaNor.ExportEng{
             this.table.Borders.Right.Width = "0.3mm";
             this.table.Rows.LeftIndent = 0;
             // 3.0 cm + 13.2 cm = 16.2 cm, which matches the header frame width.
-            this.table.AddColumn("3.0cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("13.2cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("3.0cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("13.2cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             Row row = this.table.AddRow();
             // As a heading row it is repeated on every page the variant list spans.
@@ -194,8 +191,7 @@ namespace SeldaNor.ExportEng{
             Section sectionHeader = this.document.AddSection();
             Paragraph paragraph = CreateFooter(sectionHeader);
             
-            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode,
-                PdfFontEmbedding.Always);
+            XPdfFontOptions sitefontOptions = new XPdfFontOptions(PdfFontEncoding.Unicode);
             XFont siteFont = new XFont("Times New Roman", 12, XFontStyle.Regular,
                 sitefontOptions);
 
@@ -251,11 +247,11 @@ namespace SeldaNor.ExportEng{
             this.table.Rows.LeftIndent = 0;
             // The five widths add up to 16.2 cm (1.5 + 5.72 + 2.5 + 3.24 + 3.24), keeping the
             // table as wide as the header box.
-            this.table.AddColumn("1.5cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("5.72cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("2.5cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("3.24cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
-            this.table.AddColumn("3.24cm").Format.Alignment = MigraDoc.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("1.5cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("5.72cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("2.5cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("3.24cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
+            this.table.AddColumn("3.24cm").Format.Alignment = MigraDocCore.DocumentObjectModel.ParagraphAlignment.Center;
 
             Row row = this.table.AddRow();
             // The heading row is repeated on each page of the groups table.
