@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using KovoRTData;
 
 namespace SelbeVan
 {
@@ -10,7 +9,7 @@ namespace SelbeVan
         public List<NettoCeny> GetNettoCenyList(Guid zakaznikID)
         {
             var Result = new List<NettoCeny>();
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // Equals on a Guid becomes a plain SQL equality in the query.
                 Result = ent.NettoCeny.Where(w => w.Zakaznik.Equals(zakaznikID)).ToList();
@@ -21,16 +20,54 @@ namespace SelbeVan
 
         public void ImportNettoCeny(List<NettoCeny> nclist)
         {
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // An empty list skips the bulk insert and writes nothing.
                 if (nclist.Count > 0) BulkInsert(GetConnectionString(), "NettoCeny", nclist);
             }
         }
 
+        /// <summary>
+        /// Net prices of the customer from a spreadsheet: columns Označení dílu, Cena, Název.
+        /// </summary>
+        public void ImportNettoCeny(string file, Guid zakaznikID)
+        {
+            ImportNettoCeny(ReadImportRows(file).Select(r => new NettoCeny
+            {
+                NettoCenyID = Guid.NewGuid(),
+                Zakaznik = zakaznikID,
+                OznaceniDilu = r[0].ToString().Trim(),
+                Cena = Convert.ToDecimal(r[1]),
+                Nazev = r.Length > 2 ? r[2]?.ToString() : null
+            }).ToList());
+        }
+
+        /// <summary>
+        /// Rows of the first sheet under its header row; rows with an empty first cell are left out.
+        /// </summary>
+        private static List<object[]> ReadImportRows(string file)
+        {
+            var rows = new List<object[]>();
+            // ExcelDataReader needs code page 1252, which .NET only has with this provider
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            using (var stream = System.IO.File.Open(file, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+            using (var reader = ExcelDataReader.ExcelReaderFactory.CreateReader(stream))
+            {
+                // první řádek je záhlaví
+                reader.Read();
+                while (reader.Read())
+                {
+                    var row = new object[reader.FieldCount];
+                    for (int i = 0; i < row.Length; i++) row[i] = reader.GetValue(i);
+                    if (!string.IsNullOrWhiteSpace(row[0]?.ToString())) rows.Add(row);
+                }
+            }
+            return rows;
+        }
+
         public void ResetSumarZakazky( Guid zakazkaID, bool SetPrepocteno = true)
         {
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // Delete z SumarDiluZakazky
                 var sumarDiluZakazky = ent.SumarDiluZakazky.Where(w => w.Zakazka.Equals(zakazkaID)).ToList();
@@ -78,7 +115,7 @@ namespace SelbeVan
                     d.Oznaceni = x.Oznaceni;
                     d.Cena = x.Ids[0].Cena;
                     d.Nazev = x.Ids[0].Nazev;
-                    int mnozstvi = 0;
+                    decimal mnozstvi = 0;
 
                     x.Ids.ForEach(item =>
                     {
@@ -130,11 +167,40 @@ namespace SelbeVan
             }
         }
 
+        /// <summary>
+        /// True while the order is marked as recalculated (see ResetSumarZakazky).
+        /// </summary>
+        public bool GetSumarZakazkyChecked(Guid zakazkaID)
+        {
+            using (var ent = new SeldaNorEntities())
+            {
+                return ent.Zakazky.Where(w => w.ZakazkaID == zakazkaID).Select(s => s.Prepocteno).FirstOrDefault();
+            }
+        }
+
+        public void SetZakazkaPrepocteno(Guid zakazkaID, bool prepocteno)
+        {
+            using (var ent = new SeldaNorEntities())
+            {
+                var zakazka = ent.Zakazky.Where(f => f.ZakazkaID == zakazkaID).FirstOrDefault();
+                zakazka.Prepocteno = prepocteno;
+                ent.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// True when the text can be used as a file name (exports are named after it).
+        /// </summary>
+        public static bool IsValidFileName(string name)
+        {
+            return !string.IsNullOrWhiteSpace(name) && name.IndexOfAny(System.IO.Path.GetInvalidFileNameChars()) < 0;
+        }
+
         public bool IsVariantaUsed(Guid VariantaID)
         {
             var Result = true;
 
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // True when any subgroup linked to the variant appears in the view. A variant with
                 // no links gives false.
@@ -151,7 +217,7 @@ namespace SelbeVan
         {
             List<PodskupinaSkupiny> Result = new List<PodskupinaSkupiny>();
 
-            using (var ent = new KovoRTEntities())
+            using (var ent = new SeldaNorEntities())
             {
                 // The inner join keeps only subgroups whose group exists in Skupiny. Each row
                 // pairs one group with one of its subgroups.
