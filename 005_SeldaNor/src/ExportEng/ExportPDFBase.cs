@@ -102,10 +102,12 @@ namespace SeldaNor.ExportEng
             style = document.Styles.AddStyle("Table", StyleNames.Normal);
             style.Font.Size = 9;
 
-            // Tabulátor vpravo odsune datum a číslo stránky na pravý okraj rámečku hlavičky.
+            // Hodnoty za popisky na 5 cm; tabulátor vpravo odsune datum a číslo stránky na pravý
+            // okraj rámečku hlavičky.
             style = document.Styles.AddStyle("Reference", StyleNames.Normal);
             style.ParagraphFormat.SpaceBefore = "5mm";
             style.ParagraphFormat.SpaceAfter = "5mm";
+            style.ParagraphFormat.TabStops.AddTabStop("5cm", TabAlignment.Left);
             style.ParagraphFormat.TabStops.AddTabStop("16cm", TabAlignment.Right);
 
             // Bloky dodavatele a objednatele: hodnoty za popisky a druhý sloupec.
