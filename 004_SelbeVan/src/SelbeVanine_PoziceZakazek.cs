@@ -7,9 +7,9 @@ namespace SelbeVan
     public partial class SelbeVanine
     {
         /// <summary>
-        /// Only the header data, the finished assembly and the opening type are filled in; the
-        /// dimensions, the wing count and the technical sizes are read but never stored in the
-        /// result.
+        /// The header data, the finished assembly, the opening type and each wing's dimensions
+        /// (a technical size before the entered one) are filled in; the wing count is read but
+        /// never stored in the result.
         /// </summary>
         public PoziceZakazkyStore GetPoziceZakazkyStore(Guid poziceZakazkyID, Guid zakazkaID)
         {
@@ -39,6 +39,14 @@ namespace SelbeVan
                 short.TryParse(retVal.HotSestava.PocetKridel, out k);
 
                 var t = GetPoziceZakazkyRozmeryTech(poziceZakazkyID);
+                for (int i = 0; i < rpzs.Count && i < retVal.Kridla.Count; i++)
+                {
+                    Func<int, decimal?, double> r = (v, zadany) => t.TryGetValue(GetVstupVal(i, v), out double tech) ? tech : (double)(zadany ?? 0);
+                    PoziceZakazkySkupina kr = retVal.Kridla[i];
+                    kr.Rozmer1 = r(1, rpzs[i].Rozmer1); kr.Rozmer2 = r(2, rpzs[i].Rozmer2); kr.Rozmer3 = r(3, rpzs[i].Rozmer3); kr.Rozmer4 = r(4, rpzs[i].Rozmer4);
+                    kr.Rozmer5 = r(5, rpzs[i].Rozmer5); kr.Rozmer6 = r(6, rpzs[i].Rozmer6); kr.Rozmer7 = r(7, rpzs[i].Rozmer7); kr.Rozmer8 = r(8, rpzs[i].Rozmer8);
+                }
+                retVal.PoziceID = poziceZakazkyID;
             }
             return retVal;
         }

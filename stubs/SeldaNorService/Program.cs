@@ -1,5 +1,10 @@
 // Stand-in host for the calculation server: see SeldaNorService.cs.
-// Listens on 127.0.0.1 (address from --urls or appsettings.json) at /SeldaNorService.svc.
+// Listens on 127.0.0.1 (Urls in appsettings.json, or --urls) at /SeldaNorService.svc.
+// --config FILE: takes the SeldaNorEntities connection string from that config file instead of
+// SeldaNorService.dll.config, with |DataDirectory| as the file's folder, e.g. the program's
+// SeldaNor.dll.config or the tests' testhost.dll.config, so that it works on their database.
+using System;
+using System.IO;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using SoapCore;
@@ -10,7 +15,14 @@ namespace SeldaNorService
     {
         public static void Main(string[] args)
         {
-            WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
+            WebApplicationBuilder builder = WebApplication.CreateBuilder(new WebApplicationOptions() { Args = args, ContentRootPath = AppContext.BaseDirectory });
+            string config = builder.Configuration["config"];
+            if (config != null)
+            {
+                config = Path.GetFullPath(config);
+                AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", config);
+                AppDomain.CurrentDomain.SetData("DataDirectory", Path.GetDirectoryName(config) + Path.DirectorySeparatorChar);
+            }
             builder.Services.AddSoapCore();
             builder.Services.AddSingleton<ISeldaNorService, SeldaNorService>();
             WebApplication app = builder.Build();
