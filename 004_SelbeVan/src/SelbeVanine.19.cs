@@ -122,12 +122,10 @@ namespace SelbeVan
 
                     pomdplist = new List<DilyPoziceExtInfo>();
                     dplist.ForEach(item => pomdplist.Add(new DilyPoziceExtInfo(item)));
-                    dpalllist.AddRange(pomdplist);
                     sdplist.Clear();
                     dplist.ForEach(item => sdplist.Add(new DilyPoziceExtInfo(item)));
 
                     KridloIdx++;
-                    dpalllist.AddRange(sdplist);
 
                     Trace.WriteLine($"dpalllist start");
                     dpalllist.ForEach(item => Trace.WriteLine($"{item.Oznaceni} - {item.Mnozstvi}, {item.MnozstviVL}"));

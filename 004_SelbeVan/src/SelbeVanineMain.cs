@@ -97,6 +97,7 @@ namespace SelbeVan
                 {
                     res.Add(new SumarDiluZakazky
                     {
+                        DilZakazkyID = Guid.NewGuid(),
                         Zakazka = zakazkaID,
                         Cena = x.Cena,
                         CisloSkupiny = x.CisloSkupiny,

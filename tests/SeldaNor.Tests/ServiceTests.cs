@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using ComputeEngine;
+using SelbeVan;
+using SelbeVan.SeldaNorServiceReference;
+using Xunit;
+
+namespace SeldaNor.Tests
+{
+    // The two jobs of the calculation server, through the program's own client (SeldaNorServiceClient)
+    // against the stand-in stubs/SeldaNorService, which .ci/run starts on this test database.
+    [Collection("db")]
+    public class ServiceTests
+    {
+        // ZakazkyWindow.CalcPozice: CEngine sends the position to Calc, then resets the job's part totals.
+        [Fact]
+        public async Task CEngine_calculates_a_position_and_the_job_totals()
+        {
+            var en = new SelbeVanine();
+            var (zakazkaID, poziceID) = MakeJob(en);
+            var ce = new CEngine();
+            var end = new TaskCompletionSource<ComputingEndEventArgs>();
+            ce.ComputingEnd += (s, e) => end.TrySetResult(e);
+
+            ce.Go(new DataParam() { Pozice = en.GetPoziceZakazkyStore(poziceID, zakazkaID), ZakazkaID = zakazkaID });
+            Assert.Same(end.Task, await Task.WhenAny(end.Task, Task.Delay(TimeSpan.FromMinutes(1))));
+            Assert.Empty(ce.GetQueuedPoziceZakazka());
+
+            // Per wing part: 2 x "SVC-A" and 1 x "SVC-B" per piece, 3 pieces.
+            var dily = en.GetDilyPoziceZakazkyList(poziceID);
+            Assert.Equal(new[] { ("SVC-A", 6m), ("SVC-B", 3m) }, dily.Select(d => (d.Oznaceni, d.Mnozstvi)));
+            Assert.Equal(12.5m * 6 + 4m * 3, en.GetVwPoziceZakazky(poziceID).Cena);
+            var sumar = en.GetSumarZakazky(zakazkaID).OrderBy(s => s.Oznaceni).ToList();
+            Assert.Equal(new[] { ("SVC-A", 6m, 12.5m), ("SVC-B", 3m, 4m) }, sumar.Select(s => (s.Oznaceni, s.Mnozstvi, s.Cena)));
+        }
+
+        // ObjednavkyEditWindow.AddZakazkaRemoteAsync: the job's parts come from the server as TDilyPoziceEx.
+        [Fact]
+        public async Task Order_adds_the_parts_of_a_job_from_the_server()
+        {
+            var en = new SelbeVanine();
+            var (zakazkaID, poziceID) = MakeJob(en);
+            SeldaNorServiceClient clinet = new SeldaNorServiceClient();
+            await clinet.CalcAsync(poziceID);
+
+            TDilyPoziceEx[] rl = await clinet.AddZakazkaAsync(zakazkaID);
+            List<DilyPoziceEx> list = rl.Select(s => new DilyPoziceEx(s)).ToList();
+            Assert.Equal(new[] { ("SVC-A", 6m, 75m), ("SVC-B", 3m, 12m) }, list.Select(d => (d.Oznaceni, d.Mnozstvi, d.Cena)));
+            Assert.All(list, d => Assert.Equal(poziceID, d.PoziceZakazky));
+            Assert.Empty(await clinet.AddZakazkaAsync(Guid.NewGuid()));
+            clinet.Close();
+        }
+
+        // A job with one position (3 pieces) of a one-wing assembly whose group's subgroup has one
+        // active variant with two parts; the catalogue rows are written as the catalogue windows store them.
+        private static (Guid, Guid) MakeJob(SelbeVanine en)
+        {
+            string k = Guid.NewGuid().ToString("N").Substring(0, 8);
+            Guid N() => Guid.NewGuid();
+            Guid hsID = N(), psID = N(), otvID = N(), barvaID = N(), typID = N();
+            using (var e = new SeldaNorEntities())
+            {
+                var ps = new ProfiloveSystemy() { ProfilovySystemID = psID, Nazev = "PS " + k, Material = N(), Vule = N(), Osa = N(), Nalehavka = N(), Polodrazka = N() };
+                e.Materialy.Add(new Materialy() { MaterialID = ps.Material });
+                e.Vule.Add(new Vule() { VuleID = ps.Vule });
+                e.Osy.Add(new Osy() { OsaID = ps.Osa });
+                e.Nalehavky.Add(new Nalehavky() { NalehavkaID = ps.Nalehavka });
+                e.Polodrazky.Add(new Polodrazky() { PolodrazkaID = ps.Polodrazka });
+                e.ProfiloveSystemy.Add(ps);
+                var ses = new Sestavy() { SestavaID = N(), Klic = k, PocetKridel = 1, TypSestavy = typID, Zalamovani = N(), Model = N() };
+                e.TypySestav.Add(new TypySestav() { TypSestavyID = typID });
+                e.Zalamovani.Add(new Zalamovani() { ZalamovaniID = ses.Zalamovani });
+                e.Modely.Add(new Modely() { ModelID = ses.Model });
+                e.Sestavy.Add(ses);
+                e.HotoveSestavy.Add(new HotoveSestavy() { HotovaSestavaID = hsID, Klic = k, Sestava = ses.SestavaID });
+                var sk = new Skupiny() { SkupinaID = N(), Klic = "S" + k };
+                e.Skupiny.Add(sk);
+                e.Skupiny2Sestavy.Add(new Skupiny2Sestavy() { Skupina2SestavaID = N(), Skupina = sk.SkupinaID, Sestava = ses.SestavaID, PoradiKridla = 1 });
+                var psk = new Podskupiny() { PodskupinaID = N(), Klic = "P" + k };
+                e.Podskupiny.Add(psk);
+                var pss = new PodskupinySkupin() { PodskupinySkupinID = N(), Skupina = sk.SkupinaID, Podskupina = psk.PodskupinaID, TimeStmp = DateTime.Now };
+                e.PodskupinySkupin.Add(pss);
+                var v = new Varianty() { VariantaID = N(), Klic = "V" + k };
+                e.Varianty.Add(v);
+                e.VariantyPodskupinySkupin.Add(new VariantyPodskupinySkupin() { VariantyPodskupinySkupinID = N(), PodskupinaSkupinID = pss.PodskupinySkupinID, Varianta = v.VariantaID, Aktivni = true });
+                var j = new Jednotky() { JednotkaID = N(), Zkratka = "ks" };
+                e.Jednotky.Add(j);
+                foreach (var (ozn, cena, mn) in new[] { ("SVC-A", 12.5m, 2m), ("SVC-B", 4m, 1m) })
+                {
+                    var d = new Dily() { DilID = N(), Oznaceni = ozn, Nazev = ozn + " " + k, Cena = cena, Jednotka = j.JednotkaID };
+                    e.Dily.Add(d);
+                    e.Dily2Varianty.Add(new Dily2Varianty() { Dily2VariantyID = N(), Varianta = v.VariantaID, Dil = d.DilID, Mnozstvi = mn, TimeStmp = DateTime.Now });
+                }
+                e.Otvirani.Add(new Otvirani() { OtviraniID = otvID, Hodnota = "L" });
+                e.Barvy.Add(new Barvy() { BarvaID = barvaID, Nazev = "B " + k });
+                e.SaveChanges();
+            }
+            en.AddZakaznik("Zákazník " + k, 1);
+            Guid zakaznikID = en.GetZakazniciList().Single(z => z.Nazev == "Zákazník " + k).ZakaznikID;
+            en.AddZakazka("Z" + k, DateTime.Today, DateTime.Today, null, psID, zakaznikID, Guid.Empty);
+            Guid zakazkaID;
+            using (var e = new SeldaNorEntities())
+                zakazkaID = e.Zakazky.Single(z => z.Oznaceni == "Z" + k).ZakazkaID;
+            var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID };
+            Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, new List<PoziceZakazekKliky>(), new List<PoziceZakazekDorny>());
+            return (zakazkaID, poziceID);
+        }
+    }
+}
