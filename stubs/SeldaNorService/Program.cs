@@ -1,8 +1,9 @@
 // Stand-in host for the calculation server: see SeldaNorService.cs.
 // Listens on 127.0.0.1 (Urls in appsettings.json, or --urls) at /SeldaNorService.svc.
 // --config FILE: takes the SeldaNorEntities connection string from that config file instead of
-// SeldaNorService.dll.config, with |DataDirectory| as the file's folder, e.g. the program's
-// SeldaNor.dll.config or the tests' testhost.dll.config, so that it works on their database.
+// SeldaNorService.dll.config, e.g. the program's SeldaNor.dll.config or the tests'
+// testhost.dll.config, so that it works on their database: a relative data source and
+// |DataDirectory| then name a file in the folder of that config file.
 using System;
 using System.IO;
 using Microsoft.AspNetCore.Builder;
@@ -22,6 +23,7 @@ namespace SeldaNorService
                 config = Path.GetFullPath(config);
                 AppDomain.CurrentDomain.SetData("APP_CONFIG_FILE", config);
                 AppDomain.CurrentDomain.SetData("DataDirectory", Path.GetDirectoryName(config) + Path.DirectorySeparatorChar);
+                Directory.SetCurrentDirectory(Path.GetDirectoryName(config));
             }
             builder.Services.AddSoapCore();
             builder.Services.AddSingleton<ISeldaNorService, SeldaNorService>();
