@@ -90,7 +90,7 @@ namespace MelraTo
             if (!FirstRun)
             {
                 HotovaSestava hs = (HotovaSestava)ecbHotovaSestava.SelectedItem;
-                InitKliky(hs.SestavaID);
+                InitKliky(hs == null ? Guid.Empty : hs.SestavaID);
             }
             else
                 FirstRun = false;
