@@ -53,9 +53,23 @@ namespace SeldaNor.Tests
             clinet.Close();
         }
 
-        // A job with one position (3 pieces) of a one-wing assembly whose group's subgroup has one
-        // active variant with two parts; the catalogue rows are written as the catalogue windows store them.
-        private static (Guid, Guid) MakeJob(SelbeVanine en)
+        // The server builds the position from the database: its wing's width decides a subgroup
+        // whose rule (CanPodskupinaUse, a dimension range) asks for 1000..2000.
+        [Fact]
+        public async Task Calc_applies_the_wing_dimensions_to_the_subgroup_rules()
+        {
+            var en = new SelbeVanine();
+            var (zakazkaID, poziceID) = MakeJob(en, 1500);
+            SeldaNorServiceClient clinet = new SeldaNorServiceClient();
+            await clinet.CalcAsync(poziceID);
+            clinet.Close();
+            Assert.Equal(new[] { "SVC-A", "SVC-B", "SVC-C" }, en.GetDilyPoziceZakazkyList(poziceID).Select(d => d.Oznaceni));
+        }
+
+        // A job with one position (3 pieces) of a one-wing assembly whose group has a subgroup with
+        // one active variant of two parts, and a subgroup (part "SVC-C") for wings 1000..2000 wide;
+        // the catalogue rows are written as the catalogue windows store them.
+        private static (Guid, Guid) MakeJob(SelbeVanine en, double sirka = 0)
         {
             string k = Guid.NewGuid().ToString("N").Substring(0, 8);
             Guid N() => Guid.NewGuid();
@@ -78,21 +92,33 @@ namespace SeldaNor.Tests
                 var sk = new Skupiny() { SkupinaID = N(), Klic = "S" + k };
                 e.Skupiny.Add(sk);
                 e.Skupiny2Sestavy.Add(new Skupiny2Sestavy() { Skupina2SestavaID = N(), Skupina = sk.SkupinaID, Sestava = ses.SestavaID, PoradiKridla = 1 });
-                var psk = new Podskupiny() { PodskupinaID = N(), Klic = "P" + k };
-                e.Podskupiny.Add(psk);
-                var pss = new PodskupinySkupin() { PodskupinySkupinID = N(), Skupina = sk.SkupinaID, Podskupina = psk.PodskupinaID, TimeStmp = DateTime.Now };
-                e.PodskupinySkupin.Add(pss);
-                var v = new Varianty() { VariantaID = N(), Klic = "V" + k };
-                e.Varianty.Add(v);
-                e.VariantyPodskupinySkupin.Add(new VariantyPodskupinySkupin() { VariantyPodskupinySkupinID = N(), PodskupinaSkupinID = pss.PodskupinySkupinID, Varianta = v.VariantaID, Aktivni = true });
                 var j = new Jednotky() { JednotkaID = N(), Zkratka = "ks" };
                 e.Jednotky.Add(j);
-                foreach (var (ozn, cena, mn) in new[] { ("SVC-A", 12.5m, 2m), ("SVC-B", 4m, 1m) })
+                var pssID = new List<Guid>();
+                foreach (var dily in new[] { new[] { ("SVC-A", 12.5m, 2m), ("SVC-B", 4m, 1m) }, new[] { ("SVC-C", 7m, 1m) } })
                 {
-                    var d = new Dily() { DilID = N(), Oznaceni = ozn, Nazev = ozn + " " + k, Cena = cena, Jednotka = j.JednotkaID };
-                    e.Dily.Add(d);
-                    e.Dily2Varianty.Add(new Dily2Varianty() { Dily2VariantyID = N(), Varianta = v.VariantaID, Dil = d.DilID, Mnozstvi = mn, TimeStmp = DateTime.Now });
+                    var psk = new Podskupiny() { PodskupinaID = N(), Klic = "P" + dily[0].Item1 + k };
+                    e.Podskupiny.Add(psk);
+                    var pss = new PodskupinySkupin() { PodskupinySkupinID = N(), Skupina = sk.SkupinaID, Podskupina = psk.PodskupinaID, TimeStmp = DateTime.Now };
+                    e.PodskupinySkupin.Add(pss);
+                    pssID.Add(pss.PodskupinySkupinID);
+                    var v = new Varianty() { VariantaID = N(), Klic = "V" + dily[0].Item1 + k };
+                    e.Varianty.Add(v);
+                    e.VariantyPodskupinySkupin.Add(new VariantyPodskupinySkupin() { VariantyPodskupinySkupinID = N(), PodskupinaSkupinID = pss.PodskupinySkupinID, Varianta = v.VariantaID, Aktivni = true });
+                    foreach (var (ozn, cena, mn) in dily)
+                    {
+                        var d = new Dily() { DilID = N(), Oznaceni = ozn, Nazev = ozn + " " + k, Cena = cena, Jednotka = j.JednotkaID };
+                        e.Dily.Add(d);
+                        e.Dily2Varianty.Add(new Dily2Varianty() { Dily2VariantyID = N(), Varianta = v.VariantaID, Dil = d.DilID, Mnozstvi = mn, TimeStmp = DateTime.Now });
+                    }
                 }
+                // Rule of the second subgroup: property of type 4 (a dimension), mapped to Rozmer1.
+                var vl = new Vlastnosti() { VlastnostID = N(), Nazev = "Šířka " + k, Typ = 4 };
+                var hv = new HodnotyVlastnosti() { HodnotaVlastnostiID = N(), Vlastnost = vl.VlastnostID, Hodnota = "1000\n2000" };
+                e.Vlastnosti.Add(vl);
+                e.HodnotyVlastnosti.Add(hv);
+                e.Vlastnosti2PodskupinySkupin.Add(new Vlastnosti2PodskupinySkupin() { Vlastnosti2PodskupinySkupinID = N(), PodskupinaSkupiny = pssID[1], Vlastnost = vl.VlastnostID, HodnotaVlastnosti = hv.HodnotaVlastnostiID });
+                e.MapaRozmeryVlastnosti.Add(new MapaRozmeryVlastnosti() { MapaRozmeryVlastnostiID = N(), PodskupinaSkupiny = pssID[1], Vlastnost = vl.VlastnostID, Rozmer = 0 });
                 e.Otvirani.Add(new Otvirani() { OtviraniID = otvID, Hodnota = "L" });
                 e.Barvy.Add(new Barvy() { BarvaID = barvaID, Nazev = "B " + k });
                 e.SaveChanges();
@@ -104,6 +130,7 @@ namespace SeldaNor.Tests
             using (var e = new SeldaNorEntities())
                 zakazkaID = e.Zakazky.Single(z => z.Oznaceni == "Z" + k).ZakazkaID;
             var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID };
+            pozice.Kridla[0].Rozmer1 = sirka;
             Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, new List<PoziceZakazekKliky>(), new List<PoziceZakazekDorny>());
             return (zakazkaID, poziceID);
         }
