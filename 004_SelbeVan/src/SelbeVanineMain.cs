@@ -135,6 +135,7 @@ namespace SelbeVan
                 {
                     res.Add(new SumarDiluZakazky
                     {
+                        DilZakazkyID = Guid.NewGuid(),
                         Zakazka = zakazkaID,
                         Cena = x.Cena,
                         CisloSkupiny = x.CisloSkupiny,
