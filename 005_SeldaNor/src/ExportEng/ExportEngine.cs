@@ -53,7 +53,7 @@ namespace SeldaNor.ExportEng
             Zakaznici zakaznik = en.GetZakaznik(zakazka.Zakaznik);
             List<vw_PoziceZakazek> poziceList = en.GetPoziceZakazkyList(aZakazka);
             List<vw_PoziceZakazek> tiskPozice = aPozice.Equals(Guid.Empty) ? poziceList : poziceList.Where(p => p.PoziceZakazkyID.Equals(aPozice)).ToList();
-            // Jméno souboru jako u exportu CSV v programu: SL_Z{zákazník}_{zakázka}[_{pozice}]
+            // Jméno souboru jako u exportu CSV v programu: {sestava}_Z{zákazník}_{zakázka}[_{pozice}]
             string jmeno = String.Format("_Z{0}_{1}{2}.pdf", zakaznik.CisloOdberatele, zakazka.Oznaceni, aPozice.Equals(Guid.Empty) ? string.Empty : "_" + tiskPozice.First().Oznaceni);
             DocInfo docInfo = new DocInfo() { Subject = zakazka.Oznaceni, Author = UserName };
 
@@ -308,7 +308,7 @@ namespace SeldaNor.ExportEng
 
         /// <summary>
         /// Rozměry křídel pozice: skupina a tvar křídla podle pořadí křídel sestavy, hodnoty z pozice,
-        /// bez puvodni i se změnami technika (vstupy 20000 + křídlo * 100 + rozměr)
+        /// s puvodni jen zadané, jinak i se změnami technika (vstupy 20000 + křídlo * 100 + rozměr)
         /// </summary>
         public static List<KridloEditData> GetRozmeryData(SelbeVanine en, vw_PoziceZakazek p, Guid SestavaID, bool puvodni)
         {
