@@ -168,6 +168,7 @@ namespace SelbeVan
                     ps2zList.Add(
                         new ProfiloveSystemy2Zakaznici
                         {
+                            ProfilovaSystemy2ZakazniciID = Guid.NewGuid(),
                             ProfilovySystem = p.ProfilovySystemID,
                             Zakaznik = zak.ZakaznikID
                         }
@@ -182,6 +183,7 @@ namespace SelbeVan
                     hs2zList.Add(
                         new HotoveSestavy2Zakaznici
                         {
+                            HotoveSestavy2ZakazniciID = Guid.NewGuid(),
                             HotovaSestava = h.HSestavaID,
                             Zakaznik = zak.ZakaznikID
                         }
@@ -196,6 +198,7 @@ namespace SelbeVan
                     b2zList.Add(
                         new Barvy2Zakaznici
                         {
+                            Barvy2ZakazniciID = Guid.NewGuid(),
                             Barva = b.BarvaID,
                             Zakaznik = zak.ZakaznikID
                         }
@@ -210,6 +213,7 @@ namespace SelbeVan
                     d2zList.Add(
                         new Dorny2Zakaznici
                         {
+                            Dorny2Zakaznici1 = Guid.NewGuid(),
                             Dorn = d.DornID,
                             Zakaznik = zak.ZakaznikID
                         }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SelbeVan;
+using Xunit;
+
+namespace SeldaNor.Tests
+{
+    // Customers with their addresses and allowed items (SelbeVanine.4.cs, .5.cs, .28.cs).
+    [Collection("db")]
+    public class ZakazniciTests
+    {
+        [Fact]
+        public void A_customer_is_added_with_addresses_and_allowed_items()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            var zak = new Zakaznik { Nazev = "Okna " + z.S, CisloOdberatele = 7, ICO = "12345678" };
+            zak.Adresy.Add(new Adresa { TypAdresy = 1, Ulice = "Skladová 2", Mesto = "Zlín", PSC = "76001", Zeme = Zaklad.Cesko });
+            zak.Adresy.Add(new Adresa { TypAdresy = 0, Ulice = "Hlavní 5", Mesto = "Praha", PSC = "11000", Zeme = Zaklad.Cesko });
+            en.AddBarva("Černá " + z.S);
+            var barvy = en.GetBarvyList().Where(b => b.Nazev.EndsWith(z.S)).ToList();
+            en.AddZakaznik(zak, new List<ProfiloveSystemy> { new ProfiloveSystemy { ProfilovySystemID = z.ProfilovySystem } },
+                new List<HotovaSestava> { new HotovaSestava { HSestavaID = z.HotovaSestava } }, barvy, new List<Dorny> { new Dorny { DornID = z.Dorn } });
+
+            Assert.True(SelbeVanine.ExistsZakaznikNazev("OKNA " + z.S));   // the name is taken, in any case
+            var id = en.GetZakazniciList().Single(c => c.Nazev == "Okna " + z.S).ZakaznikID;
+            Assert.Equal("Praha", en.GetZakaznikSidlo(id).Mesto);
+            Assert.Equal(new[] { "Praha", "Zlín" }, en.GetAdresy(id).Select(a => a.Mesto));
+            Assert.Equal(2, en.GetPovoleneBarvy(id).Count);
+            Assert.Single(en.GetPovoleneDorny(id));
+            Assert.Single(en.GetPovoleneProfiloveSystemy(id));
+            Assert.Single(en.GetPovoleneHotoveSestavy(id));
+        }
+
+        [Fact]
+        public void Customers_are_edited_with_net_prices_discounts_and_defaults()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddRabatovaSkupina("R" + z.S, 10m);
+            var rabat = en.GetRabatoveSkupinyList().Single(r => r.Oznaceni == "R" + z.S).RabatovaSkupinaID;
+            var zak = new Zakaznik(en.GetZakaznik(z.Zakaznik), en.GetAdresy(z.Zakaznik), new List<Uzivatele>(), new List<RabatovaSkupinaZakaznik>());
+            zak.Nazev = "Upravený " + z.S;
+            zak.Adresy[0].Mesto = "Olomouc";
+            zak.Adresy.Add(new Adresa { AdresaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypAdresy = 1, Mesto = "Ostrava", Zeme = Zaklad.Cesko });
+            Uloz(en, z, zak, rabat);
+            Assert.Equal(2, en.GetAdresy(z.Zakaznik).Count);
+            zak.Adresy.RemoveAt(1);
+            Uloz(en, z, zak, rabat);   // a second save replaces the lists, it does not add to them
+            var z2 = new Zaklad();     // and another customer's save keeps its own rows
+            Uloz(en, z2, new Zakaznik(en.GetZakaznik(z2.Zakaznik), en.GetAdresy(z2.Zakaznik), new List<Uzivatele>(), new List<RabatovaSkupinaZakaznik>()), rabat);
+
+            Assert.Equal("Upravený " + z.S, en.GetZakaznik(z.Zakaznik).Nazev);
+            Assert.Equal("Olomouc", en.GetAdresy(z.Zakaznik).Single().Mesto);
+            Assert.Equal(new[] { 99m, 33m }, en.GetNettoCenyList(z.Zakaznik).OrderByDescending(c => c.Cena).Select(c => c.Cena));
+            Assert.Equal(15m, en.GetRabatoveSkupinyList(z.Zakaznik).Single(r => r.RabatovaSkupinaID == rabat).Rabat);
+            Assert.Single(en.GetPovoleneBarvy(z.Zakaznik));
+            Assert.Single(en.GetPovoleneBarvy(z2.Zakaznik));
+            Assert.Single(en.GetPovoleneDorny(z2.Zakaznik));
+            Assert.Equal(2, en.GetDefaultPoziceZakazek(z.Zakaznik).Mnozstvi);
+            Assert.Equal(z.HotovaSestava, en.GetVychoziHodnoty(z.Zakaznik, z.HotovaSestava, z.TypSestavy).HotovaSestava);
+        }
+
+        // As the customer window saves: fresh lists each time.
+        static void Uloz(SelbeVanine en, Zaklad z, Zakaznik zak, Guid rabat)
+        {
+            var ceny = new List<NettoCeny> {
+                new NettoCeny { NettoCenyID = Guid.NewGuid(), Zakaznik = z.Zakaznik, OznaceniDilu = "D1-" + z.S, Cena = 99m },
+                new NettoCeny { NettoCenyID = Guid.NewGuid(), Zakaznik = z.Zakaznik, OznaceniDilu = "D2-" + z.S, Cena = 33m } };
+            var rabaty = new List<RabatovaSkupinaZakaznik> { new RabatovaSkupinaZakaznik { RabatovaSkupinaID = rabat, Zakaznik = z.Zakaznik, Rabat = 15m } };
+            var vychozi = new DefaultPoziceZakazek2Zakaznici { Barva = z.Barva, Otvirani = z.Otvirani, Mnozstvi = 2, ProfilovySystem = z.ProfilovySystem,
+                ObjednaciMisto = z.ObjednaciMisto, DodaciMisto = z.Adresa, Doprava = z.Doprava, VolitelnyText = z.Text, TypSestavy = z.TypSestavy };
+            var hodnoty = new List<VychoziHodnoty> { new VychoziHodnoty { VychoziHodnotaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypSestavy = z.TypSestavy, HotovaSestava = z.HotovaSestava } };
+            en.EditZakaznik(zak, ceny, new List<ProfiloveSystemy> { new ProfiloveSystemy { ProfilovySystemID = z.ProfilovySystem } },
+                new List<HotovaSestava> { new HotovaSestava { HSestavaID = z.HotovaSestava } }, new List<Barvy> { new Barvy { BarvaID = z.Barva } },
+                new List<Dorny> { new Dorny { DornID = z.Dorn } }, vychozi, rabaty, hodnoty);
+        }
+    }
+}
