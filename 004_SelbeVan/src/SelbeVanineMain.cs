@@ -97,8 +97,10 @@ namespace SelbeVan
                 {
                     res.Add(new SumarDiluZakazky
                     {
+                        DilZakazkyID = Guid.NewGuid(),
                         Zakazka = zakazkaID,
                         Cena = x.Cena,
+                        CenaCelkem = x.Cena * x.Mnozstvi,
                         CisloSkupiny = x.CisloSkupiny,
                         CisloPodskupiny = x.CisloPodskupiny,
                         Dil = x.Dil,
