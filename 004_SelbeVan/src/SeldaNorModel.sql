@@ -890,10 +890,10 @@ SELECT dv.[Dily2VariantyID], dv.[Varianta], dv.[Dil], dv.[TimeStmp], dv.[Mnozstv
 FROM [Dily2Varianty] dv
 JOIN [DataVarianty] da ON da.[DilVarianty] = dv.[Dily2VariantyID]
 LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = da.[HodnotaVlastnosti];
--- Fixed lists that the program reads and has no window to fill: address types (0 = seat, as the code reads it), countries, units, lockability.
+-- Fixed lists that the program reads and has no window to fill: address types (0 = seat, as the code reads it), countries, units (the part window preselects the third, ks), lockability.
 INSERT INTO [TypAdresy] ([TypAdresyID], [Popis], [Platne]) VALUES (0, 'Sídlo', 1), (1, 'Dodací adresa', 1);
 INSERT INTO [Zeme] ([ZemeID], [Nazev]) VALUES ('b0000000-0000-0000-0000-000000000001', 'Česká republika'), ('b0000000-0000-0000-0000-000000000002', 'Slovenská republika');
-INSERT INTO [Jednotky] ([JednotkaID], [Zkratka], [CeleCislo]) VALUES ('c0000000-0000-0000-0000-000000000001', 'ks', 1), ('c0000000-0000-0000-0000-000000000002', 'm', 0);
+INSERT INTO [Jednotky] ([JednotkaID], [Zkratka], [CeleCislo]) VALUES ('c0000000-0000-0000-0000-000000000001', 'ks', 1), ('c0000000-0000-0000-0000-000000000002', 'm', 0), ('c0000000-0000-0000-0000-000000000003', 'bm', 0), ('c0000000-0000-0000-0000-000000000004', 'kg', 0);
 INSERT INTO [Zamykatelnost] ([ZamykatelnostID], [Hodnota]) VALUES ('d0000000-0000-0000-0000-000000000001', 1), ('d0000000-0000-0000-0000-000000000002', 0);
 -- The first administrator (Opravneni 1 = UOpravneni.Administrator): login admin, password admin.
 INSERT INTO [Uzivatele] ([UzivatelID], [Jmeno], [Prijmeni], [PrihlasovaciJmeno], [Heslo], [Opravneni], [Aktivni], [Email], [Telefon], [Adresa], [Administrator], [VazbaNaAD], [AnyDeskId], [Pobocka], [Upo], [Prostredi])
