@@ -93,13 +93,13 @@ namespace SelbeVan
                 // Rows linked to the subgroups are deleted before the subgroups themselves, so
                 // that no dependent property, variant or map row is left pointing at a removed
                 // subgroup when SaveChanges runs.
-                List<SelbeVan.Vlastnosti2PodskupinySkupin> vpssdel = entity.Vlastnosti2PodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupiny)).ToList();
-                entity.Vlastnosti2PodskupinySkupin.RemoveRange(vpssdel);
-                List<SelbeVan.VariantyPodskupinySkupin> vpsdel = entity.VariantyPodskupinySkupin.Where(w => pssdel.Select(s => s.PodskupinySkupinID).ToList().Contains(w.PodskupinaSkupinID)).ToList();
-                entity.VariantyPodskupinySkupin.RemoveRange(vpsdel);
-                // The subgroup IDs are collected once into a list, so the map query below sends
+                // The subgroup IDs are collected once into a list, so the queries below send
                 // them as a plain IN list instead of projecting them again inside the query.
                 List<Guid> psglist = pssdel.Select(sel => sel.PodskupinySkupinID).ToList();
+                List<SelbeVan.Vlastnosti2PodskupinySkupin> vpssdel = entity.Vlastnosti2PodskupinySkupin.Where(w => psglist.Contains(w.PodskupinaSkupiny)).ToList();
+                entity.Vlastnosti2PodskupinySkupin.RemoveRange(vpssdel);
+                List<SelbeVan.VariantyPodskupinySkupin> vpsdel = entity.VariantyPodskupinySkupin.Where(w => psglist.Contains(w.PodskupinaSkupinID)).ToList();
+                entity.VariantyPodskupinySkupin.RemoveRange(vpsdel);
                 List<SelbeVan.MapaRozmeryVlastnosti> mrdel = entity.MapaRozmeryVlastnosti.Where(w => psglist.Contains(w.PodskupinaSkupiny)).ToList();
                 entity.MapaRozmeryVlastnosti.RemoveRange(mrdel);
                 entity.PodskupinySkupin.RemoveRange(pssdel);
