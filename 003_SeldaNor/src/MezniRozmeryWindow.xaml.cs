@@ -22,9 +22,11 @@ namespace SeldaNor
             // Rozmery must have at least as many entries as LimitRozmery, matched by index.
             for (int i = 0; i < count; i++)
             {
-                LimitRozmery[i].MinHodnota = (decimal)mrEdit.Data.Rozmery[i].MinHodnota;
+                // MezniRozmery keeps an empty box as NaN, which is stored as no limit (null).
+                double min = mrEdit.Data.Rozmery[i].MinHodnota, max = mrEdit.Data.Rozmery[i].MaxHodnota;
+                LimitRozmery[i].MinHodnota = double.IsNaN(min) ? (decimal?)null : (decimal)min;
                 // Max is never stored below min: min 50 with max 30 saves max 50.
-                LimitRozmery[i].MaxHodnota = (decimal)(mrEdit.Data.Rozmery[i].MinHodnota < mrEdit.Data.Rozmery[i].MaxHodnota ? mrEdit.Data.Rozmery[i].MaxHodnota : mrEdit.Data.Rozmery[i].MinHodnota);
+                LimitRozmery[i].MaxHodnota = double.IsNaN(max) ? (decimal?)null : (decimal)(double.IsNaN(min) || min < max ? max : min);
             }
             DialogResult = true;
             Close();

@@ -877,7 +877,7 @@ namespace SeldaNor
                 var DornID = (i < dornyStoreList.Count) ? dornyStoreList[i].Dorn : pz.Dorn;
                 pz.Kridla[i].Dorn = listDorny.FirstOrDefault(f => f.DornID.Equals(DornID)).Hodnota;
                 // Opening is worked out per sash from the 1-based sash number.
-                pz.Kridla[i].Otvirani = PoziceZakazkyEditWindow.GetOtvirani(pz.Otvirani, hs.Zalamovani, (short)(i + 1));
+                pz.Kridla[i].Otvirani = SelbeVanine.GetOtvirani(pz.Otvirani, hs.Zalamovani, (short)(i + 1));
             }
             var hhsData = en.GetDataPropHotoveSestavy(hs.HSestavaID);
             List<HodnotaHotovychSestav> hhslist = new List<HodnotaHotovychSestav>(hhsData.Count);
