@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SelbeVan;
+using Xunit;
+
+namespace SeldaNor.Tests
+{
+    // A position as PoziceZakazkyEditWindow saves and reloads it (SelbeVanine.22.cs, .23.cs, .24.cs,
+    // .28.cs, selbeVanine_kliky.cs, SelbeVanine_PoziceZakazek.cs), and each wing's opening (SelbeVan.cs).
+    [Collection("db")]
+    public class PoziceTests
+    {
+        [Fact]
+        public void A_two_wing_position_is_added_reloaded_and_changed_by_the_technician()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddZakazka("Z-" + z.S, DateTime.Today, DateTime.Now, "", z.ProfilovySystem, z.Zakaznik, Zaklad.Admin);
+            var zakazka = en.GetZakazkyList(z.Zakaznik).Single().ZakazkaID;
+            var pz = new PoziceZakazkyStore { Oznaceni = "1", Poznamka = "", HotSestava = en.GetHotovaSestava(z.HotovaSestava), Otvirani = en.GetOtvirani(z.Otvirani),
+                Mnozstvi = 2, Dorn = z.Dorn, Barva = z.Barva, Klika = true, KlikaID = z.Klika, TypSestavy = z.TypSestavy };
+            pz.Kridla[0].Rozmer1 = 800; pz.Kridla[0].Rozmer2 = 1200;
+            pz.Kridla[1].Rozmer1 = 600; pz.Kridla[1].Rozmer2 = 1200;
+            // Per wing, as KlikyKridlaWindow (wings from 0) and DornyKridlaWindow (wings from 1) return them.
+            var kliky = new List<PoziceZakazekKliky> { new PoziceZakazekKliky { Klika = z.Klika, Kridlo = 0 }, new PoziceZakazekKliky { Klika = z.Klika, Kridlo = 1 } };
+            var dorny = new List<PoziceZakazekDorny> { new PoziceZakazekDorny { Dorn = z.Dorn, Kridlo = 1 }, new PoziceZakazekDorny { Dorn = z.Dorn, Kridlo = 2 } };
+            var id = en.AddPoziceZakazky(zakazka, pz, kliky, dorny);
+
+            // Reloaded as the window reloads it for editing.
+            var ulozena = en.GetPoziceZakazkyStore(id, zakazka);
+            Assert.Equal((id, z.HotovaSestava, z.Otvirani, 2m), (ulozena.PoziceID, ulozena.HotSestava.HSestavaID, ulozena.Otvirani.OtviraniID, ulozena.Mnozstvi));
+            Assert.Equal((800.0, 600.0), (ulozena.Kridla[0].Rozmer1, ulozena.Kridla[1].Rozmer1));
+            Assert.Equal(new[] { 600.0, 1200, 0, 0, 0, 0, 0, 0 }, en.RozmeryPoziceZakazekToList(en.GetRozmeryPoziceZakazek(id)[1]));
+            Assert.Equal(new[] { 0L, 1L }, en.GetPoziceZakazekKlikyList(id).Select(k => (long)k.Kridlo));
+            Assert.Equal(new[] { 1L, 2L }, en.GetPoziceZakazekDornyList(id).Select(d => (long)d.Kridlo));
+
+            // The technician's edit is logged against the stored position, which keeps its values;
+            // the calculation then reads the technician's dimension.
+            var tech = en.GetPoziceZakazkyStore(id, zakazka);
+            tech.Mnozstvi = 5;
+            tech.Kridla[1].Rozmer1 = 650;
+            en.EditPoziceZakazkyTech(tech, ulozena, kliky, dorny);
+            Assert.Equal(5, (int)en.GetPoziceZakazkyTech(id)[2005]);
+            Assert.Equal(650.0, en.GetPoziceZakazkyRozmeryTech(id)[20201]);
+            Assert.Equal(600m, en.GetRozmeryPoziceZakazek(id)[1].Rozmer1);
+            Assert.Equal(650.0, en.GetPoziceZakazkyStore(id, zakazka).Kridla[1].Rozmer1);
+
+            // A later edit replaces the log: it holds only what differs from the stored position now.
+            tech.Mnozstvi = 2;
+            en.EditPoziceZakazkyTech(tech, ulozena, kliky, dorny);
+            Assert.False(en.GetPoziceZakazkyTech(id).ContainsKey(2005));
+            Assert.Equal(new[] { 20201 }, en.GetPoziceZakazkyRozmeryTech(id).Keys);
+        }
+
+        // A wing's opening follows from the position's opening and the assembly's Zalamovani.
+        [Fact]
+        public void Each_wing_opens_by_the_assemblys_alternation()
+        {
+            var l = new Otvirani { Hodnota = "L" };
+            var p = new Otvirani { Hodnota = "P" };
+            string Kridla(Otvirani o, string zalamovani) => string.Concat(Enumerable.Range(1, 4).Select(i => SelbeVanine.GetOtvirani(o, zalamovani, (short)i)));
+            Assert.Equal("LPPP", Kridla(l, "Protilehlé"));
+            Assert.Equal("PLLL", Kridla(p, "protilehlé"));
+            Assert.Equal("LPLP", Kridla(l, "Střídavé"));
+            Assert.Equal("PLPL", Kridla(p, "střídavé"));
+            Assert.Equal("LLLL", Kridla(l, "Bez zalamování"));
+            Assert.Throws<ArgumentOutOfRangeException>(() => SelbeVanine.GetOtvirani(l, "Střídavé", 0));
+        }
+    }
+}
