@@ -162,7 +162,10 @@ namespace SelbeVan
                 // Dimension change rows are found through the GUID stored in each data-change
                 // row's Hodnota, so they must be collected before the data-change rows are
                 // removed; the two removals then go out with the SaveChanges below.
-                var chanerozm = entity.PoziceZakazekRozmeryZmeny.Where(p => chanes.Select(pd => pd.Hodnota).Contains(p.PoziceZakazekRozmeryZmenyID)).ToList();
+                // The GUIDs are taken out of the loaded rows first: a query can hold a list of
+                // values, not of entities.
+                var chaneHodnoty = chanes.Select(pd => pd.Hodnota).ToList();
+                var chanerozm = entity.PoziceZakazekRozmeryZmeny.Where(p => chaneHodnoty.Contains(p.PoziceZakazekRozmeryZmenyID)).ToList();
                 entity.PoziceZakazekDataZmeny.RemoveRange(chanes);
                 entity.PoziceZakazekRozmeryZmeny.RemoveRange(chanerozm);
 
