@@ -76,10 +76,15 @@ namespace SeldaNor
                 kliky = ke.GetPoziceZakazekKlikyList(PoziceZakazky);
                 dorny = ke.GetPoziceZakazekDornyList(PoziceZakazky);
                 origPozice = UlozenaPozice();
-                nactenaPozice = UlozenaPozice();
-                // Technik vidí pozici i s dříve zapsanými technickými změnami.
+                // Technik vidí pozici i s dříve zapsanými technickými změnami (rozměry je v ní
+                // má už GetPoziceZakazkyStore).
                 if (AllowVlastnost)
+                {
+                    nactenaPozice = ke.GetPoziceZakazkyStore(PoziceZakazky, Zakazka);
                     PridejTechZmeny(nactenaPozice);
+                }
+                else
+                    nactenaPozice = UlozenaPozice();
             }
             else
                 nactenaPozice = VychoziPozice();
@@ -121,7 +126,6 @@ namespace SeldaNor
         private PoziceZakazkyStore UlozenaPozice()
         {
             PoziceZakazkyStore pz = ke.GetPoziceZakazkyStore(PoziceZakazky, Zakazka);
-            pz.PoziceID = PoziceZakazky;
             List<RozmeryPoziceZakazek> rozmery = ke.GetRozmeryPoziceZakazek(PoziceZakazky);
             for (int i = 0; i < rozmery.Count; i++)
                 NastavRozmery(pz.Kridla[i], ke.RozmeryPoziceZakazekToList(rozmery[i]));
@@ -129,7 +133,7 @@ namespace SeldaNor
         }
 
         /// <summary>
-        /// Přepíše hodnoty pozice technickými změnami (vstupy 2001..2012 a rozměry 20000 + křídlo*100 + rozměr).
+        /// Přepíše hodnoty pozice technickými změnami (vstupy 2001..2012).
         /// </summary>
         private void PridejTechZmeny(PoziceZakazkyStore pz)
         {
@@ -149,13 +153,6 @@ namespace SeldaNor
                     case 2011: pz.Poznamka = zmena.Value; break;
                     case 2012: pz.KlikaID = zmena.Value; break;
                 }
-            }
-            foreach (var zmena in ke.GetPoziceZakazkyRozmeryTech(PoziceZakazky))
-            {
-                PoziceZakazkySkupina kridlo = pz.Kridla[zmena.Key / 100 % 100 - 1];
-                List<double> rozmery = Rozmery(kridlo);
-                rozmery[zmena.Key % 100 - 1] = zmena.Value;
-                NastavRozmery(kridlo, rozmery);
             }
         }
 
