@@ -138,6 +138,7 @@ namespace SelbeVan
                         DilZakazkyID = Guid.NewGuid(),
                         Zakazka = zakazkaID,
                         Cena = x.Cena,
+                        CenaCelkem = x.Cena * x.Mnozstvi,
                         CisloSkupiny = x.CisloSkupiny,
                         CisloPodskupiny = x.CisloPodskupiny,
                         Dil = x.Dil,
