@@ -78,5 +78,17 @@ namespace SeldaNor.Tests
             en.DeleteSadaDilu(sada);
             Assert.DoesNotContain(en.GetSadyDiluList(z.Zakaznik), s => s.SadaDiluID == sada);
         }
+
+        [Fact]
+        public void Accessories_are_listed_with_their_part_and_variant()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddDoplnek(z.Dil2, 2, z.Zakaznik, z.Varianta);
+            en.AddDoplnek(z.Dil, 1, Guid.Empty, z.Varianta);
+            var doplnky = en.GetVWDoplnkyList().Where(d => d.VariantaKlic == "V" + z.S).ToList();
+            Assert.Equal(new[] { ("D1-" + z.S, 1, Guid.Empty), ("D2-" + z.S, 2, z.Zakaznik) }, doplnky.Select(d => (d.DilOznaceni, d.TypDoplnku, d.Zakaznik)));
+            Assert.All(doplnky, d => Assert.Equal("Varianta " + z.S, d.VariantaNazev));
+        }
     }
 }
