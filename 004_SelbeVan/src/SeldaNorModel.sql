@@ -1,4 +1,4 @@
--- SeldaNor database schema (SQLite): the tables and views that SeldaNorModel.edmx maps, and the first administrator.
+-- SeldaNor database schema (SQLite): the tables and views that SeldaNorModel.edmx maps, the fixed lists and the first administrator.
 -- Create a database file:  sqlite3 SeldaNor.db < SeldaNorModel.sql
 PRAGMA foreign_keys = ON;
 CREATE TABLE [Adresy] (
