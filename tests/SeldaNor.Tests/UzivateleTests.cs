@@ -33,7 +33,7 @@ namespace SeldaNor.Tests
             string login = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Assert.False(SelbeVanine.ExistsUzivatel(login));
             en.AddUzivatel("Jan", "Novák", login, "heslo1", (int)UOpravneni.Uzivatel1);
-            en.AddUzivatel("Eva", "Nová", login + "b", "heslo2", (int)UOpravneni.Technik);
+            en.AddUzivatel("Eva", "Nová", login + "b", "heslo2", (int)UOpravneni.Administrator);
             Assert.True(SelbeVanine.ExistsUzivatel(login.ToUpper()));   // the name is taken, in any case
 
             var jan = en.GetUzivateleList().Single(u => u.PrihlasovaciJmeno == login);
@@ -50,11 +50,12 @@ namespace SeldaNor.Tests
             Assert.True(en.IsUserAssigned(jan.UzivatelID));
             Assert.Equal(2, en.GetZakazniciList(jan.UzivatelID).Count);
             Assert.Contains(en.GetUzivateleList(zak[0]), u => u.UzivatelID == jan.UzivatelID);
-            Assert.True(en.IsPosledniAdmin());
+            Assert.False(en.IsPosledniAdmin());   // Eva is a second administrator
 
             en.DeleteUzivatele(jan.UzivatelID);
+            en.DeleteUzivatele(en.GetUzivateleList().Single(u => u.PrihlasovaciJmeno == login + "b").UzivatelID);
             Assert.False(SelbeVanine.ExistsUzivatel(login));
-            Assert.True(SelbeVanine.ExistsUzivatel(login + "b"));
+            Assert.True(en.IsPosledniAdmin());
         }
     }
 }
