@@ -28,6 +28,10 @@ namespace SeldaNor
         {
             var podskupiny = new SelbeVanine().GetPodskupinyList();
             dgPodskupiny.DataContext = podskupiny;
+            if (podskupiny.Count > 0)
+                dgPodskupiny.SelectedIndex = 0;
+
+            btEdit.IsEnabled = btDelete.IsEnabled = (podskupiny.Count > 0);
         }
 
         private void okButton_Click(object sender, RoutedEventArgs e)
@@ -41,6 +45,32 @@ namespace SeldaNor
             // The list reloads only when the edit dialog returns true, not after Storno.
             if (win.ShowDialog().Value)
                 LoadData();
+        }
+
+        private void btEdit_Click(object sender, RoutedEventArgs e)
+        {
+            var win = new PodskupinyEditWindow() { Owner = this, EditMode = true, Podskupina = (Podskupiny)dgPodskupiny.SelectedItem };
+            if (win.ShowDialog().Value)
+                LoadData();
+        }
+
+        private void btDelete_Click(object sender, RoutedEventArgs e)
+        {
+            var podskupinaID = ((Podskupiny)dgPodskupiny.SelectedItem).PodskupinaID;
+            var eng = new SelbeVanine();
+            // Podskupinu přiřazenou ke skupině nebo zákazníkovi smazat nelze.
+            if (eng.IsPodskupinaUsed(podskupinaID))
+            {
+                MessageBox.Show("Položka je použita. Není možno ji odstranit.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+            }
+            else
+            {
+                if (MessageBox.Show("Opravdu smazat?", "Varování", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                {
+                    eng.DeletePodskupina(podskupinaID);
+                    LoadData();
+                }
+            }
         }
     }
 }
