@@ -4,7 +4,6 @@ using SeldaNor.ExportEng;
 using SeldaNor.Properties;
 using SeldaNor.ViewModels;
 using SelbeVan;
-using SeldaNorExportEng;
 using MelraTo;
 using Microsoft.Win32;
 using System;
@@ -16,7 +15,7 @@ using System.Windows.Input;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Media;
-using j = global::j<System.Guid, string>;
+using j = System.Tuple<System.Guid, string>;
 using MessageBox = System.Windows.MessageBox;
 using WPFUtils;
 
@@ -188,7 +187,7 @@ namespace SeldaNor
             this.dgZakazky_ProfilColumn.ItemsSource = en.getProfiloveSystemyList();
             // The person column shows pairs of user id and full name.
             this.dgZakazky_OsobaColumn.ItemsSource = en.GetUzivateleList()
-                .Select(s => new j(s.UzivatelID, SelbeVan.Extensions.FullName(s))).ToList();
+                .Select(s => new j(s.UzivatelID, s.FullName())).ToList();
 
             dgZakazky.Focus();
         }
@@ -711,7 +710,7 @@ namespace SeldaNor
         {
                 var ex = new ExportEngine();
                 ex.ExportDir = Settings.Default.ExportDir;
-                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, SeldaNorExportEng.FormatExportSestavy.Tisknout);
+                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, FormatExportSestavy.Tisknout);
         }
 
         private void btExportSumar_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -736,7 +735,7 @@ namespace SeldaNor
                 var ex = new ExportEngine();
                 ex.FileName = sfd.FileName;
                 ex.ExportDir = Settings.Default.ExportDir;
-                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, SeldaNorExportEng.FormatExportSestavy.Exportovat);
+                ex.Print(TypTiskSestavy.ExportSumar, (Guid)this.dgZakazky.SelectedValue, Guid.Empty, FormatExportSestavy.Exportovat);
                 hg.Show(false);
             }
         }
@@ -877,7 +876,7 @@ namespace SeldaNor
                 var DornID = (i < dornyStoreList.Count) ? dornyStoreList[i].Dorn : pz.Dorn;
                 pz.Kridla[i].Dorn = listDorny.FirstOrDefault(f => f.DornID.Equals(DornID)).Hodnota;
                 // Opening is worked out per sash from the 1-based sash number.
-                pz.Kridla[i].Otvirani = PoziceZakazkyEditWindow.GetOtvirani(pz.Otvirani, hs.Zalamovani, (short)(i + 1));
+                pz.Kridla[i].Otvirani = SelbeVanine.GetOtvirani(pz.Otvirani, hs.Zalamovani, (short)(i + 1));
             }
             var hhsData = en.GetDataPropHotoveSestavy(hs.HSestavaID);
             List<HodnotaHotovychSestav> hhslist = new List<HodnotaHotovychSestav>(hhsData.Count);

@@ -1,4 +1,4 @@
--- SeldaNor database schema (SQLite): the tables and views that SeldaNorModel.edmx maps, and the first administrator.
+-- SeldaNor database schema (SQLite): the tables and views that SeldaNorModel.edmx maps, the fixed lists and the first administrator.
 -- Create a database file:  sqlite3 SeldaNor.db < SeldaNorModel.sql
 PRAGMA foreign_keys = ON;
 CREATE TABLE [Adresy] (
@@ -890,6 +890,13 @@ SELECT dv.[Dily2VariantyID], dv.[Varianta], dv.[Dil], dv.[TimeStmp], dv.[Mnozstv
 FROM [Dily2Varianty] dv
 JOIN [DataVarianty] da ON da.[DilVarianty] = dv.[Dily2VariantyID]
 LEFT JOIN [HodnotyVlastnosti] hv ON hv.[HodnotaVlastnostiID] = da.[HodnotaVlastnosti];
+-- Fixed lists that the program reads and has no window to fill: address types (0 = seat, as the code reads it), countries, units (the part window preselects the third, ks), lockability.
+INSERT INTO [TypAdresy] ([TypAdresyID], [Popis], [Platne]) VALUES (0, 'Sídlo', 1), (1, 'Dodací adresa', 1);
+INSERT INTO [Zeme] ([ZemeID], [Nazev]) VALUES ('b0000000-0000-0000-0000-000000000001', 'Česká republika'), ('b0000000-0000-0000-0000-000000000002', 'Slovenská republika');
+INSERT INTO [Jednotky] ([JednotkaID], [Zkratka], [CeleCislo]) VALUES ('c0000000-0000-0000-0000-000000000001', 'ks', 1), ('c0000000-0000-0000-0000-000000000002', 'm', 0), ('c0000000-0000-0000-0000-000000000003', 'bm', 0), ('c0000000-0000-0000-0000-000000000004', 'kg', 0);
+-- The shapes of SeldaNorDataEng (InternalDataEng.GetTvaryList, in its order) whose dimension aliases the program edits.
+INSERT INTO [TvaryAliasy] ([TvarID], [InternalDataID], [Nazev]) VALUES ('35b8e1bb-93e2-4c58-9206-34bb2748fa35', 0, 'Obdélník'), ('f5dacd57-8809-4b1f-aafe-e90da6a2453c', 1, 'Kosoúhlý'), ('23b73384-67ca-4e6d-8a52-68dd37e49253', 2, 'Pravoúhlý trojúhelník'), ('bfe32850-bac2-4a4e-8f83-c4955f762bd0', 3, 'Trojúhelník'), ('4faaf7e9-9447-4ba0-9229-ddab47aa0a26', 4, 'Pětiúhelník'), ('2c22c958-32ce-4475-9cc7-4bbe11dc0ac3', 5, 'Oblouk'), ('5061ea10-f474-4326-b8b6-69b3e6e80bc4', 6, 'Segment'), ('ba125cad-2e45-419d-8416-56b4963e3844', 7, 'Půloblouk'), ('5c57a540-788f-4cfc-a2b9-5a39872a51e6', 8, 'Obdélník s rámem');
+INSERT INTO [Zamykatelnost] ([ZamykatelnostID], [Hodnota]) VALUES ('d0000000-0000-0000-0000-000000000001', 1), ('d0000000-0000-0000-0000-000000000002', 0);
 -- The first administrator (Opravneni 1 = UOpravneni.Administrator): login admin, password admin.
 INSERT INTO [Uzivatele] ([UzivatelID], [Jmeno], [Prijmeni], [PrihlasovaciJmeno], [Heslo], [Opravneni], [Aktivni], [Email], [Telefon], [Adresa], [Administrator], [VazbaNaAD], [AnyDeskId], [Pobocka], [Upo], [Prostredi])
 VALUES ('a0000000-0000-0000-0000-000000000001', 'Administrátor', 'Správce', 'admin', 'admin', 1, 1, NULL, NULL, '00000000-0000-0000-0000-000000000000', 1, 0, NULL, NULL, NULL, NULL);
