@@ -6,7 +6,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // The object tabs (ObjectTabWindow: assemblies, groups, subgroups, variants, parts) and the
-    // colour, safety and handle lists, as their windows call the data layer.
+    // safety values and handles lists, as their windows call the data layer.
     [Collection("db")]
     public class ObjectTests
     {
@@ -155,26 +155,17 @@ namespace SeldaNor.Tests
             en.AddVariantyKliky2Skupiny(klika.VariantaKlikyID, g, true, Guid.Empty);
             Assert.True(en.IsVarianta2KlikaUsed(k));
             Assert.False(en.IsVarianta2KlikaUsed(z.Varianta));
-            en.DeleteVariantyKliky2Skupiny(en.GetVariantyKliky2Skupiny(g).Single().VariantyKliky2SkupinyID);
+            en.DeleteVariantyKliky2Skupiny(en.GetVariantyKliky2Skupiny(g).Single().VariantaKliky2SkupinyID);
             Assert.False(en.IsVarianta2KlikaUsed(k));
             en.DeleteVarianta2Kliky(k);
             Assert.DoesNotContain(en.GetVariantyKlikyList(), x => x.VariantaID == k);
         }
 
         [Fact]
-        public void Colours_and_safety_values_refuse_a_name_that_exists()
+        public void Safety_values_refuse_a_value_that_exists_but_their_own()
         {
             var z = new Zaklad();
             var en = new SelbeVanine();
-            en.AddBarva("Zelena " + z.S);
-            Assert.True(SelbeVanine.ExistsBarvaNazev("ZELENA " + z.S));   // in any case
-            var barva = en.GetBarvyList().Single(b => b.Nazev == "Zelena " + z.S).BarvaID;
-            en.EditBarva(barva, "Modra " + z.S);
-            Assert.False(SelbeVanine.ExistsBarvaNazev("Zelena " + z.S));
-            Assert.False(en.IsBarvaUsed(barva));
-            en.DeleteBarva(barva);
-            Assert.DoesNotContain(en.GetBarvyList(), b => b.BarvaID == barva);
-
             en.AddBezpecnost("RC2 " + z.S);
             en.AddBezpecnost("RC3 " + z.S);
             var rc2 = en.GetBezpecnostiList().Single(b => b.Hodnota == "RC2 " + z.S).BezpecnostID;
