@@ -67,6 +67,9 @@ namespace SeldaNor.Tests
             var obsah = en.GetDataSadyDiluList(sada);
             Assert.Equal(new[] { ("D1-" + z.S, 2), ("D2-" + z.S, 3) }, obsah.Select(d => (d.OznaceniDilu, d.Pocet)));
             Assert.All(obsah, d => Assert.Equal("Sada " + z.S, d.NazevSady));
+            en.AddSadyDilu("Společná " + z.S, Guid.Empty);   // SadyDiluListWindow's ShowAll adds the shared sets
+            Assert.Equal(new[] { "Sada " + z.S }, en.GetSadyDiluList(z.Zakaznik).Select(s => s.Nazev));
+            Assert.Equal(new[] { "Sada " + z.S, "Společná " + z.S }, en.GetSadyDiluAllList(z.Zakaznik).Where(s => s.Nazev.EndsWith(z.S)).Select(s => s.Nazev));
 
             en.AddZakazka("Z-" + z.S, DateTime.Today, DateTime.Now, "", z.ProfilovySystem, z.Zakaznik, Zaklad.Admin);
             var zakazka = en.GetZakazkyList(z.Zakaznik).Single().ZakazkaID;
@@ -80,7 +83,7 @@ namespace SeldaNor.Tests
         }
 
         [Fact]
-        public void Accessories_are_listed_with_their_part_and_variant()
+        public void Accessories_are_listed_with_their_part_and_variant_edited_and_deleted()
         {
             var z = new Zaklad();
             var en = new SelbeVanine();
@@ -89,6 +92,9 @@ namespace SeldaNor.Tests
             var doplnky = en.GetVWDoplnkyList().Where(d => d.VariantaKlic == "V" + z.S).ToList();
             Assert.Equal(new[] { ("D1-" + z.S, 1, Guid.Empty), ("D2-" + z.S, 2, z.Zakaznik) }, doplnky.Select(d => (d.DilOznaceni, d.TypDoplnku, d.Zakaznik)));
             Assert.All(doplnky, d => Assert.Equal("Varianta " + z.S, d.VariantaNazev));
+            en.EditDoplnek(doplnky[1].DoplnkyID, z.Dil2, 1, Guid.Empty, z.Varianta);   // DoplnkyEditWindow in edit mode
+            en.DeleteDoplnek(doplnky[0].DoplnkyID);
+            Assert.Equal((doplnky[1].DoplnkyID, 1, Guid.Empty), en.GetVWDoplnkyList().Where(d => d.VariantaKlic == "V" + z.S).Select(d => (d.DoplnkyID, d.TypDoplnku, d.Zakaznik)).Single());
         }
     }
 }

@@ -40,6 +40,7 @@ namespace SeldaNor.Tests
             Assert.Equal(2, en.GetDataPropHotoveSestavy(h2, z.Zakaznik).Count);
 
             Assert.True(en.IsHotovaSkupinaUsed(z.HotovaSestava));
+            Assert.Equal("Z-" + z.S, en.GetHotovaSestavaZakazkyList(z.HotovaSestava).Single().Oznaceni);   // named when HotoveSestavyWindow refuses the delete
             Assert.False(en.IsHotovaSkupinaUsed(h2));
             en.DeleteHotovaSestava(h2);
             Assert.DoesNotContain(en.GetHotoveSestavyList(), h => h.HSestavaID == h2);

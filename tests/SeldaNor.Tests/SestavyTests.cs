@@ -36,5 +36,19 @@ namespace SeldaNor.Tests
             Assert.Equal(new[] { "G1", "GZ" }.Select(k => k + z.S), en.GetSkupinyListWithOrder(sestava, z.Zakaznik).Select(s => s.Klic));
             Assert.Equal("Obdélník", en.GetSkupinyList(sestava)[0].Tvar);
         }
+
+        // SestavyEditWindow in edit mode
+        [Fact]
+        public void An_assembly_is_edited_with_its_message()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            var s = en.GetSestavy(z.Sestava);
+            Assert.True(SelbeVanine.ExistsSestavaNazev("sestava " + z.S, Guid.Empty));   // the name is taken
+            Assert.False(SelbeVanine.ExistsSestavaNazev("Sestava " + z.S, z.Sestava));   // but not by another
+            en.EditSestavy(z.Sestava, s.Klic, "Sestava 2 " + z.S, 2, s.Zalamovani, s.TypSestavy, "Pozor " + z.S, "Komentář", s.Model, z.Zakaznik);
+            s = en.GetSestavy(z.Sestava);
+            Assert.Equal(("Sestava 2 " + z.S, 2, "Pozor " + z.S, "Komentář", z.Zakaznik), (s.Nazev, s.PocetKridel, s.Hlaseni, s.Komentar, s.Zakaznik));
+        }
     }
 }

@@ -57,5 +57,80 @@ namespace SeldaNor.Tests
             Assert.Equal(2, en.GetPodskupinyList(g).Count);   // the source keeps its own
             Assert.Single(en.GetZaverList(g));
         }
+
+        static Guid NovaSkupina(SelbeVanine en, Zaklad z)
+        {
+            en.AddTypOtvirky("O" + z.S, null);
+            en.AddSkupiny("G" + z.S, "Skupina " + z.S, en.GetTypyOtvirkyList().Single(t => t.Kod == "O" + z.S).TypOtvirkyID, true, 1, Obdelnik, "");
+            return en.GetSkupiny("G" + z.S).SkupinaID;
+        }
+
+        // SkupinyEditWindow in edit mode
+        [Fact]
+        public void A_group_is_edited_with_its_message_and_note()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            var g = NovaSkupina(en, z);
+            Assert.True(SelbeVanine.ExistsSkupinaNazev("skupina " + z.S));   // the name is taken
+            var s = en.GetSkupiny(g);
+            en.EditSkupiny(g, s.Klic, "Skupina 2 " + z.S, s.TypOtvirky.Value, false, 2, s.Tvar.Value, Guid.Empty, "Pozor " + z.S, "Poznámka");
+            s = en.GetSkupiny(g);
+            Assert.Equal(("Skupina 2 " + z.S, false, 2, "Pozor " + z.S, "Poznámka"), (s.Nazev, s.Klika, s.UmisteniKliky, s.Hlaseni, s.Poznamka));
+        }
+
+        // ZaveryWindow with ZaveryEditWindow and its subgroup picker (first row "[-]": no subgroup)
+        [Fact]
+        public void A_groups_closures_are_added_edited_and_deleted_one_or_all()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            var g = NovaSkupina(en, z);
+            en.AddPodskupina("Spodní " + z.S, "P" + z.S);
+            en.AddPodskupina2Skupina(en.GetPodskupinyList().Single(p => p.Klic == "P" + z.S).PodskupinaID, g);
+            var ps = en.GetPodskupinyList(g).Single().PodskupinySkupinID;
+            en.AddZavery(g, z.Dil, ps, 2, z.Varianta, Guid.Empty);
+            en.AddZavery(g, z.Dil2, Guid.Empty, 1, z.Varianta, z.Zakaznik);
+            var zavery = en.GetZaverList(g).OrderBy(x => x.DilOznaceni).ToList();
+            Assert.Equal(new[] { ("D1-" + z.S, "P" + z.S, 2m, Guid.Empty), ("D2-" + z.S, "[-]", 1m, z.Zakaznik) },
+                zavery.Select(x => (x.DilOznaceni, x.PodskupinaKlic, x.Mnozstvi, x.Zakaznik)));
+
+            en.EditZavery(zavery[1].ZaveryID, g, z.Dil2, ps, 3, z.Varianta, Guid.Empty);
+            var upraveny = en.GetZaverList(g).Single(x => x.ZaveryID == zavery[1].ZaveryID);
+            Assert.Equal(("P" + z.S, 3m, Guid.Empty), (upraveny.PodskupinaKlic, upraveny.Mnozstvi, upraveny.Zakaznik));
+            en.DeleteZaver(zavery[0].ZaveryID);
+            Assert.Equal(zavery[1].ZaveryID, en.GetZaverList(g).Single().ZaveryID);
+            en.AddZavery(g, z.Dil, ps, 1, z.Varianta, Guid.Empty);
+            en.DeleteZaverySkupiny(g);
+            Assert.Empty(en.GetZaverList(g));
+        }
+
+        // KlikySkupinyWindow with KlikySkupinyEditWindow
+        [Fact]
+        public void A_groups_handles_keep_one_general_default()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            var g = NovaSkupina(en, z);
+            en.AddVarianta("Klika " + z.S, "K" + z.S, "");
+            en.AddVarianta2Kliky(en.GetVariantyList().Single(v => v.Klic == "K" + z.S).VariantaID);
+            var k = en.GetVariantyKlikyList().Single(x => x.Klic == "K" + z.S).VariantaKlikyID;
+            en.AddVariantyKliky2Skupiny(z.Klika, g, false, Guid.Empty);   // the first general one becomes the default
+            en.AddVariantyKliky2Skupiny(k, g, false, z.Zakaznik);
+            Assert.True(SelbeVanine.ExistsVariantyKliky2Skupiny(k, g, false, z.Zakaznik, Guid.Empty));
+            var kliky = en.GetVariantyKliky2Skupiny(g);
+            Assert.Equal(new[] { ("K" + z.S, false, z.Zakaznik), ("V" + z.S, true, Guid.Empty) }, kliky.Select(x => (x.VariantaKlikyKlic, x.Default, x.ZakaznikID)));
+            Guid zakaznicka = kliky[0].VariantaKliky2SkupinyID, obecna = kliky[1].VariantaKliky2SkupinyID;
+            Assert.False(SelbeVanine.ExistsVariantyKliky2Skupiny(k, g, false, z.Zakaznik, zakaznicka));   // not its own duplicate
+            Assert.False(en.IsVariantyKlikyDefault(obecna));   // the only general one may go
+
+            en.EditVariantyKliky2Skupiny(zakaznicka, k, true, Guid.Empty);   // made the general default
+            var v = en.GetVariantaKliky2Skupiny(zakaznicka);
+            Assert.Equal((k, true, Guid.Empty), (v.VariantaKliky, v.Vychozi, v.Zakaznik));
+            Assert.False(en.GetVariantaKliky2Skupiny(obecna).Vychozi);
+            Assert.True(en.IsVariantyKlikyDefault(zakaznicka));   // a default among two general ones is refused
+            en.DeleteVariantyKliky2Skupiny(obecna);
+            Assert.Equal(zakaznicka, en.GetVariantyKliky2Skupiny(g).Single().VariantaKliky2SkupinyID);
+        }
     }
 }
