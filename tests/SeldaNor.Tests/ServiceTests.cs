@@ -77,7 +77,7 @@ namespace SeldaNor.Tests
             using (var e = new SeldaNorEntities())
             {
                 var ps = new ProfiloveSystemy() { ProfilovySystemID = psID, Nazev = "PS " + k, Material = N(), Vule = N(), Osa = N(), Nalehavka = N(), Polodrazka = N() };
-                e.Materialy.Add(new Materialy() { MaterialID = ps.Material });
+                e.Materialy.Add(new Materialy() { MaterialID = ps.Material, Material = "M " + k });   // MaterialEditWindow stores no material without its name
                 e.Vule.Add(new Vule() { VuleID = ps.Vule });
                 e.Osy.Add(new Osy() { OsaID = ps.Osa });
                 e.Nalehavky.Add(new Nalehavky() { NalehavkaID = ps.Nalehavka });
