@@ -56,7 +56,9 @@ namespace SelbeVan
                 #region refresh kliky a sloupce
 
                 //kliky
-                if (kliky.Count < 1)
+                // As in AddPoziceZakazky, the default leaf-1 handle row needs a handle ID: a
+                // position without a handle keeps none.
+                if (kliky.Count < 1 && !pz.KlikaID.Equals(Guid.Empty))
                 {
                     var newPzkl = new PoziceZakazekKliky();
                     newPzkl.PoziceZakazkyKlikaID = Guid.NewGuid();

@@ -53,6 +53,25 @@ namespace SeldaNor.Tests
             Assert.Equal(new[] { 20201 }, en.GetPoziceZakazkyRozmeryTech(id).Keys);
         }
 
+        // A user (not a technician) edits a position without a handle: it keeps no handle row.
+        [Fact]
+        public void A_position_without_a_handle_is_edited()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddZakazka("Z-" + z.S, DateTime.Today, DateTime.Now, "", z.ProfilovySystem, z.Zakaznik, Zaklad.Admin);
+            var zakazka = en.GetZakazkyList(z.Zakaznik).Single().ZakazkaID;
+            var pz = new PoziceZakazkyStore { Oznaceni = "1", HotSestava = en.GetHotovaSestava(z.HotovaSestava), Otvirani = en.GetOtvirani(z.Otvirani),
+                Mnozstvi = 1, Dorn = z.Dorn, Barva = z.Barva, TypSestavy = z.TypSestavy };
+            var id = en.AddPoziceZakazky(zakazka, pz, new List<PoziceZakazekKliky>(), new List<PoziceZakazekDorny>());
+
+            var upr = en.GetPoziceZakazkyStore(id, zakazka);
+            upr.Mnozstvi = 4;
+            en.EditPoziceZakazky(upr, new List<PoziceZakazekKliky>(), new List<PoziceZakazekDorny>());
+            Assert.Equal(4, en.GetVwPoziceZakazky(id).Mnozstvi);
+            Assert.Empty(en.GetPoziceZakazekKlikyList(id));
+        }
+
         // A wing's opening follows from the position's opening and the assembly's Zalamovani.
         [Fact]
         public void Each_wing_opens_by_the_assemblys_alternation()
