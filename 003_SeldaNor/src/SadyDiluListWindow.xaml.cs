@@ -75,7 +75,7 @@ namespace SeldaNor
 
             dgSadyDilu.DataContext = sady;
 
-            Extensions.SortDataGrid(this, dgSadyDilu, MainWindow.tempConfig.Dily.ColumnIndex, MainWindow.tempConfig.Dily.Direction);
+            Extensions.SortDataGrid(this, dgSadyDilu);
 
             dgSadyDilu.SelectedIndex = 0;
 
