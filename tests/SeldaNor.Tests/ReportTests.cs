@@ -158,24 +158,15 @@ namespace SeldaNor.Tests
         {
             var en = new SelbeVanine();
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
-            Guid jednotka = Guid.NewGuid(), zeme = Guid.NewGuid();
-            using (var db = new SeldaNorEntities())
-            {
-                db.Jednotky.Add(new Jednotky { JednotkaID = jednotka, Zkratka = "ks", CeleCislo = true });
-                db.Zeme.Add(new Zeme { ZemeID = zeme, Nazev = "Česko" });
-                if (!db.TypAdresy.Any(t => t.TypAdresyID == 0))
-                    db.TypAdresy.Add(new TypAdresy { TypAdresyID = 0, Popis = "Sídlo", Platne = true });
-                db.SaveChanges();
-            }
             var zak = new Zakaznik { Nazev = "Stavby " + tag, CisloOdberatele = 42, ICO = "12345678", DIC = "CZ12345678" };
-            zak.Adresy.Add(new Adresa { TypAdresy = 0, Ulice = "Dlouhá 1", Mesto = "Brno", PSC = "60200", Zeme = zeme });
+            zak.Adresy.Add(new Adresa { TypAdresy = 0, Ulice = "Dlouhá 1", Mesto = "Brno", PSC = "60200", Zeme = Zaklad.Cesko });
             en.AddZakaznik(zak, new List<ProfiloveSystemy>(), new List<HotovaSestava>(), new List<Barvy>(), new List<Dorny>());
             Guid zakaznikID = en.GetZakazniciList().Single(z => z.Nazev == zak.Nazev).ZakaznikID;
             en.AddObjednaciMisto("Sklad " + tag, "87654321", "CZ87654321", "Krátká 2", "Praha", "11000");
             en.AddDoprava("Kurýr " + tag);
             en.AddDruh("Panty " + tag);
             Guid druh = en.getDruhyList().Single(d => d.Nazev == "Panty " + tag).DruhID;
-            en.AddDil("P-" + tag, "Pant rámový", Guid.Empty, "10", druh, "1", "ks", "0,5", jednotka);
+            en.AddDil("P-" + tag, "Pant rámový", Guid.Empty, "10", druh, "1", "ks", "0,5", Zaklad.Kusy);
             Dily dil = en.GetDilyList().Single(d => d.Oznaceni == "P-" + tag);
             Guid admin = en.GetUzivatel("admin", "admin").UzivatelID;
             Guid mistoID = en.GetObjednaciMistaList().Single(m => m.Nazev == "Sklad " + tag).ObjednaciMistoID;
