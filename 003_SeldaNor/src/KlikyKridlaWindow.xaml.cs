@@ -42,12 +42,12 @@ namespace SeldaNor
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             SelbeVanine engine = new SelbeVanine();
-            Guid defaultKlika = engine.GetVariantaKlikySestavyDefault(SestavaID, ZakaznikID);
+            Guid defaultKlika = engine.GetKlikySestavyDefault(SestavaID, ZakaznikID);
             var Klikylist = engine.GetVariantyKlikyList();
             List<Skupina> skupinslist = engine.GetSkupinyListWithOrder(SestavaID);
-            // An empty list loads the variants saved for the order position; otherwise the passed
-            // choices are shown again.
-            List<Guid> varianty = klist.Count < 1 ? engine.GetPoziceZakazekKlikyVariantaKlikyList(PoziceZakazky):engine.GetVariantyFromKliky(klist);
+            // An empty list loads the handles saved for the order position; otherwise the passed
+            // choices are shown again. Both hold the Varianty2Kliky key, the combos' value.
+            List<Guid> varianty = (klist.Count < 1 ? engine.GetPoziceZakazekKlikyList(PoziceZakazky) : klist).Select(s => s.Klika).ToList();
           
 
             foreach (var lOp in this.FindVisualChildren<StackPanel>())
@@ -60,20 +60,20 @@ namespace SeldaNor
                     // cbN and lblN.
                     if (short.TryParse(lOp.Name.Substring(2), out spIndex))
                     {
-                        // One row per variant: with 3 variants, sp1 to sp3 show and sp4 to sp8
+                        // One row per sash: with 3 sashes, sp1 to sp3 show and sp4 to sp8
                         // collapse.
-                        lOp.Visibility = spIndex < varianty.Count + 1 ? Visibility.Visible : Visibility.Collapsed;
+                        lOp.Visibility = spIndex < PocetKridel + 1 ? Visibility.Visible : Visibility.Collapsed;
                         if (lOp.Visibility == Visibility.Visible)
                         {
-                            // A handle stored for this sash's order replaces the default and
-                            // carries over to later sashes.
-                            var temp = engine.GetPoziceZakazekKliky(PoziceZakazky, skupinslist[spIndex - 1].PoradiKridla + 1);
+                            // A handle stored for this sash's order (0-based, as okButton_Click
+                            // stores it and Vypocet reads it) replaces the default and carries
+                            // over to later sashes.
+                            var temp = engine.GetPoziceZakazekKlikyList(PoziceZakazky).Where(w => w.Kridlo == skupinslist[spIndex - 1].PoradiKridla - 1).Select(s => s.Klika).FirstOrDefault();
                             if (!temp.Equals(Guid.Empty))
                             {
                                 defaultKlika = temp;
                             }
-                            // The index is always below the count here, so the variant list wins
-                            // over the default.
+                            // A passed or saved choice at this index wins over the default.
                             Guid klikatemp = spIndex - 1 < varianty.Count ? varianty[spIndex - 1] : defaultKlika;
                             var temp2 = engine.GetKlikySestavy(SestavaID);
                             // An empty variant falls back to the assembly's default handle for the
