@@ -289,7 +289,8 @@ namespace SelbeVan
                     entity.PoziceZakazek.Add(pz);
 
                     // Explicit handles per leaf take precedence. Otherwise a single handle is
-                    // stored for leaf 1, but only when a handle ID is set.
+                    // stored for the first leaf (Kridlo 0, as Vypocet reads handles), but only when
+                    // a handle ID is set.
                     if (Kliky.Count > 0)
                     {
                         Kliky.ForEach(k =>
@@ -300,7 +301,7 @@ namespace SelbeVan
                     else
                     {
                         if (!(Pozice.KlikaID.Equals(Guid.Empty)))
-                            entity.PoziceZakazekKliky.Add(new PoziceZakazekKliky() { PoziceZakazkyKlikaID = Guid.NewGuid(), PoziceZakazky = pz.PoziceZakazkyID, Klika = Pozice.KlikaID, Kridlo = 1 });
+                            entity.PoziceZakazekKliky.Add(new PoziceZakazekKliky() { PoziceZakazkyKlikaID = Guid.NewGuid(), PoziceZakazky = pz.PoziceZakazkyID, Klika = Pozice.KlikaID, Kridlo = 0 });
                     }
 
                     // Explicit backsets per leaf take precedence. Otherwise a single backset is

@@ -56,7 +56,7 @@ namespace SelbeVan
                 #region refresh kliky a sloupce
 
                 //kliky
-                // As in AddPoziceZakazky, the default leaf-1 handle row needs a handle ID: a
+                // As in AddPoziceZakazky, the default first-leaf handle row needs a handle ID: a
                 // position without a handle keeps none.
                 if (kliky.Count < 1 && !pz.KlikaID.Equals(Guid.Empty))
                 {
@@ -64,7 +64,7 @@ namespace SelbeVan
                     newPzkl.PoziceZakazkyKlikaID = Guid.NewGuid();
                     newPzkl.PoziceZakazky = pz.PoziceZakazkyID;
                     newPzkl.Klika = pz.KlikaID;
-                    newPzkl.Kridlo = 1;
+                    newPzkl.Kridlo = 0;
                     entity.PoziceZakazekKliky.Add(newPzkl);
                 }
                 else
@@ -180,7 +180,7 @@ namespace SelbeVan
                 //kliky
                 if (kliky.Count < 1)
                 {
-                    // Unlike the plain edit, the default leaf-1 handle row is only added when the
+                    // Unlike the plain edit, the default first-leaf handle row is only added when the
                     // item has a handle.
                     if (pozice.Klika)
                     {
@@ -188,7 +188,7 @@ namespace SelbeVan
                         newPzkl.PoziceZakazkyKlikaID = Guid.NewGuid();
                         newPzkl.PoziceZakazky = pz.PoziceZakazkyID;
                         newPzkl.Klika = pozice.KlikaID;
-                        newPzkl.Kridlo = 1;
+                        newPzkl.Kridlo = 0;
                         entity.PoziceZakazekKliky.Add(newPzkl);
                     }
                 }

@@ -23,7 +23,7 @@ namespace SelbeVan
                 retVal.Zakaznik = z.Zakaznik;
                 retVal.ProfilovySystem = z.ProfilovySystem;
                 retVal.Oznaceni = pz.Oznaceni; retVal.Poznamka = pz.Poznamka; retVal.Dorn = pz.Dorn; retVal.Barva = pz.Barva;
-                retVal.Mnozstvi = pz.Mnozstvi; retVal.Zamykatelny = pz.Zamykatelny; retVal.Krytky = pz.Krytky; retVal.Klika = pz.Klika;
+                retVal.Mnozstvi = pz.Mnozstvi; retVal.Zamykatelny = pz.Zamykatelny; retVal.Krytky = pz.Krytky; retVal.Klika = pz.Klika; retVal.KlikaID = pz.KlikaID;
                 // The assembly type is copied from the finished assembly loaded just above, so
                 // that load has to happen first.
                 retVal.TypSestavy = retVal.HotSestava.TypSestavyID;

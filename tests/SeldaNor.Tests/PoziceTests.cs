@@ -51,6 +51,11 @@ namespace SeldaNor.Tests
             en.EditPoziceZakazkyTech(tech, ulozena, kliky, dorny);
             Assert.False(en.GetPoziceZakazkyTech(id).ContainsKey(2005));
             Assert.Equal(new[] { 20201 }, en.GetPoziceZakazkyRozmeryTech(id).Keys);
+
+            // Without per-wing handles the position's handle goes to the first wing, Kridlo 0, the
+            // number Vypocet reads for it (PoradiKridla 1 - 1).
+            en.EditPoziceZakazky(tech, new List<PoziceZakazekKliky>(), dorny);
+            Assert.Equal(new[] { (0L, z.Klika) }, en.GetPoziceZakazekKlikyList(id).Select(k => (k.Kridlo, k.Klika)));
         }
 
         // A user (not a technician) edits a position without a handle: it keeps no handle row.
