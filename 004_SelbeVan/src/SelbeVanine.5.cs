@@ -19,10 +19,10 @@ namespace SelbeVan
                 Z.DIC = zak.DIC;
                 var U = entity.Uzivatele;
                 var TU = U.Where(u => entity.Uzivatele2Zakaznici.Where(uz => uz.Zakaznik.Equals(Z.ZakaznikID)).Select(s => s.Uzivatel).Contains(u.UzivatelID) && u.Opravneni > 2 && entity.Objednavky.Select(so => so.Uzivatele.UzivatelID).Contains(u.UzivatelID) == false).ToList();
-                var uslist = new List<Uzivatele2Zakaznici>();
+                var uslist = Z.Uzivatele2Zakaznici.ToList();
                 TU.ForEach(tu =>
                  {
-                     uslist = Z.Uzivatele2Zakaznici.Where(tukl => tukl.Uzivatel != tu.UzivatelID).ToList();
+                     uslist = uslist.Where(tukl => tukl.Uzivatel != tu.UzivatelID).ToList();
                  });
                 var removelist = Z.Uzivatele2Zakaznici.Where(tukl => uslist.Contains(tukl) == false).ToList();
                 entity.Uzivatele2Zakaznici.RemoveRange(removelist);
@@ -40,6 +40,7 @@ namespace SelbeVan
                     {
                         newAdresa.TypAdresy = (byte)a.TypAdresy;
                         newAdresa.Nazev = a.Nazev;
+                        newAdresa.Ulice = a.Ulice;
                         newAdresa.Misto = a.Misto;
                         newAdresa.PSC = a.PSC;
                         newAdresa.Cislo = a.Cislo;
@@ -66,6 +67,8 @@ namespace SelbeVan
                             AdresaID = a.AdresaID,
                             TypAdresy = (byte)a.TypAdresy,
                             Nazev = a.Nazev,
+                            Ulice = a.Ulice,
+                            Platne = a.Valid,
                             Misto = a.Misto,
                             PSC = a.PSC,
                             Cislo = a.Cislo,
@@ -91,15 +94,16 @@ namespace SelbeVan
 
                 List<Uzivatele> ulist = new List<Uzivatele>(zak.Uzivatele.Count);
                 List<Uzivatele2Zakaznici> u2zlist = new List<Uzivatele2Zakaznici>(zak.Uzivatele.Count);
-                List<Guid> curulist = entity.Uzivatele.Where(w => w.Opravneni > 2).Select(s => s.UzivatelID).ToList();
                 zak.Uzivatele.ForEach(new Action<Uzivatel>((Uzivatel u) =>
                 {
-                    if (curulist.Contains(u.UzivatelID))
+                    if (u.Opravneni > 2)
                     {
                         Uzivatele newUzivatel = Z.Uzivatele2Zakaznici.Where(uz => uz.Uzivatel == u.UzivatelID).Select(s => s.Uzivatele).FirstOrDefault();
                         if (newUzivatel != null)
                         {
                             newUzivatel.Jmeno = u.Jmeno;
+                            newUzivatel.Prijmeni = u.Prijmeni;
+                            newUzivatel.Aktivni = u.Aktivni;
                             newUzivatel.PrihlasovaciJmeno = u.PrihlasovaciJmeno;
                             newUzivatel.Heslo = u.Heslo;
                             newUzivatel.Email = u.Email;
@@ -117,8 +121,10 @@ namespace SelbeVan
                         {
                             ulist.Add(new Uzivatele
                             {
-                                UzivatelID = Guid.NewGuid(),
+                                UzivatelID = u.UzivatelID,
                                 Jmeno = u.Jmeno,
+                                Prijmeni = u.Prijmeni,
+                                Aktivni = u.Aktivni,
                                 PrihlasovaciJmeno = u.PrihlasovaciJmeno,
                                 Heslo = u.Heslo,
                                 Email = u.Email,
@@ -135,6 +141,7 @@ namespace SelbeVan
                             u2zlist.Add(
                                 new Uzivatele2Zakaznici
                                 {
+                                    Uzivatele2ZakazniciID = Guid.NewGuid(),
                                     Uzivatel = u.UzivatelID,
                                     Zakaznik = zak.ZakaznikID
                                 }

@@ -28,7 +28,7 @@ namespace SelbeVan
 
       public string Email { get; set; }
       public string Telefon { get; set; }
-      public string Adresa { get; set; }
+      public string Adresa { get; set; } = Guid.Empty.ToString();
       public bool Administrator { get; set; }
       public bool VazbaNaAD { get; set; }
       public string AnyDeskId { get; set; }

@@ -43,9 +43,10 @@ namespace SeldaNor.Tests
             var zak = new Zakaznik(en.GetZakaznik(z.Zakaznik), en.GetAdresy(z.Zakaznik), new List<Uzivatele>(), new List<RabatovaSkupinaZakaznik>());
             zak.Nazev = "Upravený " + z.S;
             zak.Adresy[0].Mesto = "Olomouc";
-            zak.Adresy.Add(new Adresa { AdresaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypAdresy = 1, Mesto = "Ostrava", Zeme = Zaklad.Cesko });
+            zak.Adresy.Add(new Adresa { AdresaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypAdresy = 1, Ulice = "Nádražní 3", Mesto = "Ostrava", Zeme = Zaklad.Cesko, Valid = true });
             Uloz(en, z, zak, rabat);
             Assert.Equal(2, en.GetAdresy(z.Zakaznik).Count);
+            Assert.Equal(new[] { "Hlavní 1 True", "Nádražní 3 True" }, en.GetAdresy(z.Zakaznik).Select(a => a.Ulice + " " + a.Platne).OrderBy(a => a));   // the street and validity stay
             zak.Adresy.RemoveAt(1);
             Uloz(en, z, zak, rabat);   // a second save replaces the lists, it does not add to them
             var z2 = new Zaklad();     // and another customer's save keeps its own rows
@@ -60,6 +61,28 @@ namespace SeldaNor.Tests
             Assert.Single(en.GetPovoleneDorny(z2.Zakaznik));
             Assert.Equal(2, en.GetDefaultPoziceZakazek(z.Zakaznik).Mnozstvi);
             Assert.Equal(z.HotovaSestava, en.GetVychoziHodnoty(z.Zakaznik, z.HotovaSestava, z.TypSestavy).HotovaSestava);
+        }
+
+        [Fact]
+        public void A_customer_with_users_is_edited_keeping_an_operator_and_adding_a_user()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            foreach (var (login, opravneni) in new[] { ("op" + z.S, UOpravneni.Technik), ("u1" + z.S, UOpravneni.Uzivatel1), ("u2" + z.S, UOpravneni.Uzivatel2) })
+            {
+                en.AddUzivatel("Jan", "Novák", login, "heslo", (int)opravneni);
+                en.UpdateUzivatele2Zakaznici(en.GetUzivateleList().Single(u => u.PrihlasovaciJmeno == login).UzivatelID, new List<Guid> { z.Zakaznik });
+            }
+            var zak = new Zakaznik(en.GetZakaznik(z.Zakaznik), en.GetAdresy(z.Zakaznik), en.GetUzivateleList(z.Zakaznik), new List<RabatovaSkupinaZakaznik>());
+            zak.Uzivatele.Single(u => u.PrihlasovaciJmeno == "u1" + z.S).Jmeno = "Petr";
+            zak.Uzivatele.Add(new Uzivatel { UzivatelID = Guid.NewGuid(), Action = Zakaznik.ActionEnum.New, Jmeno = "Eva", Prijmeni = "Nová",
+                PrihlasovaciJmeno = "u3" + z.S, Heslo = "heslo", Opravneni = (int)UOpravneni.Uzivatel1, Aktivni = true });
+            en.AddRabatovaSkupina("R" + z.S, 10m);
+            Uloz(en, z, zak, en.GetRabatoveSkupinyList().Single(r => r.Oznaceni == "R" + z.S).RabatovaSkupinaID);
+
+            Assert.Equal(new[] { "Eva Nová u3", "Jan Novák op", "Jan Novák u2", "Petr Novák u1" }, en.GetUzivateleList(z.Zakaznik).Select(u => u.Jmeno + " " + u.Prijmeni + " " + u.PrihlasovaciJmeno.Substring(0, 2)).OrderBy(u => u));
+            Assert.True(en.ExistsAktivniJmenoHeslo("u3" + z.S, "heslo"));   // the new user can log in
+            Assert.True(en.ExistsAktivniJmenoHeslo("u1" + z.S, "heslo"));
         }
 
         // As the customer window saves: fresh lists each time.
