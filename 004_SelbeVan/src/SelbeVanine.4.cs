@@ -148,7 +148,8 @@ namespace SelbeVan
                         Prijmeni = u.Prijmeni,
                         PrihlasovaciJmeno = u.PrihlasovaciJmeno,
                         Heslo = u.Heslo,
-                        Opravneni = u.Opravneni
+                        Opravneni = u.Opravneni,
+                        Aktivni = u.Aktivni
                     };
                     ulist.Add(us);
 

@@ -18,6 +18,7 @@ namespace SeldaNor.Tests
             var zak = new Zakaznik { Nazev = "Okna " + z.S, CisloOdberatele = 7, ICO = "12345678" };
             zak.Adresy.Add(new Adresa { TypAdresy = 1, Ulice = "Skladová 2", Mesto = "Zlín", PSC = "76001", Zeme = Zaklad.Cesko });
             zak.Adresy.Add(new Adresa { TypAdresy = 0, Ulice = "Hlavní 5", Mesto = "Praha", PSC = "11000", Zeme = Zaklad.Cesko });
+            zak.Uzivatele.Add(new Uzivatel { Jmeno = "Eva", Prijmeni = "Nová", PrihlasovaciJmeno = "z" + z.S, Heslo = "heslo", Opravneni = (int)UOpravneni.Uzivatel1, Aktivni = true });
             en.AddBarva("Černá " + z.S);
             var barvy = en.GetBarvyList().Where(b => b.Nazev.EndsWith(z.S)).ToList();
             en.AddZakaznik(zak, new List<ProfiloveSystemy> { new ProfiloveSystemy { ProfilovySystemID = z.ProfilovySystem } },
@@ -31,6 +32,7 @@ namespace SeldaNor.Tests
             Assert.Single(en.GetPovoleneDorny(id));
             Assert.Single(en.GetPovoleneProfiloveSystemy(id));
             Assert.Single(en.GetPovoleneHotoveSestavy(id));
+            Assert.True(en.ExistsAktivniJmenoHeslo("z" + z.S, "heslo"));   // the customer's user can log in
         }
 
         [Fact]
