@@ -82,9 +82,10 @@ namespace SelbeVan
                     zO.Objednavka = ObjednavkaID;
                     entity.Zakazky2Objednavky.Add(zO);
                 });
-                // Part-set rows are added exactly as passed, so the caller must have filled in
-                // their keys and order reference.
-                entity.SadyDilu2Objednavky.AddRange(sdolist);
+                // Part-set rows are added as fresh copies of the passed ones (the caller fills in
+                // their keys and order reference), so the caller's objects, saved again on each
+                // save, are never tied to this context's order.
+                entity.SadyDilu2Objednavky.AddRange(sdolist.Select(s => new SadyDilu2Objednavky() { SadyDilu2ObjednavkyID = s.SadyDilu2ObjednavkyID, Objednavka = s.Objednavka, SadaDilu = s.SadaDilu, Pocet = s.Pocet }));
 
                 entity.SaveChanges();
 
