@@ -25,7 +25,7 @@ namespace SeldaNor
 
       List< UzivOpravneni> uo = e.GetUzivateleOpravneniList( false);
       // Feeds the permission combo column, which matches each user's Opravneni against the items'
-      // Id.
+      // ID.
       dgUzivatele_OpravneniColumn.ItemsSource = uo;
 
       if ( AllowEdit == true)

@@ -137,6 +137,8 @@ namespace SeldaNor
 
                 var lps = ke.GetPovoleneProfiloveSystemy(ZakaznikID).OrderBy(o => (int)o.Oznaceni);
                 ucProfil.Data = lps.ToArray();
+                ucProfil.DisplayDataName = "Nazev";
+                ucProfil.DataIndex = "Oznaceni";
 
                 // With no saved defaults, every combo falls to its first item. SelectedIndex 0 on
                 // an empty source leaves it without a selection, and okButton_Click casts several

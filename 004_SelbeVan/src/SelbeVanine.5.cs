@@ -80,7 +80,7 @@ namespace SelbeVan
                             CisloPovoleni = a.CisloPovoleni,
                             PlatnostPovoleni = a.PlatnostPovoleni,
                             Poznamka = a.Poznamka,
-                            Zakaznik = a.Zakaznik,
+                            Zakaznik = Z.ZakaznikID,
                             Mobil = a.Mobil,
                             KontaktniOsobaMobil = a.KontaktniOsobaMobil,
                             TypKontaktu = a.TypKontaktu,

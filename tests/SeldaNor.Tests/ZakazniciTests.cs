@@ -45,7 +45,7 @@ namespace SeldaNor.Tests
             var zak = new Zakaznik(en.GetZakaznik(z.Zakaznik), en.GetAdresy(z.Zakaznik), new List<Uzivatele>(), new List<RabatovaSkupinaZakaznik>());
             zak.Nazev = "Upravený " + z.S;
             zak.Adresy[0].Mesto = "Olomouc";
-            zak.Adresy.Add(new Adresa { AdresaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypAdresy = 1, Ulice = "Nádražní 3", Mesto = "Ostrava", Zeme = Zaklad.Cesko, Valid = true });
+            zak.Adresy.Add(new Adresa { AdresaID = Guid.NewGuid(), Action = Zakaznik.ActionEnum.New, Ulice = "Nádražní 3", Mesto = "Ostrava", PSC = "70200", TypAdresy = 1, Zeme = Zaklad.Cesko, Valid = true });   // as AdresaEditWindow builds it
             Uloz(en, z, zak, rabat);
             Assert.Equal(2, en.GetAdresy(z.Zakaznik).Count);
             Assert.Equal(new[] { "Hlavní 1 True", "Nádražní 3 True" }, en.GetAdresy(z.Zakaznik).Select(a => a.Ulice + " " + a.Platne).OrderBy(a => a));   // the street and validity stay
