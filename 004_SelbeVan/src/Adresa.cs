@@ -33,7 +33,6 @@ namespace SelbeVan
       /// </summary>
       public bool Valid { get; set; }
 
-      public Guid Zakaznik { get; set; }
       public string Nazev { get; set; }
       public string Misto { get; set; }
       public string Cislo { get; set; }
