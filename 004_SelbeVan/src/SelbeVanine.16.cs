@@ -49,7 +49,7 @@ namespace SelbeVan
                 var mat = entity.Zakazky.Where(z => z.ZakazkaID == ZakazkaID).FirstOrDefault().ProfiloveSystemy.Material;
 
                 itmList = entity.HotoveSestavy
-                    .Where(w => entity.HotoveSestavy2Zakaznici.Where(z => z.Zakaznik.Equals(ZakaznikID)).Select(s => s.HotovaSestava).Contains(w.HotovaSestavaID) && w.HotoveSestavy2Materialy.FirstOrDefault(f => f.Material == mat).AssignValue)
+                    .Where(w => entity.HotoveSestavy2Zakaznici.Where(z => z.Zakaznik.Equals(ZakaznikID)).Select(s => s.HotovaSestava).Contains(w.HotovaSestavaID) && w.HotoveSestavy2Materialy.Any(f => f.Material == mat && f.AssignValue))
                     .OrderBy(o => o.Klic)
                     .Select(h => new HotovaSestava
                     {

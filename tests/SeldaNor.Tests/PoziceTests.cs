@@ -58,6 +58,27 @@ namespace SeldaNor.Tests
             Assert.Equal(new[] { (0L, z.Klika) }, en.GetPoziceZakazekKlikyList(id).Select(k => (k.Kridlo, k.Klika)));
         }
 
+        // PoziceZakazkyEditWindow offers a customer with allowed assemblies (as the customer window
+        // saves them) those that have the job's material ticked in Materiály hotových sestav.
+        [Fact]
+        public void The_editor_offers_the_allowed_assemblies_with_the_jobs_material()
+        {
+            var z = new Zaklad();
+            var z2 = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddZakaznik(new Zakaznik { Nazev = "Okna " + z.S, CisloOdberatele = 7 }, new List<ProfiloveSystemy> { new ProfiloveSystemy { ProfilovySystemID = z.ProfilovySystem } },
+                new List<HotovaSestava> { new HotovaSestava { HSestavaID = z.HotovaSestava }, new HotovaSestava { HSestavaID = z2.HotovaSestava } }, new List<Barvy>(), new List<Dorny>());
+            var zakaznik = en.GetZakazniciList().Single(c => c.Nazev == "Okna " + z.S).ZakaznikID;
+            var vm = new SeldaNor.ViewModels.HotoveSestavyMaterialyViewModel();
+            vm.LoadData();
+            vm.GetDataAsTable().Rows.Cast<System.Data.DataRow>().Single(r => (Guid)r["HSID"] == z.HotovaSestava)["Hliník " + z.S] = true;
+            vm.SaveData();
+            en.AddZakazka("Z-" + z.S, DateTime.Today, DateTime.Now, "", z.ProfilovySystem, zakaznik, Zaklad.Admin);
+
+            Assert.True(en.ExistPovoleneHotoveSestavy(zakaznik));
+            Assert.Equal(new[] { z.HotovaSestava }, en.GetPovoleneHotoveSestavyList(zakaznik, en.GetZakazkyList(zakaznik).Single().ZakazkaID).Select(h => h.HSestavaID));
+        }
+
         // A user (not a technician) edits a position without a handle: it keeps no handle row.
         [Fact]
         public void A_position_without_a_handle_is_edited()
