@@ -47,7 +47,7 @@ namespace SeldaNor
                             var DefKlika = this.DefaultDorn;
                             // klist is read at slotCnt - 1, so it must hold at least PocetKridel
                             // entries. An empty Guid means nothing is saved for this sash.
-                            var zakR = _eng.GetPoziceZakazekDorny(this.PoziceZakazky, klist[slotCnt - 1].PoradiKridla + 1);
+                            var zakR = _eng.GetPoziceZakazekDorny(this.PoziceZakazky, slotCnt);
                             if (!zakR.Equals(Guid.Empty))
                                 DefKlika = zakR;
                             // A passed selection at the same index takes precedence over the saved
