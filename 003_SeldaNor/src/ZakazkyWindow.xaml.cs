@@ -932,7 +932,7 @@ namespace SeldaNor
             if (this.find != this.tbHledatPozice.Text)
             {
                 this.find = this.tbHledatPozice.Text;
-                var vls = this.dgDily.ItemsSource.OfType<DilyPozice>().ToList();
+                var vls = this.dgDily.ItemsSource.OfType<DilyPoziceJednotky>().ToList();
                 var idList = vls.Where(v => v.Oznaceni.StartsWith(this.find)).ToList();
                 this.findIndex = new List<int>();
                 idList.ForEach(d =>
