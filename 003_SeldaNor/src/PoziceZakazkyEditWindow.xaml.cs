@@ -73,8 +73,8 @@ namespace SeldaNor
 
             if (EditMode)
             {
-                kliky = ke.GetPoziceZakazekKlikyList(PoziceZakazky);
-                dorny = ke.GetPoziceZakazekDornyList(PoziceZakazky);
+                // Kliky a dorny křídel začínají prázdné, takže se uloží klika a dorn pozice z okna;
+                // uložené hodnoty křídel si načtou okna Kliky křídel a Dorny křídel sama.
                 origPozice = UlozenaPozice();
                 // Technik vidí pozici i s dříve zapsanými technickými změnami (rozměry je v ní
                 // má už GetPoziceZakazkyStore).
