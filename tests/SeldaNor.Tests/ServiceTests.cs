@@ -66,14 +66,31 @@ namespace SeldaNor.Tests
             Assert.Equal(new[] { "SVC-A", "SVC-B", "SVC-C" }, en.GetDilyPoziceZakazkyList(poziceID).Select(d => d.Oznaceni));
         }
 
-        // A job with one position (3 pieces) of a one-wing assembly whose group has a subgroup with
-        // one active variant of two parts, and a subgroup (part "SVC-C") for wings 1000..2000 wide;
-        // the catalogue rows are written as the catalogue windows store them.
-        private static (Guid, Guid) MakeJob(SelbeVanine en, double sirka = 0)
+        // The server builds each wing as PrepareCalcPozice does: the second wing has its own pin 40
+        // and, the assembly opening "protilehlé", the opening P; the variant for pin 40 and opening P
+        // ("SVC-P") is chosen for that wing only.
+        [Fact]
+        public async Task Calc_chooses_a_variant_by_each_wings_pin_and_opening()
+        {
+            var en = new SelbeVanine();
+            var (zakazkaID, poziceID) = MakeJob(en, 0, 2);
+            SeldaNorServiceClient clinet = new SeldaNorServiceClient();
+            await clinet.CalcAsync(poziceID);
+            clinet.Close();
+            Assert.Equal(new[] { ("SVC-A", 0), ("SVC-B", 0), ("SVC-A", 1), ("SVC-B", 1), ("SVC-P", 1) },
+                en.GetDilyPoziceZakazkyPerKridloList(poziceID).OrderBy(d => d.Kridlo).ThenBy(d => d.Oznaceni).Select(d => (d.Oznaceni, (int)d.Kridlo)));
+        }
+
+        // A job with one position (3 pieces, opening L, pin 35, the second wing's pin 40) of an
+        // assembly of `kridel` wings of one group (opening "protilehlé"); the group has a subgroup
+        // with one active variant of two parts, a subgroup (part "SVC-C") for wings 1000..2000 wide,
+        // and a subgroup whose variant's part "SVC-P" is for pin 40 and opening P. The customer is
+        // allowed both pins. The catalogue rows are written as the catalogue windows store them.
+        private static (Guid, Guid) MakeJob(SelbeVanine en, double sirka = 0, int kridel = 1)
         {
             string k = Guid.NewGuid().ToString("N").Substring(0, 8);
             Guid N() => Guid.NewGuid();
-            Guid hsID = N(), psID = N(), otvID = N(), barvaID = N(), typID = N();
+            Guid hsID = N(), psID = N(), otvID = N(), barvaID = N(), typID = N(), otvP = N(), dorn35 = N(), dorn40 = N(), d2vP = Guid.Empty;
             using (var e = new SeldaNorEntities())
             {
                 var ps = new ProfiloveSystemy() { ProfilovySystemID = psID, Nazev = "PS " + k, Material = N(), Vule = N(), Osa = N(), Nalehavka = N(), Polodrazka = N() };
@@ -83,19 +100,20 @@ namespace SeldaNor.Tests
                 e.Nalehavky.Add(new Nalehavky() { NalehavkaID = ps.Nalehavka });
                 e.Polodrazky.Add(new Polodrazky() { PolodrazkaID = ps.Polodrazka });
                 e.ProfiloveSystemy.Add(ps);
-                var ses = new Sestavy() { SestavaID = N(), Klic = k, PocetKridel = 1, TypSestavy = typID, Zalamovani = N(), Model = N() };
+                var ses = new Sestavy() { SestavaID = N(), Klic = k, PocetKridel = kridel, TypSestavy = typID, Zalamovani = N(), Model = N() };
                 e.TypySestav.Add(new TypySestav() { TypSestavyID = typID });
-                e.Zalamovani.Add(new Zalamovani() { ZalamovaniID = ses.Zalamovani });
+                e.Zalamovani.Add(new Zalamovani() { ZalamovaniID = ses.Zalamovani, Nazev = "Protilehlé" });
                 e.Modely.Add(new Modely() { ModelID = ses.Model });
                 e.Sestavy.Add(ses);
                 e.HotoveSestavy.Add(new HotoveSestavy() { HotovaSestavaID = hsID, Klic = k, Sestava = ses.SestavaID });
                 var sk = new Skupiny() { SkupinaID = N(), Klic = "S" + k };
                 e.Skupiny.Add(sk);
-                e.Skupiny2Sestavy.Add(new Skupiny2Sestavy() { Skupina2SestavaID = N(), Skupina = sk.SkupinaID, Sestava = ses.SestavaID, PoradiKridla = 1 });
+                for (byte i = 1; i <= kridel; i++)
+                    e.Skupiny2Sestavy.Add(new Skupiny2Sestavy() { Skupina2SestavaID = N(), Skupina = sk.SkupinaID, Sestava = ses.SestavaID, PoradiKridla = i });
                 var j = new Jednotky() { JednotkaID = N(), Zkratka = "ks" };
                 e.Jednotky.Add(j);
                 var pssID = new List<Guid>();
-                foreach (var dily in new[] { new[] { ("SVC-A", 12.5m, 2m), ("SVC-B", 4m, 1m) }, new[] { ("SVC-C", 7m, 1m) } })
+                foreach (var dily in new[] { new[] { ("SVC-A", 12.5m, 2m), ("SVC-B", 4m, 1m) }, new[] { ("SVC-C", 7m, 1m) }, new[] { ("SVC-P", 9m, 1m) } })
                 {
                     var psk = new Podskupiny() { PodskupinaID = N(), Klic = "P" + dily[0].Item1 + k };
                     e.Podskupiny.Add(psk);
@@ -109,7 +127,7 @@ namespace SeldaNor.Tests
                     {
                         var d = new Dily() { DilID = N(), Oznaceni = ozn, Nazev = ozn + " " + k, Cena = cena, Jednotka = j.JednotkaID };
                         e.Dily.Add(d);
-                        e.Dily2Varianty.Add(new Dily2Varianty() { Dily2VariantyID = N(), Varianta = v.VariantaID, Dil = d.DilID, Mnozstvi = mn, TimeStmp = DateTime.Now });
+                        e.Dily2Varianty.Add(new Dily2Varianty() { Dily2VariantyID = d2vP = N(), Varianta = v.VariantaID, Dil = d.DilID, Mnozstvi = mn, TimeStmp = DateTime.Now });
                     }
                 }
                 // Rule of the second subgroup: property of type 4 (a dimension), mapped to Rozmer1.
@@ -119,19 +137,34 @@ namespace SeldaNor.Tests
                 e.HodnotyVlastnosti.Add(hv);
                 e.Vlastnosti2PodskupinySkupin.Add(new Vlastnosti2PodskupinySkupin() { Vlastnosti2PodskupinySkupinID = N(), PodskupinaSkupiny = pssID[1], Vlastnost = vl.VlastnostID, HodnotaVlastnosti = hv.HodnotaVlastnostiID });
                 e.MapaRozmeryVlastnosti.Add(new MapaRozmeryVlastnosti() { MapaRozmeryVlastnostiID = N(), PodskupinaSkupiny = pssID[1], Vlastnost = vl.VlastnostID, Rozmer = 0 });
+                // Conditions of the last part, SVC-P: pin (type 1003) 40 and opening (type 1009) P.
+                foreach (var (typ, hodnota) in new[] { (1003, dorn40), (1009, otvP) })
+                {
+                    var vp = new Vlastnosti() { VlastnostID = N(), Nazev = typ + " " + k, Typ = typ };
+                    var hp = new HodnotyVlastnosti() { HodnotaVlastnostiID = N(), Hodnota = hodnota.ToString() };
+                    e.Vlastnosti.Add(vp);
+                    e.HodnotyVlastnosti.Add(hp);
+                    e.DataVarianty.Add(new DataVarianty() { DataVariantyID = N(), DilVarianty = d2vP, Vlastnost = vp.VlastnostID, HodnotaVlastnosti = hp.HodnotaVlastnostiID });
+                }
+                e.Dorny.Add(new Dorny() { DornID = dorn35, Hodnota = 35 });
+                e.Dorny.Add(new Dorny() { DornID = dorn40, Hodnota = 40 });
                 e.Otvirani.Add(new Otvirani() { OtviraniID = otvID, Hodnota = "L" });
+                e.Otvirani.Add(new Otvirani() { OtviraniID = otvP, Hodnota = "P" });
                 e.Barvy.Add(new Barvy() { BarvaID = barvaID, Nazev = "B " + k });
                 e.SaveChanges();
             }
-            en.AddZakaznik("Zákazník " + k, 1);
+            en.AddZakaznik(new Zakaznik() { Nazev = "Zákazník " + k, CisloOdberatele = 1 }, new List<ProfiloveSystemy>(), new List<HotovaSestava>(), new List<Barvy>(),
+                new List<Dorny>() { new Dorny() { DornID = dorn35 }, new Dorny() { DornID = dorn40 } });
             Guid zakaznikID = en.GetZakazniciList().Single(z => z.Nazev == "Zákazník " + k).ZakaznikID;
             en.AddZakazka("Z" + k, DateTime.Today, DateTime.Today, null, psID, zakaznikID, Guid.Empty);
             Guid zakazkaID;
             using (var e = new SeldaNorEntities())
                 zakazkaID = e.Zakazky.Single(z => z.Oznaceni == "Z" + k).ZakazkaID;
-            var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID };
+            var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Dorn = dorn35, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID };
             pozice.Kridla[0].Rozmer1 = sirka;
-            Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, new List<PoziceZakazekKliky>(), new List<PoziceZakazekDorny>());
+            // Per-wing pins as DornyKridlaWindow returns them (wings from 1).
+            var dorny = new List<PoziceZakazekDorny>() { new PoziceZakazekDorny() { Dorn = dorn35, Kridlo = 1 }, new PoziceZakazekDorny() { Dorn = dorn40, Kridlo = 2 } };
+            Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, new List<PoziceZakazekKliky>(), dorny);
             return (zakazkaID, poziceID);
         }
     }
