@@ -78,9 +78,10 @@ namespace SelbeVan
         {
             using (SeldaNorEntities entity = new SeldaNorEntities())
             {
-                // Intersect removes duplicates, so a name occurring twice in rslist is updated
+                // Distinct removes duplicates, so a name occurring twice in rslist is updated
                 // once, from its first entry.
-                List<string> elist = entity.RabatoveSkupiny.Select(s => s.Oznaceni).Intersect(rslist.Select(ds => ds.Oznaceni)).ToList();
+                List<string> nlist = rslist.Select(ds => ds.Oznaceni).ToList();
+                List<string> elist = entity.RabatoveSkupiny.Select(s => s.Oznaceni).Where(s => nlist.Contains(s)).Distinct().ToList();
 
                 List<RabatoveSkupiny> addlist = rslist.Where(d => elist.Contains(d.Oznaceni) == false).ToList();
                 List<RabatoveSkupiny> editlist = rslist.Where(d => elist.Contains(d.Oznaceni) == true).ToList();
@@ -117,7 +118,8 @@ namespace SelbeVan
             using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // rabaty skupin projektu
-                List<string> elist = entity.RabatoveSkupiny.Select(s => s.Oznaceni).Intersect(rslist.Select(ds => ds.Oznaceni)).ToList();
+                List<string> nlist = rslist.Select(ds => ds.Oznaceni).ToList();
+                List<string> elist = entity.RabatoveSkupiny.Select(s => s.Oznaceni).Where(s => nlist.Contains(s)).Distinct().ToList();
                 // nově přidané rabaty projektu
                 List<RabatoveSkupiny> addlist = rslist.Where(d => elist.Contains(d.Oznaceni) == false).ToList();
                 // uložené rabaty projektu
@@ -160,7 +162,8 @@ namespace SelbeVan
 
                     // edlist only holds IDs that already appear in some link row, so edited groups
                     // never linked to any customer are skipped here.
-                    List<Guid> edlist = entity.RabatoveSkupiny2Zakaznici.Select(s => s.RabatovaSkupina).Intersect(editlist.Select(ds => ds.RabatovaSkupinaID)).ToList();
+                    List<Guid> idlist = editlist.Select(ds => ds.RabatovaSkupinaID).ToList();
+                    List<Guid> edlist = entity.RabatoveSkupiny2Zakaznici.Select(s => s.RabatovaSkupina).Where(s => idlist.Contains(s)).Distinct().ToList();
                     List<RabatoveSkupiny2Zakaznici> rowlist = entity.RabatoveSkupiny2Zakaznici.Where(w => w.Zakaznik.Equals(ZakaznikID) && edlist.Contains(w.RabatovaSkupina) == true).ToList();
                     if (rowlist.Count() > 0)
                     {

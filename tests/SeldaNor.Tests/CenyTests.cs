@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using SelbeVan;
 using Xunit;
@@ -56,6 +57,32 @@ namespace SeldaNor.Tests
             Assert.Equal(new[] { ("XLS-A", 12m), ("XLS-B", -5m) }, en.GetRabatoveSkupinyList(z2.Zakaznik).Select(r => (r.Oznaceni, r.Rabat)));
             Assert.Equal(en.GetRabatoveSkupinyList(z.Zakaznik).Select(r => r.RabatovaSkupinaID), en.GetRabatoveSkupinyList(z2.Zakaznik).Select(r => r.RabatovaSkupinaID));
             Assert.Single(en.GetRabatoveSkupinyList(), r => r.Oznaceni == "XLS-A");
+        }
+
+        [Fact]
+        public void A_sheet_of_many_discount_groups_is_imported_and_imported_again()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            string soubor = Path.Combine(Path.GetTempPath(), "Rabaty" + z.S + ".xlsx");
+            void Zapis(int rabat)   // the sheet of RabatoveSkupiny.xlsx with 20 groups
+            {
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "Data", "RabatoveSkupiny.xlsx"), soubor, true);
+                using (var zip = ZipFile.Open(soubor, ZipArchiveMode.Update))
+                {
+                    zip.GetEntry("xl/worksheets/sheet1.xml").Delete();
+                    using (var w = new StreamWriter(zip.CreateEntry("xl/worksheets/sheet1.xml").Open()))
+                        w.Write("<worksheet xmlns=\"http://schemas.openxmlformats.org/spreadsheetml/2006/main\"><sheetData><row><c t=\"inlineStr\"><is><t>Označení</t></is></c></row>"
+                            + string.Concat(Enumerable.Range(10, 20).Select(i => $"<row><c t=\"inlineStr\"><is><t>M{i}-{z.S}</t></is></c><c><v>{i + rabat}</v></c></row>")) + "</sheetData></worksheet>");
+                }
+            }
+
+            Zapis(0);
+            en.ImportRabatoveSkupiny(soubor, z.Zakaznik);   // new groups
+            Zapis(1);
+            en.ImportRabatoveSkupiny(soubor, z.Zakaznik);   // the same groups at new rates
+            File.Delete(soubor);
+            Assert.Equal(Enumerable.Range(11, 20).Select(i => (decimal)i), en.GetRabatoveSkupinyList(z.Zakaznik).Select(r => r.Rabat));
         }
     }
 }
