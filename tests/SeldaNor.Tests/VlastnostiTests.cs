@@ -41,5 +41,18 @@ namespace SeldaNor.Tests
 
             Assert.Contains(en.GetNativVlastnost(1001), h => h.VlastnostID == z.Barva && h.Hodnota == "Bílá " + z.S);   // built-in: colours
         }
+
+        [Fact]
+        public void Each_shipped_native_property_lists_its_values()
+        {
+            var z = new Zaklad();
+            var en = new SelbeVanine();
+            en.AddBezpecnost("RC2 " + z.S);   // the three lists that Zaklad leaves empty
+            en.AddOpracovani("Frézování " + z.S);
+            en.AddPozice("Vlevo " + z.S);
+            var nativni = en.GetVlastnostiList().Where(v => v.Typ > 1000).OrderBy(v => v.Typ).ToList();
+            Assert.Equal(Enumerable.Range(1001, 15), nativni.Select(v => v.Typ.Value));   // each type GetNativVlastnost handles
+            Assert.All(nativni, v => Assert.NotEmpty(en.GetNativVlastnost(v.Typ.Value)));
+        }
     }
 }
