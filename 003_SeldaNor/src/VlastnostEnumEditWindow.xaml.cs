@@ -73,6 +73,7 @@ namespace SeldaNor
         private void btAdd_Click(object sender, RoutedEventArgs e)
         {
             InputWindow inputWindow = new InputWindow();
+            inputWindow.VlastnostID = vlastnost.VlastnostID;
 
             inputWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             if (inputWindow.ShowDialog() == true)
@@ -92,6 +93,7 @@ namespace SeldaNor
         private void btEdit_Click(object sender, RoutedEventArgs e)
         {
             InputWindow inputWindow = new InputWindow();
+            inputWindow.VlastnostID = vlastnost.VlastnostID;
             inputWindow.WindowStartupLocation = WindowStartupLocation.CenterScreen;
             // btEdit is enabled only when values exist, and loading selects the first one, so
             // SelectedItem is expected to be set here.
