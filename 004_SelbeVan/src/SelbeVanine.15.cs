@@ -218,6 +218,7 @@ namespace SelbeVan
 
                 List<DefaultPoziceZakazek2Zakaznici> dpz = entity.DefaultPoziceZakazek2Zakaznici.Where(w => w.HotovaSestava.Equals(HSestavaID)).ToList();
                 entity.DefaultPoziceZakazek2Zakaznici.RemoveRange(dpz);
+                entity.HotoveSestavy2Materialy.RemoveRange(entity.HotoveSestavy2Materialy.Where(w => w.HotovaSestava.Equals(HSestavaID)));
 
                 // All removals are sent in one SaveChanges call, so the assembly and its dependent
                 // rows are saved together.

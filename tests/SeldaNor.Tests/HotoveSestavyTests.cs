@@ -73,6 +73,9 @@ namespace SeldaNor.Tests
             Assert.Equal(4, ulozene.Count);
             Assert.All(ulozene.Where(m => m.HotovaSestava == z.HotovaSestava), m => Assert.True(m.AssignValue));
             Assert.All(ulozene.Where(m => m.HotovaSestava == h2), m => Assert.False(m.AssignValue));
+
+            en.DeleteHotovaSestava(h2);   // its ticks go with it
+            Assert.DoesNotContain(en.GetHotoveSestavyMaterialyList(), m => m.HotovaSestava == h2);
         }
     }
 }
