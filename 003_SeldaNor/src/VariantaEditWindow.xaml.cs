@@ -82,7 +82,16 @@ namespace SeldaNor
                     }
                     else
                     {
-                        selbeVanine.CopyVarianta(nazev, klic, poznamka, this.Varianta.VariantaID);
+                        // A failed copy is rolled back and rethrown; the dialog stays open.
+                        try
+                        {
+                            selbeVanine.CopyVarianta(nazev, klic, poznamka, this.Varianta.VariantaID);
+                        }
+                        catch (Exception ex)
+                        {
+                            MessageBox.Show(ex.Message, "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+                            zapsat = false;
+                        }
                     }
                     
                 }

@@ -14,10 +14,6 @@ namespace SelbeVan
         public System.Guid DilVarianty { get; set; }
         public System.Guid Vlastnost { get; set; }
         public System.Guid HodnotaVlastnosti { get; set; }
-        public string Hodnota { get; set; }
-        public bool Kontrola { get; set; }
-        public string StavPlatneNormy { get; set; }
-        public int Poradi { get; set; }
 
         public virtual Vlastnosti Vlastnosti { get; set; }
         public virtual Dily2Varianty Dily2Varianty { get; set; }

@@ -26,18 +26,6 @@ namespace SelbeVan
 
         public decimal Mnozstvi { get; set; }
 
-        public string Modifikace { get; set; }
-        public string Zarazen { get; set; }
-        public string Zkrat { get; set; }
-        public string Umisteni { get; set; }
-        public string Stav { get; set; }
-        public int StavID { get; set; }
-        public string Part { get; set; }
-        public bool Schvalen { get; set; }
-        public string Operace { get; set; }
-        public string Keywords { get; set; }
-        public string Vlastnosti { get; set; }
-
         public virtual ICollection<DataVarianty> DataVarianty { get; set; }
 
         public virtual Dily Dily { get; set; }

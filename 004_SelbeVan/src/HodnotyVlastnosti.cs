@@ -29,8 +29,6 @@ namespace SelbeVan
         /// </summary>
         public string Hodnota { get; set; }
 
-        public System.Guid HodnotyVlastnostiID { get; set; }
-
         public virtual ICollection<VlastnostiHotoveSestavyPozice> VlastnostiHotoveSestavyPozice { get; set; }
     }
 }

@@ -249,27 +249,35 @@ namespace SelbeVan
                         // variant's part-link IDs becomes a plain IN list, and all data rows for
                         // those parts load in one round trip before any new rows are added.
                         List<DataVarianty> old_dvnlist = entity.DataVarianty.Where(w => entity.Dily2Varianty.Where(ws => ws.Varianta.Equals(VariantaID)).Select(s => s.Dily2VariantyID).ToList().Contains(w.DilVarianty)).ToList();
+                        // The values that the source's data rows and property links point to load
+                        // in one round trip as well.
+                        List<Guid> old_hodIDs = old_dvnlist.Select(o => o.HodnotaVlastnosti).Concat(var.Vlastnosti2Varianty.Select(v => v.HodnotaVlastnosti)).ToList();
+                        List<HodnotyVlastnosti> old_hvnlist = entity.HodnotyVlastnosti.Where(w => old_hodIDs.Contains(w.HodnotaVlastnostiID)).ToList();
+                        // Each value is copied under a new key, so the copy never shares a value
+                        // with the source; a row without a value (Guid.Empty) stays without one.
+                        Func<Guid, Guid> copyHodnota = hodID => {
+                            HodnotyVlastnosti ohv = old_hvnlist.FirstOrDefault(o => o.HodnotaVlastnostiID == hodID);
+                            if (ohv == null)
+                                return Guid.Empty;
+                            HodnotyVlastnosti hnew = new HodnotyVlastnosti();
+                            hnew.HodnotaVlastnostiID = Guid.NewGuid();
+                            hnew.Hodnota = ohv.Hodnota;
+                            hnew.Vlastnost = ohv.Vlastnost;
+                            entity.HodnotyVlastnosti.Add(hnew);
+                            return hnew.HodnotaVlastnostiID;
+                        };
                         // 1000 is only the starting capacity; the list grows past it as needed.
-                        List<HodnotyVlastnosti> hvnlist = new List<HodnotyVlastnosti>(1000);
                         List<DataVarianty> dvnlist = new List<DataVarianty>(1000);
                         // The collection is copied to a list first so it is not enumerated while
                         // new entities are being attached to the context.
                         var.Dily2Varianty.ToList().ForEach(d => {
                             Dily2Varianty dnew = new Dily2Varianty();
                             dnew.Dily2VariantyID = Guid.NewGuid();
-                            dnew.Modifikace = d.Modifikace;
-                            dnew.Zarazen = d.Zarazen;
-                            dnew.Zkrat = d.Zkrat;
-                            dnew.Umisteni = d.Umisteni;
-                            dnew.Stav = d.Stav;
-                            dnew.StavID = d.StavID;
-                            dnew.Part = d.Part;
-                            dnew.Schvalen = d.Schvalen;
-                            dnew.Operace = d.Operace;
-                            dnew.Keywords = d.Keywords;
                             dnew.Dil = d.Dil;
                             dnew.Varianta = newvar.VariantaID;
-                            dnew.Vlastnosti = d.Vlastnosti;
+                            // The source's time stamp keeps the parts in their order.
+                            dnew.TimeStmp = d.TimeStmp;
+                            dnew.Mnozstvi = d.Mnozstvi;
                             d2vlist.Add(dnew);
 
                             // Data rows are matched to the source part by its old Dily2VariantyID,
@@ -281,56 +289,26 @@ namespace SelbeVan
                                 DataVarianty newd = new DataVarianty();
                                 newd.DataVariantyID = Guid.NewGuid();
                                 newd.DilVarianty = dnew.Dily2VariantyID;
-                                newd.Hodnota = oldd.Hodnota;
-                                newd.Kontrola = oldd.Kontrola;
-                                newd.StavPlatneNormy = oldd.StavPlatneNormy;
                                 newd.Vlastnost = oldd.Vlastnost;
-                                newd.Poradi = oldd.Poradi;
+                                newd.HodnotaVlastnosti = copyHodnota(oldd.HodnotaVlastnosti);
                                 dvnlist.Add(newd);
-
-                                HodnotyVlastnosti hnew = new HodnotyVlastnosti();
-                                hnew.HodnotyVlastnostiID = Guid.NewGuid();
-                                // The new value row stores the source data row's ID in
-                                // HodnotaVlastnostiID, not the ID of the new copy made just above.
-                                hnew.HodnotaVlastnostiID = oldd.DataVariantyID;
-                                hnew.Hodnota = oldd.Hodnota;
-                                hnew.Vlastnost = oldd.Vlastnost;
-                                hvnlist.Add(hnew);
                             });
 
                         });
-                        entity.HodnotyVlastnosti.AddRange(hvnlist);
                         entity.Dily2Varianty.AddRange(d2vlist);
                         entity.DataVarianty.AddRange(dvnlist);
 
                         //Copying Vlastnosti2Varianty
                         List<Vlastnosti2Varianty> v2vlist = new List<Vlastnosti2Varianty>(var.Vlastnosti2Varianty.Count());
-                        // HodnotyVlastnosti.Vlastnost holds a Vlastnosti2VariantyID here, so this
-                        // selects the values attached to the source variant's property links.
-                        List<HodnotyVlastnosti> old_hvnlist = entity.HodnotyVlastnosti.Where(w => entity.Vlastnosti2Varianty.Where(wv => wv.Varianta.Equals(var.VariantaID)).Select(s => s.Vlastnosti2VariantyID).Contains(w.Vlastnost)).ToList();
-                        int hvnlist_count = old_hvnlist.Count();
-                        List<HodnotyVlastnosti> hvlist = new List<HodnotyVlastnosti>(hvnlist_count);
                         var.Vlastnosti2Varianty.ToList().ForEach(v => {
                             Vlastnosti2Varianty vnew = new Vlastnosti2Varianty();
                             vnew.Vlastnosti2VariantyID = Guid.NewGuid();
-                            vnew.Poradi = v.Poradi;
                             vnew.Varianta = newvar.VariantaID;
                             vnew.Vlastnost = v.Vlastnost;
+                            vnew.HodnotaVlastnosti = copyHodnota(v.HodnotaVlastnosti);
                             v2vlist.Add(vnew);
-                            // Values are grouped per source property link and re-pointed to the
-                            // matching new link in the assignment below.
-                            List<HodnotyVlastnosti> old_hvlist = old_hvnlist.Where(o => o.Vlastnost == v.Vlastnosti2VariantyID).ToList();
-                            old_hvlist.ForEach(ohv => {
-                                HodnotyVlastnosti hnew = new HodnotyVlastnosti();
-                                hnew.HodnotyVlastnostiID = Guid.NewGuid();
-                                hnew.HodnotaVlastnostiID = ohv.HodnotaVlastnostiID;
-                                hnew.Hodnota = ohv.Hodnota;
-                                hnew.Vlastnost = vnew.Vlastnosti2VariantyID;
-                                hvlist.Add(hnew);
-                            });
                         });
                         entity.Vlastnosti2Varianty.AddRange(v2vlist);
-                        entity.HodnotyVlastnosti.AddRange(hvlist);
                         // Every row added since BeginTransaction is written in this single save,
                         // so the copy is committed whole or not at all.
                         entity.SaveChanges();
@@ -340,8 +318,10 @@ namespace SelbeVan
                     catch (Exception)
                     {
                         // A failure anywhere in the copy, including a missing source variant, ends
-                        // here, and no new variant, part or value row stays in the database.
+                        // here, and no new variant, part or value row stays in the database; the
+                        // caller gets the exception.
                         dbContextTransaction.Rollback();
+                        throw;
                     }
 
                 }

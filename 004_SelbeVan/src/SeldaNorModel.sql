@@ -46,10 +46,6 @@ CREATE TABLE [DataVarianty] (
     [DilVarianty] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [HodnotaVlastnosti] uniqueidentifier NOT NULL,
-    [Hodnota] nvarchar,
-    [Kontrola] bit NOT NULL,
-    [StavPlatneNormy] nvarchar,
-    [Poradi] int NOT NULL,
     PRIMARY KEY ([DataVariantyID]),
     FOREIGN KEY ([Vlastnost]) REFERENCES [Vlastnosti] ([VlastnostID]),
     FOREIGN KEY ([DilVarianty]) REFERENCES [Dily2Varianty] ([Dily2VariantyID])
@@ -68,7 +64,6 @@ CREATE TABLE [HodnotyVlastnosti] (
     [HodnotaVlastnostiID] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [Hodnota] nvarchar,
-    [HodnotyVlastnostiID] uniqueidentifier NOT NULL,
     PRIMARY KEY ([HodnotaVlastnostiID])
 );
 CREATE TABLE [HotoveSestavy] (
@@ -395,7 +390,6 @@ CREATE TABLE [Vlastnosti2Varianty] (
     [Varianta] uniqueidentifier NOT NULL,
     [Vlastnost] uniqueidentifier NOT NULL,
     [HodnotaVlastnosti] uniqueidentifier NOT NULL,
-    [Poradi] int NOT NULL,
     PRIMARY KEY ([Vlastnosti2VariantyID]),
     FOREIGN KEY ([Varianta]) REFERENCES [Varianty] ([VariantaID]),
     FOREIGN KEY ([Vlastnost]) REFERENCES [Vlastnosti] ([VlastnostID])
@@ -782,17 +776,6 @@ CREATE TABLE [Dily2Varianty] (
     [Dil] uniqueidentifier NOT NULL,
     [TimeStmp] datetime NOT NULL,
     [Mnozstvi] decimal(18,4) NOT NULL,
-    [Modifikace] nvarchar,
-    [Zarazen] nvarchar,
-    [Zkrat] nvarchar,
-    [Umisteni] nvarchar,
-    [Stav] nvarchar,
-    [StavID] int NOT NULL,
-    [Part] nvarchar,
-    [Schvalen] bit NOT NULL,
-    [Operace] nvarchar,
-    [Keywords] nvarchar,
-    [Vlastnosti] nvarchar,
     PRIMARY KEY ([Dily2VariantyID]),
     FOREIGN KEY ([Dil]) REFERENCES [Dily] ([DilID]),
     FOREIGN KEY ([Varianta]) REFERENCES [Varianty] ([VariantaID])

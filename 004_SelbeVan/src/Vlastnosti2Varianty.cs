@@ -11,7 +11,6 @@ namespace SelbeVan
         public System.Guid Varianta { get; set; }
         public System.Guid Vlastnost { get; set; }
         public System.Guid HodnotaVlastnosti { get; set; }
-        public int Poradi { get; set; }
     
         public virtual Varianty Varianty { get; set; }
         public virtual Vlastnosti Vlastnosti { get; set; }
