@@ -74,7 +74,7 @@ namespace SeldaNor
       {
         ExportDir = Properties.Settings.Default.ExportDir
       };
-      // Prints the list in its stored order as a Word document into the configured export folder.
+      // Prints the list in its stored order; Word gives the PDF in the configured export folder.
       ExportEng.PrintSkupinyVariant(this.Varianta, this.vls, FormatExportSestavy.Word);
     }
   }

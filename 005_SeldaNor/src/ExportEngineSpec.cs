@@ -63,7 +63,8 @@ namespace SeldaNor
         }
 
         /// <summary>
-        /// As with parts, only PDF does anything and the returned string is always empty.
+        /// Only PDF and RTF (Word; MigraDocCore renders no RTF, so it gives the PDF) do anything,
+        /// and the returned string is always empty.
         /// </summary>
         public string PrintSkupinyVariant(Varianty Varianta, List<PodskupinaSkupiny> SkupinyList, FormatExportSestavy aFormatExportu = FormatExportSestavy.PDF) {
 
@@ -71,9 +72,8 @@ namespace SeldaNor
             switch (aFormatExportu)
             {
                 case FormatExportSestavy.PDF:
-                    SkupinyVariant2PDF(Varianta, SkupinyList);
-                    break;
                 case FormatExportSestavy.RTF:
+                    SkupinyVariant2PDF(Varianta, SkupinyList);
                     break;
                 case FormatExportSestavy.CSV:
                     break;

@@ -149,8 +149,10 @@ namespace SeldaNor.Tests
             AssertTexts(dilPath, "Varianty obsahující díl D7 - Závěs", "V1", "Bílá", "V2", "Hnědá", "Počet položek: 2");
 
             var skupiny = new List<PodskupinaSkupiny> { new PodskupinaSkupiny { SkupinaKlic = "S1", SkupinaNazev = "Okno", PodskupinaKlic = "P1", PodskupinaNazev = "Panty" } };
-            string file = spec.SkupinyVariant2PDF(new Varianty { Klic = "V1", Nazev = "Bílá" }, skupiny);
-            AssertTexts(Path.Combine(Dir, file), "Skupiny obsahující Variantu V1 - Bílá", "S1", "Okno", "Počet položek: 1");
+            // As VariantScupinyListWindow prints it: Word gives the PDF in ExportDir.
+            string klic = "V" + Guid.NewGuid().ToString("N").Substring(0, 6);
+            spec.PrintSkupinyVariant(new Varianty { Klic = klic, Nazev = "Bílá" }, skupiny, FormatExportSestavy.Word);
+            AssertTexts(Path.Combine(Dir, "SkupinyVarianty" + klic + ".pdf"), "Skupiny obsahující Variantu " + klic + " - Bílá", "S1", "Okno", "Počet položek: 1");
         }
 
         [Fact]
