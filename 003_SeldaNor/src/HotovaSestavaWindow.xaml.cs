@@ -286,7 +286,7 @@ namespace SeldaNor
             hg.Show(false);
         }
 
-        public Tuple<PropertyControlType, object> GetValue(DoplVlastnosti item)
+        public static Tuple<PropertyControlType, object> GetValue(DoplVlastnosti item)
         {
             SelbeVanine ke = new SelbeVanine();
             PropertyControlType displayAs = PropertyControlType.PlainText;

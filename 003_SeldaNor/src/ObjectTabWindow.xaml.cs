@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
+using Bralarex.PropertyPanel;
 using SeldaNor.DataEng;
 using SelbeVan;
 
@@ -54,6 +55,47 @@ namespace SeldaNor
             }
             return MessageBox.Show("Opravdu smazat?", "Varování", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes;
         }
+
+        #region Hodnoty vlastností
+        /// <summary>
+        /// Řádek panelu vlastností s uloženou hodnotou; editor podle typu jako v HotovaSestavaWindow.GetValue.
+        /// Číslo z vazby (typ 4) je u varianty, jejího dílu a podskupiny interval "od\ndo", jak ho čte výpočet,
+        /// a výběr bez uložené hodnoty zůstane prázdný (prázdná hodnota znamená bez omezení).
+        /// </summary>
+        private static PropertyPanelDataEx PolozkaPanelu(Guid vazba, Guid vlastnost, string nazev, int typ, string hodnota)
+        {
+            Tuple<PropertyControlType, object> value;
+            if (typ == 4)
+            {
+                double od = 0, @do = 0;
+                value = new Tuple<PropertyControlType, object>(PropertyControlType.Interval, hodnota != null && SelbeVanine.ParseInterval(hodnota, ref od, ref @do) ? new PropertyInterval(od, @do) : null);
+            }
+            else
+            {
+                value = HotovaSestavaWindow.GetValue(new HotovaSestavaWindow.DoplVlastnosti { Nazev = nazev, Typ = typ, Hodnota = hodnota, Vlastnost = vlastnost });
+                if (hodnota == null && value.Item2 is PropertyList pl)
+                    pl.SelectedValue = -1;
+            }
+            System.Drawing.Color clr = System.Drawing.Color.FromName((string)new VlastnostTyp2ColorConverter().Convert(typ, null, null, null));
+            return new PropertyPanelDataEx(value.Item1, nazev, value.Item2, System.Windows.Media.Color.FromArgb(clr.A, clr.R, clr.G, clr.B))
+            {
+                Typ = typ,
+                AdditionalData = new VlastnostiDataStruct { Vlastnosti2StructID = vazba, Vlastnost = vlastnost }
+            };
+        }
+
+        /// <summary>
+        /// Hodnota řádku tak, jak se ukládá (GetValueAsDisplay). Prázdný text, výběr bez volby a interval 0 až 1,
+        /// který panel ukazuje u intervalu bez hodnoty, hodnotu nemají.
+        /// </summary>
+        private static string HodnotaPolozky(IPropertyPanelData polozka)
+        {
+            if ((polozka.Value is PropertyList pl && (int)pl.SelectedValue < 0) || (polozka.Value is PropertyInterval i && i.Min == 0 && i.Max == 1))
+                return null;
+            string hodnota = polozka.GetValueAsDisplay();
+            return string.IsNullOrEmpty(hodnota) ? null : hodnota;
+        }
+        #endregion
 
         #region Díly
         private void LoadDily()
@@ -107,7 +149,19 @@ namespace SeldaNor
             if (varianty.Count > 0)
                 dgVarianty.SelectedIndex = 0;
             spVarianta.IsEnabled = varianty.Count > 0;
+            LoadVlastnostiVarianty();
             LoadVariantyDily();
+        }
+
+        /// <summary>
+        /// Vlastnosti vybrané varianty s jejími hodnotami.
+        /// </summary>
+        private void LoadVlastnostiVarianty()
+        {
+            var varianta = dgVarianty.SelectedItem as Varianty;
+            var vlastnosti = varianta != null ? new SelbeVanine().GetPropDataVarianty(varianta.VariantaID) : new List<vw_DataPropVariantyHodnoty>();
+            ppcVarianta.PropertyItems = vlastnosti.Select(v => (IPropertyPanelData)PolozkaPanelu(v.Vlastnosti2VariantyID, v.Vlastnost, v.NazevVlastnosti, v.Typ.Value, v.Hodnota)).ToList();
+            spVlastnostiVarianta.IsEnabled = vlastnosti.Count > 0;
         }
 
         /// <summary>
@@ -127,12 +181,38 @@ namespace SeldaNor
             if (dily.Count > 0)
                 dgVariantyDily.SelectedIndex = 0;
             btAddVariantaDil.IsEnabled = varianta != null;
-            btDeleteVariantaDil.IsEnabled = dily.Count > 0;
+            btDeleteVariantaDil.IsEnabled = btSaveMnozstvi.IsEnabled = dily.Count > 0;
+            LoadHodnotyDilu();
+        }
+
+        /// <summary>
+        /// Hodnoty vlastností varianty u vybraného dílu, řádek za každou vlastnost varianty
+        /// (díl přidaný dřív než vlastnost pro ni ještě nemá data).
+        /// </summary>
+        private void LoadHodnotyDilu()
+        {
+            var dil = dgVariantyDily.SelectedItem as Tuple<Dily2Varianty, Dily>;
+            var polozky = new List<IPropertyPanelData>();
+            if (dil != null)
+            {
+                var eng = new SelbeVanine();
+                var hodnoty = eng.GetHodnotyVarianty(dil.Item1.Varianta).Where(h => h.Dily2VariantyID == dil.Item1.Dily2VariantyID).ToList();
+                polozky = eng.GetPropDataVarianty(dil.Item1.Varianta).Select(v => (IPropertyPanelData)PolozkaPanelu(dil.Item1.Dily2VariantyID, v.Vlastnost, v.NazevVlastnosti, v.Typ.Value,
+                    hodnoty.Where(h => h.Vlastnost == v.Vlastnost).Select(h => h.Hodnota).FirstOrDefault())).ToList();
+            }
+            ppcDilVarianty.PropertyItems = polozky;
+            btSaveHodnotyDilu.IsEnabled = polozky.Count > 0;
         }
 
         private void dgVarianty_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            LoadVlastnostiVarianty();
             LoadVariantyDily();
+        }
+
+        private void dgVariantyDily_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            LoadHodnotyDilu();
         }
 
         private void btAddVarianta_Click(object sender, RoutedEventArgs e)
@@ -178,6 +258,31 @@ namespace SeldaNor
         {
             var win = new VlastnostiListWindow() { Owner = this, VariantaID = ((Varianty)dgVarianty.SelectedItem).VariantaID };
             win.ShowDialog();
+            LoadVlastnostiVarianty();
+            LoadHodnotyDilu();
+        }
+
+        private void btSaveVlastnostiVarianta_Click(object sender, RoutedEventArgs e)
+        {
+            var variantaID = ((Varianty)dgVarianty.SelectedItem).VariantaID;
+            new SelbeVanine().UpdateHodnotyPropVariant(ppcVarianta.PropertyItems
+                .Select(p => new HodnotaVariant(Guid.Empty, variantaID, Guid.Empty, ((VlastnostiDataStruct)p.AdditionalData).Vlastnost, HodnotaPolozky(p)))
+                .Where(h => h.Hodnota != null).ToList());
+            LoadVlastnostiVarianty();
+        }
+
+        /// <summary>
+        /// Odebere variantě vlastnost naposledy vybranou v panelu, s její hodnotou i s hodnotami dílů.
+        /// </summary>
+        private void btDeleteVlastnostVarianta_Click(object sender, RoutedEventArgs e)
+        {
+            var polozka = ppcVarianta.GetCurrentItem();
+            if (polozka != null && CanDelete(false))
+            {
+                new SelbeVanine().DeleteVlastnostVarianty(((VlastnostiDataStruct)polozka.AdditionalData).Vlastnosti2StructID);
+                LoadVlastnostiVarianty();
+                LoadHodnotyDilu();
+            }
         }
 
         private void btAddVariantaDil_Click(object sender, RoutedEventArgs e)
@@ -196,6 +301,25 @@ namespace SeldaNor
                 LoadVariantyDily();
             }
         }
+
+        /// <summary>
+        /// Uloží množství všech dílů varianty, jak jsou v tabulce.
+        /// </summary>
+        private void btSaveMnozstvi_Click(object sender, RoutedEventArgs e)
+        {
+            dgVariantyDily.CommitEdit(DataGridEditingUnit.Row, true);
+            new SelbeVanine().UpdateDilyVariantMnozstvi(((List<Tuple<Dily2Varianty, Dily>>)dgVariantyDily.ItemsSource).Select(d => new GuidDecimal(d.Item1.Dily2VariantyID, d.Item1.Mnozstvi)).ToList());
+            LoadVariantyDily();
+        }
+
+        private void btSaveHodnotyDilu_Click(object sender, RoutedEventArgs e)
+        {
+            var dil = ((Tuple<Dily2Varianty, Dily>)dgVariantyDily.SelectedItem).Item1;
+            new SelbeVanine().UpdateHodnotyVariant(ppcDilVarianty.PropertyItems
+                .Select(p => new HodnotaVariant(dil.Dily2VariantyID, dil.Varianta, dil.Dil, ((VlastnostiDataStruct)p.AdditionalData).Vlastnost, HodnotaPolozky(p)))
+                .Where(h => h.Hodnota != null).ToList());
+            LoadHodnotyDilu();
+        }
         #endregion
 
         #region Podskupiny
@@ -211,7 +335,19 @@ namespace SeldaNor
                 dgPodskupiny.SelectedIndex = 0;
             btAddPodskupina.IsEnabled = skupina != null;
             spPodskupina.IsEnabled = podskupiny.Count > 0;
+            LoadVlastnostiPodskupiny();
             LoadPodskupinyVarianty();
+        }
+
+        /// <summary>
+        /// Vlastnosti vybrané podskupiny skupiny s jejími hodnotami.
+        /// </summary>
+        private void LoadVlastnostiPodskupiny()
+        {
+            var podskupina = dgPodskupiny.SelectedItem as vw_PodskupinySkupiny;
+            var vlastnosti = podskupina != null ? new SelbeVanine().GetPropDataPodskupinySkupiny(podskupina.PodskupinySkupinID) : new List<vw_DataPropPodskupinySkupinyHodnoty>();
+            ppcPodskupina.PropertyItems = vlastnosti.Select(v => (IPropertyPanelData)PolozkaPanelu(v.Vlastnosti2PodskupinySkupinID, v.Vlastnost, v.NazevVlastnosti, v.Typ.Value, v.Hodnota)).ToList();
+            spVlastnostiPodskupina.IsEnabled = vlastnosti.Count > 0;
         }
 
         /// <summary>
@@ -235,6 +371,7 @@ namespace SeldaNor
 
         private void dgPodskupiny_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            LoadVlastnostiPodskupiny();
             LoadPodskupinyVarianty();
         }
 
@@ -259,6 +396,32 @@ namespace SeldaNor
         {
             var win = new VlastnostiPodskupinListWindow() { Owner = this, PodskupinaSkupinyID = ((vw_PodskupinySkupiny)dgPodskupiny.SelectedItem).PodskupinySkupinID };
             win.ShowDialog();
+            LoadVlastnostiPodskupiny();
+        }
+
+        /// <summary>
+        /// UpdateHodnotyPropPodskupinSkupin hledá vazbu podle podskupiny skupiny v prvním ID, proto se předává dvakrát.
+        /// </summary>
+        private void btSaveVlastnostiPodskupina_Click(object sender, RoutedEventArgs e)
+        {
+            var podskupinaID = ((vw_PodskupinySkupiny)dgPodskupiny.SelectedItem).PodskupinySkupinID;
+            new SelbeVanine().UpdateHodnotyPropPodskupinSkupin(ppcPodskupina.PropertyItems
+                .Select(p => new HodnotaPodskupinySkupin(podskupinaID, podskupinaID, ((VlastnostiDataStruct)p.AdditionalData).Vlastnost, HodnotaPolozky(p)))
+                .Where(h => h.Hodnota != null).ToList());
+            LoadVlastnostiPodskupiny();
+        }
+
+        /// <summary>
+        /// Odebere podskupině vlastnost naposledy vybranou v panelu, s její hodnotou.
+        /// </summary>
+        private void btDeleteVlastnostPodskupina_Click(object sender, RoutedEventArgs e)
+        {
+            var polozka = ppcPodskupina.GetCurrentItem();
+            if (polozka != null && CanDelete(false))
+            {
+                new SelbeVanine().DeleteVlastnostPodskupinySkupin(((VlastnostiDataStruct)polozka.AdditionalData).Vlastnosti2StructID);
+                LoadVlastnostiPodskupiny();
+            }
         }
 
         private void btPodskupiny_Click(object sender, RoutedEventArgs e)
