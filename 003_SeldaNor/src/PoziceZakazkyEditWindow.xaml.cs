@@ -63,7 +63,7 @@ namespace SeldaNor
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             cbOtvirani.ItemsSource = ke.GetOtviraniList();
-            cbDorn.ItemsSource = ke.ExistPovoleneDorny(Zakaznik) ? ke.GetPovoleneDorny(Zakaznik) : ke.GetDornyList();
+            cbDorn.ItemsSource = ke.GetPovoleneDorny(Zakaznik);
             cbBarva.ItemsSource = ke.ExistPovoleneBarvy(Zakaznik) ? ke.GetPovoleneBarvy(Zakaznik) : ke.GetBarvyList();
             hsList = ke.ExistPovoleneHotoveSestavy(Zakaznik) ? ke.GetPovoleneHotoveSestavyList(Zakaznik, Zakazka) : ke.GetHotoveSestavyList();
             ucHotovaSestava.Data = hsList.ToArray();
