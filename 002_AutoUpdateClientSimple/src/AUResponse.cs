@@ -17,7 +17,7 @@ namespace AutoUpdateClient.Simple
         public AUResponse(string data)
         {
             data = data.Trim();
-            string[] lines = data.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = data.Split(new string[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
             lines.ToList().ForEach(item => {
                 int i = item.IndexOf('=');
                 if (i < 0)
