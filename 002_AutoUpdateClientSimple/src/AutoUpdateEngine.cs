@@ -43,7 +43,7 @@ namespace AutoUpdateClient.Simple
             AURequest request = new AURequest();
             request.version = Assembly.GetEntryAssembly().GetName().Version;
 
-            if (!CheckServerAsync(request).Result)
+            if (!Task.Run(() => CheckServerAsync(request)).Result)
             {
                 if (callbackfn(resp.version, null))
                 {
@@ -62,7 +62,7 @@ namespace AutoUpdateClient.Simple
             AURequest request = new AURequest();
             request.version = Assembly.GetEntryAssembly().GetName().Version;
 
-            return CheckServerAsync(request).Result;
+            return Task.Run(() => CheckServerAsync(request)).Result;
         }
 
         /// <summary>
