@@ -80,8 +80,9 @@ namespace SeldaNor
                 cbDruh.SelectedValue = (Dil.Druh != null) ? Dil.Druh : Guid.Empty;
                 cbRabatovaSkupina.SelectedValue = (Dil.RabatovaSkupina != null) ? Dil.RabatovaSkupina : Guid.Empty;
                 // Setting the unit raises SelectionChanged, which overwrites the unit-of-measure
-                // text set a few lines above.
+                // text, so the stored text is set again afterwards.
                 cbJednotka.SelectedValue = Dil.Jednotka;
+                tbMerJednotka.Text = Dil.MernaJednotka;
             }
         }
 
