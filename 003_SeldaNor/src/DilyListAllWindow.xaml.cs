@@ -94,9 +94,9 @@ namespace SeldaNor
             {
                 find = tbHledat.Text;
 
-                List<Dily> vls = (List<Dily>)dgDily.DataContext;
-                // Prefix match, case-sensitive, against the unsorted source list, so the indexes
-                // are list positions, not sorted row positions.
+                List<Dily> vls = dgDily.Items.OfType<Dily>().ToList();
+                // Prefix match, case-sensitive, against the grid's current (sorted) row order, so the
+                // indexes are sorted row positions.
                 List<Dily> ll = vls.Where(v => v.Oznaceni.StartsWith(find)).ToList();
                 findIndex = new List<int>();
                 ll.ForEach(d => findIndex.Add(vls.IndexOf(d)));
