@@ -145,6 +145,11 @@ namespace SeldaNor
         {
             // The active tab decides which grid, and which quantity box, supplies the part.
             var proD = tcDruhDilu.SelectedIndex == 0 ? (DilySimple)dgDily.SelectedItem : (DilySimple)dgODily.SelectedItem;
+            if (proD == null)
+            {
+                SystemSounds.Exclamation.Play();
+                return;
+            }
             // Normal mode writes the part straight into the order given by ZakazkaID.
             // GetValueOnlyMode only returns Dil and Pocet and appends them to dlist for the
             // caller.
