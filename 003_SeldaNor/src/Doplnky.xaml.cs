@@ -80,6 +80,8 @@ namespace SeldaNor
 
         private void btEditDoplnek_Click(object sender, RoutedEventArgs e)
         {
+            if (dgDoplnky.SelectedItem == null)
+                return;
             DoplnkyEditWindow window = new DoplnkyEditWindow();
             window.Owner = this; //window navazuje na toto
             window.EditMode = true;
