@@ -50,10 +50,11 @@ namespace SeldaNor
                             var zakR = _eng.GetPoziceZakazekDorny(this.PoziceZakazky, slotCnt);
                             if (!zakR.Equals(Guid.Empty))
                                 DefKlika = zakR;
-                            // A passed selection at the same index takes precedence over the saved
+                            // A passed selection for the same sash takes precedence over the saved
                             // value, and the saved value over DefaultDorn. this.dlist must not be
                             // null.
-                            var selKlika = (slotCnt - 1 < this.dlist.Count) ? this.dlist[slotCnt - 1].Dorn : DefKlika;
+                            var passedIdx = this.dlist.FindIndex(d => d.Kridlo == slotCnt);
+                            var selKlika = (passedIdx >= 0) ? this.dlist[passedIdx].Dorn : DefKlika;
                             SetData(item1, dlist, selKlika, klist[slotCnt - 1]);
                         }
                     }
@@ -96,6 +97,8 @@ namespace SeldaNor
                     {
                         PoziceZakazekDorny pzdorn = new PoziceZakazekDorny();
                         var selCombo = (ComboBox)this.FindName("cb" + slotCnt.ToString());
+                        if (selCombo.SelectedValue == null)
+                            continue;
                         pzdorn.Dorn = (Guid)selCombo.SelectedValue;
                         pzdorn.PoziceZakazky = this.PoziceZakazky;
                         // The panel number, starting at 1, is stored as the sash.
