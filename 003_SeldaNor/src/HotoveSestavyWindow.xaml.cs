@@ -86,6 +86,8 @@ namespace SeldaNor
         private void DeleteHotovaSestavaExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             HotovaSestava selVal = (HotovaSestava)dgHotoveSestavy.SelectedItem;
+            if (selVal == null)
+                return;
             SelbeVanine eng = new SelbeVanine();
 
             // An assembly used by any order is never deleted; the user is told which orders use it
@@ -127,6 +129,8 @@ namespace SeldaNor
             wnd.Owner = this;
             // Depends on a selected row; the button is disabled when the list is empty.
             HotovaSestava sel = (HotovaSestava)dgHotoveSestavy.SelectedItem;
+            if (sel == null)
+                return;
             wnd._Sestava = sel;
             wnd._HotoveSestavyID = sel.HSestavaID;
             wnd._Klic = sel.HOznaceni;
