@@ -43,8 +43,8 @@ namespace SeldaNor
         {
             SelbeVanine db = new SelbeVanine();
             List<VariantaKliky> vkList = db.GetVariantyKlikyList();
-            // CisloOdberatele is read with .Value, so a customer without that number throws here.
-            List<PrirazeniUzivateluWindow.Customer> zakaznici = db.GetZakazniciList().Select(s => new PrirazeniUzivateluWindow.Customer(s.Nazev, s.CisloOdberatele.Value, s.ZakaznikID)).ToList();
+            // A customer without CisloOdberatele is listed by name alone (-1).
+            List<PrirazeniUzivateluWindow.Customer> zakaznici = db.GetZakazniciList().Select(s => new PrirazeniUzivateluWindow.Customer(s.Nazev, s.CisloOdberatele ?? -1, s.ZakaznikID)).ToList();
             List<PrirazeniUzivateluWindow.Customer> zakaznici2 = new List<PrirazeniUzivateluWindow.Customer>();
             // The "[-]" entry with Guid.Empty stands for no customer, the group default; it must
             // stay at index 0 because chDefault_Checked and add mode select index 0.
@@ -85,7 +85,12 @@ namespace SeldaNor
         {
             bool canContinue = true;
 
-            // The cast throws if no handle variant is selected, e.g. when the list is empty.
+            // Without a selected handle variant (e.g. an empty list) the user is warned instead.
+            if (cbKliky.SelectedValue == null)
+            {
+                MessageBox.Show("Vyberte variantu kliky.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             Guid variantaKliky = (Guid)cbKliky.SelectedValue;
             Guid zakaznik = (Guid)cbZakaznici.SelectedValue;
             bool vychozi = chDefault.IsChecked.Value;
