@@ -44,7 +44,7 @@ namespace SeldaNor
         /// <summary>
         /// Merges parts into dlist, scaled by pocet. A new line gets Mnozstvi = dil.Mnozstvi *
         /// pocet. For example, a set holding 3 pieces added twice gives 6, and CenaNetto = 6 * the
-        /// net price. For an existing line, pocet itself is added to Mnozstvi. A negative pocet
+        /// net price. For an existing line, dil.Mnozstvi * pocet is added to Mnozstvi. A negative pocet
         /// subtracts. A line that drops to zero or below is removed. With a non-positive pocet, no
         /// new line is ever created.
         /// </summary>
@@ -79,7 +79,7 @@ namespace SeldaNor
                 else
                 {
                     int index = dlist.IndexOf(found);
-                    ((Dily)dlist[index]).Mnozstvi += pocet;
+                    ((Dily)dlist[index]).Mnozstvi += dil.Mnozstvi * pocet;
                     // The line is zeroed before removal so that any other reference to the same
                     // object sees zero.
                     if (((Dily)dlist[index]).Mnozstvi <= 0)
@@ -141,8 +141,8 @@ namespace SeldaNor
                         int index = dlist.IndexOf(found);
                         ((Dily)dlist[index]).Mnozstvi += dil.Mnozstvi;
                         decimal nc = ke.GetNettoCena(((Dily)dlist[index]).DilID, ZakaznikID, ZRabat);
-                        ((Dily)dlist[index]).Cena = dil.Cena / dil.Mnozstvi;
-                        dlist[index].CenaNetto = dil.Cena;
+                        ((Dily)dlist[index]).Cena = nc;
+                        dlist[index].CenaNetto = dlist[index].Mnozstvi.Value * nc;
                     }
                 });
             });
@@ -189,8 +189,8 @@ namespace SeldaNor
                 wait.Show(true);
 
                 Dily Sda = (Dily)dgSumar.SelectedItem;
-                // Adding minus the full quantity brings the line to zero, which removes it.
-                AddDily(new List<Dily>() { Sda }, -Sda.Mnozstvi.Value);
+                // Adding the line's own quantity times minus one brings it to zero, which removes it.
+                AddDily(new List<Dily>() { Sda }, -1);
                 
                 Save();
                 ReloadDataDilu();
@@ -328,8 +328,8 @@ namespace SeldaNor
                     else
                     {
                         decimal nc = ke.GetNettoCena(((Dily)dlist[index]).DilID, ZakaznikID);
-                        ((Dily)dlist[index]).Cena = dil.Cena / dil.Mnozstvi;
-                        dlist[index].CenaNetto = dil.Cena;
+                        ((Dily)dlist[index]).Cena = nc;
+                        dlist[index].CenaNetto = dlist[index].Mnozstvi.Value * nc;
                     }
                 }
             });
