@@ -167,8 +167,10 @@ namespace SeldaNor
 
         private void ObjednavkaEditExecuted(object sender, ExecutedRoutedEventArgs e)
         {
-            // The cast needs a selected row. CanExecute only checks that the grid has rows, not
-            // that one is selected.
+            // CanExecute only checks that the grid has rows, so without a selected row nothing
+            // opens.
+            if (dgObjednavky.SelectedValue == null)
+                return;
             var dlg = new ObjednavkyEditWindow { Owner = this, CurrUser = CurrUser, EditMode = true, ObjednavkaID = (Guid)dgObjednavky.SelectedValue };
             var res = dlg.ShowDialog();
             if (res == true)
@@ -182,6 +184,8 @@ namespace SeldaNor
 
         private void TiskObjednavkyExecuted(object sender, ExecutedRoutedEventArgs e)
         {
+            if (dgObjednavky.SelectedValue == null)
+                return;
             var exp = new SeldaNor.ExportEng.ExportEngine() { ExportDir = SeldaNor.Properties.Settings.Default.ExportDir };
             exp.Print(TypTiskSestavy.Objednavka, (Guid)dgObjednavky.SelectedValue, System.Guid.Empty, default(FormatExportSestavy));
         }
@@ -193,6 +197,8 @@ namespace SeldaNor
 
         private void ExportObjednavkyExecuted(object sender, ExecutedRoutedEventArgs e)
         {
+            if (dgObjednavky.SelectedItem == null)
+                return;
             ExportObjednavky((Objednavky)dgObjednavky.SelectedItem);
         }
 
