@@ -20,7 +20,13 @@ namespace SeldaNor
         {
 
             bool okInsert = true;
-            int hodnota = int.Parse(sudHodnota.Text);
+            int hodnota;
+            if (!int.TryParse(sudHodnota.Text, out hodnota))
+            {
+                MessageBox.Show("Zadejte platnou číselnou hodnotu.",
+                    "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
 
             // kontrola - zadana hodnota již existuje
 
