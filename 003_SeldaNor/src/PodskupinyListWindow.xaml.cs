@@ -27,6 +27,8 @@ namespace SeldaNor
             // Only the single selected row is used. LoadData preselects the first row whenever the
             // list has any rows.
             Podskupiny transfer = (Podskupiny)dgPodskupiny.SelectedItem;
+            if (transfer == null)
+                return;
 
             SelbeVanine engine = new SelbeVanine();
             // SkupinaID must be set by the caller before the window is shown. The link is saved
