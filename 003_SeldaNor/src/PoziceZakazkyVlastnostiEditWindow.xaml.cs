@@ -2,6 +2,7 @@ using SelbeVan;
 using Bralarex.PropertyPanel;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -135,10 +136,10 @@ namespace SeldaNor
                             inputControlType = PropertyControlType.Number;
                             if (hodnota != null)
                             {
-                                // The dot is swapped for a comma before parsing with the current
-                                // culture. For example "2.5" becomes "2,5", which reads as 2.5
-                                // where the decimal separator is a comma.
-                                hodnota = Double.Parse(((string)hodnota).Replace('.', ','));
+                                // The comma is swapped for a dot before parsing with the invariant
+                                // culture. For example "2,5" becomes "2.5", so both forms read as 2.5
+                                // whatever the current culture is.
+                                hodnota = Double.Parse(((string)hodnota).Replace(',', '.'), CultureInfo.InvariantCulture);
                             }
                             break;
                         case 3: //vycet
