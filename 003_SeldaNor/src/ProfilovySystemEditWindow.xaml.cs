@@ -33,7 +33,14 @@ namespace SeldaNor
             }
 
             string nazev = tbNazev.Text;
-            int oznaceni = int.Parse(tbOznaceni.Text);
+            int oznaceni;
+            if (!int.TryParse(tbOznaceni.Text, out oznaceni))
+            {
+                MessageBox.Show("Označení musí být celé číslo.",
+                    "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+                tbOznaceni.Focus();
+                return;
+            }
             Guid material = (Guid)cbMaterial.SelectedValue;
             Guid vule = (Guid)cbVule.SelectedValue;
             Guid osa = (Guid)cbOsy.SelectedValue;
