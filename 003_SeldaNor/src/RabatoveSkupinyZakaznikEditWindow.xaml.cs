@@ -39,9 +39,8 @@ namespace SeldaNor
 
             var RabatovaSkupinaID = ((RabatoveSkupiny)cbOznaceni.SelectedItem).RabatovaSkupinaID;
             decimal rab;
-            // A rate that doesn't parse under the current culture is saved as 0 rather than
-            // rejected.
-            if (!Decimal.TryParse(tbRabat.Text, out rab)) { rab = 0.0m; }
+            // A rate that doesn't parse under the current culture stops the save and takes focus.
+            if (!Decimal.TryParse(tbRabat.Text, out rab)) { tbRabat.Focus(); return; }
 
             var eng = new SelbeVanine();
             if (!EditMode)
