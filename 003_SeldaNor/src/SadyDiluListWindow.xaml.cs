@@ -101,7 +101,7 @@ namespace SeldaNor
             if (find != tbHledat.Text)
             {
                 find = tbHledat.Text;
-                List<SadyDilu> vls = (List<SadyDilu>)dgSadyDilu.DataContext;
+                List<SadyDilu> vls = dgSadyDilu.Items.OfType<SadyDilu>().ToList();
                 List<SadyDilu> objs = vls.Where(v => v.Nazev.StartsWith(find)).ToList();
                 findIndex = new List<int>();
                 objs.ForEach(d => {findIndex.Add(vls.IndexOf(d)); });
