@@ -90,9 +90,8 @@ namespace SeldaNor
                 return;
             }
 
-            // In edit mode the existence check is skipped, but a non-empty path is still read, so
-            // a bad path throws there.
-            if (File.Exists(tbSoubor.Text) || EditMode)
+            // In edit mode an empty path skips the existence check; a non-empty path must exist.
+            if (File.Exists(tbSoubor.Text) || (EditMode && string.IsNullOrEmpty(tbSoubor.Text)))
             {
                 byte[] bin = null;
                 if(!string.IsNullOrEmpty(tbSoubor.Text))
