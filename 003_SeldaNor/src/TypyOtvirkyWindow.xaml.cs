@@ -88,6 +88,7 @@ namespace SeldaNor
 
         private void btEdit_Click(object sender, RoutedEventArgs e)
         {
+            if (dgOtvirky.SelectedItem == null) return;
             var frm = new TypOtvirkyEditWindow();
             frm.Owner = this;
             frm.EditMode = true;
@@ -104,6 +105,7 @@ namespace SeldaNor
 
         private void btDelete_Click(object sender, RoutedEventArgs e)
         {
+            if (dgOtvirky.SelectedItem == null) return;
             Guid id = ((ObrPopis) dgOtvirky.SelectedItem).ID;
             var rt = new SelbeVan.SelbeVanine();
             // Usage is checked before the confirmation prompt, so a type in use never reaches
