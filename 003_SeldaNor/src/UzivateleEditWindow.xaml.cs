@@ -64,6 +64,16 @@ namespace SeldaNor
                     }
                 }
             }
+            if (tbHeslo.Password == "")
+            {
+                tbHeslo.Focus();
+                return;
+            }
+            if (tbHeslo2.Password == "")
+            {
+                tbHeslo2.Focus();
+                return;
+            }
 
             string jmeno = tbJmeno.Text;
             string prijmeni = tbPrijmeni.Text;
@@ -133,9 +143,9 @@ namespace SeldaNor
                     {
                         SelbeVanine k = new SelbeVanine();
                         // The permission checked is the one stored before this edit. Deactivation
-                        // is refused only when IsPosledniAdmin reports true, and then nothing is
-                        // saved.
-                        if (Uzivatel.Opravneni==1 && aktivni==false && k.IsPosledniAdmin())
+                        // or demotion is refused only when IsPosledniAdmin reports true, and then
+                        // nothing is saved.
+                        if (Uzivatel.Opravneni==1 && (aktivni==false || opravneni!=1) && k.IsPosledniAdmin())
                         {
                             MessageBox.Show("Administrátora nelze označit jako neaktivního, pokud neexistuje jiný aktivní administrátor.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
                             bOK = false;
