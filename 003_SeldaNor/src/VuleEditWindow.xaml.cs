@@ -19,8 +19,13 @@ namespace SeldaNor
     private void okButton_Click(object sender, RoutedEventArgs e)
     {
       bool blnSaveOk = true;
-      // Int32.Parse throws on empty or non-numeric text in the up-down control.
-      int nHod = Int32.Parse(sudHodnota.Text);
+      // Int32.TryParse rejects empty or non-numeric text in the up-down control.
+      int nHod;
+      if (!Int32.TryParse(sudHodnota.Text, out nHod))
+      {
+        MessageBox.Show("Zadejte platnou číselnou hodnotu.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
+        return;
+      }
 
       // Guid.Empty as the exclusion id means a new value is checked against every record; when
       // editing, the record's own id is excluded so keeping its value is not a duplicate.
