@@ -15,7 +15,7 @@ namespace SeldaNor
         public Guid ZakaznikID { get; set; }
         protected string find { get; set; }
         /// <summary>
-        /// Positions in the data list of rows whose Oznaceni starts with the current find text, in
+        /// Positions in the grid view of rows whose Oznaceni starts with the current find text, in
         /// ascending order.
         /// </summary>
         private List<int> findIndex = new List<int>();
@@ -42,6 +42,7 @@ namespace SeldaNor
             okButton.IsEnabled = data.Count >= 1;
 
             dgZakazky.DataContext = data;
+            find = null;
             if (data.Count > 0)
             {
                 this.SortDataGrid(dgZakazky, 1, ListSortDirection.Descending);
@@ -71,10 +72,10 @@ namespace SeldaNor
             if (find != tbHledat.Text)
             {
                 find = tbHledat.Text;
-                var vls = (List<ZakazkyEx>)dgZakazky.DataContext;
+                var vls = dgZakazky.Items.OfType<ZakazkyEx>().ToList();
                 var txt = from v in vls where v.Oznaceni.StartsWith(find) select v;
                 findIndex = new List<int>();
-                txt.ToList().ForEach(d => { findIndex.Add(vls.IndexOf(d)); });
+                txt.ToList().ForEach(d => { findIndex.Add(dgZakazky.Items.IndexOf(d)); });
             }
 
             int sel = dgZakazky.SelectedIndex;
