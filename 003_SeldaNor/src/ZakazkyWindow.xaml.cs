@@ -998,6 +998,8 @@ namespace SeldaNor
         private void PoziceZakazkyEditExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             PoziceZakazkyEditWindow dlg = new PoziceZakazkyEditWindow();
+            if (this.dgPozice.SelectedValue == null)
+                return;
             dlg.EditMode = true;
             dlg.PoziceZakazky = (Guid)this.dgPozice.SelectedValue;
             dlg.AllowVlastnost = UserManager.IsUserTechAdmin(CurrUser);
@@ -1195,6 +1197,8 @@ namespace SeldaNor
 
         private void CalcPoziceZakazkyExecuted(object sender, ExecutedRoutedEventArgs e)
         {
+            if (dgPozice.SelectedValue == null)
+                return;
             var pozID = (Guid)dgPozice.SelectedValue;
             CalcPozice(pozID);
             this.EnablePozComp();
