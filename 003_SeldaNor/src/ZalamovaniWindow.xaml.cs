@@ -16,8 +16,8 @@ namespace SeldaNor
             SelbeVanine eng = new SelbeVanine();
             var d = eng.GetZalamovaniList();
             dgZalamovani.ItemsSource = d;
-            // The first row is preselected because edit and delete read SelectedItem with no null
-            // check.
+            // The first row is preselected so that edit and delete have a selected item to work
+            // on.
             if (d.Count > 0) dgZalamovani.SelectedIndex = 0;
 
             // Edit and delete are enabled only when a row exists, so they always have a selected
@@ -48,6 +48,7 @@ namespace SeldaNor
 
         private void btEdit_Click(object sender, RoutedEventArgs e)
         {
+            if (dgZalamovani.SelectedItem == null) return;
             ZalamovaniEditWindow win = new ZalamovaniEditWindow();
             win.Owner = this;
             win.EditMode = true;            
@@ -60,6 +61,7 @@ namespace SeldaNor
 
         private void btDelete_Click(object sender, RoutedEventArgs e)
         {
+            if (dgZalamovani.SelectedItem == null) return;
             Guid ZalamovaniID = ((Zalamovani)dgZalamovani.SelectedItem).ZalamovaniID;
             SelbeVanine eng = new SelbeVanine();
 
