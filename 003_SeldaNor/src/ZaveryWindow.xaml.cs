@@ -58,6 +58,7 @@ namespace SeldaNor {
 
             zlist = ne.GetZaverList(SkupinaID);
             dgZavery.ItemsSource = zlist;
+            find = null;
 
             // With an empty list, delete, edit and filter are disabled, because their handlers
             // read the selected row.
@@ -148,6 +149,7 @@ namespace SeldaNor {
                 } else {
                     dgZavery.ItemsSource = zlist.Where(w => w.PodskupinaID.Equals(Filter)).ToList();
                 }
+                find = null;
                 dgZavery.SelectedIndex = 0;
                 dgZavery.Focus();
             }
