@@ -89,8 +89,10 @@ namespace ComputeEngine
             }
 
             Trace.WriteLine($"Start thread - param = {param.Pozice.PoziceID}");
-            // The service call and total reset run on a pool thread. If either throws, the item
-            // stays in currentItems and no further item is ever dequeued.
+            // The service call and total reset run on a pool thread. If either throws, the error
+            // is traced and the item is still removed so the queue moves on.
+            try
+            {
             await Task.Run(async () => {
                     Trace.WriteLine($"Start Task - param = {param.Pozice.PoziceID}");
                     SelbeVanine ke = new SelbeVanine();
@@ -101,6 +103,11 @@ namespace ComputeEngine
                     // Totals are reset only after the service call for the position has completed.
                     ke.ResetSumarZakazky(param.ZakazkaID, true);
                 Trace.WriteLine($"End Task - param = {param.Pozice.PoziceID}"); });
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine($"Task failed - param = {param.Pozice.PoziceID}: {ex}");
+            }
 
             lock (locker2)
             {
