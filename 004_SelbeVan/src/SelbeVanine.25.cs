@@ -17,8 +17,8 @@ namespace SelbeVan
             {
                 // Sashes are assumed numbered from zero, so the loop runs from 0 to the highest
                 // number; sash numbers with no rows add nothing. A position with no rows at all
-                // makes Max throw.
-                int maxKridla = db.DilyPozice.Where(w => w.PoziceZakazky.Equals(PoziceID) == true).Select(s => s.Kridlo).Distinct().Max() + 1;
+                // yields an empty list.
+                int maxKridla = (db.DilyPozice.Where(w => w.PoziceZakazky.Equals(PoziceID) == true).Select(s => (int?)s.Kridlo).Distinct().Max() ?? -1) + 1;
                 // Rows with the same part are merged: the first row supplies ID, group, name and
                 // label, while price and both quantities are summed. Price and Mnozstvi are then
                 // multiplied by the ordered count, and MnozstviVL is left unscaled.
