@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 
 namespace SelbeVan
@@ -122,15 +123,16 @@ namespace SelbeVan
         }
 
         /// <summary>
-        /// Converts a decimal point to a comma, so Decimal.Parse only succeeds when the current
-        /// culture uses a comma separator. Example: " .5" becomes "0,5". An empty or all-blank
-        /// string throws at cena[0], and a null string throws at Trim.
+        /// Converts a decimal point or comma to the current culture's decimal separator, so
+        /// Decimal.Parse reads it as a fraction. Example: " .5" becomes "0,5" under a comma
+        /// culture. An empty or all-blank string throws at cena[0], and a null string throws at Trim.
         /// </summary>
         private String NormDecimal(String cena)
         {
             cena = cena.Trim();
-            cena = cena.Replace('.', ',');
-            if (cena[0] == ',') cena = "0" + cena;
+            String sep = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+            cena = cena.Replace('.', ',').Replace(",", sep);
+            if (cena[0] == sep[0]) cena = "0" + cena;
             return cena;
 
         }
