@@ -177,11 +177,11 @@ namespace SeldaNor.ExportEng
             paragraph.AddFormattedText("\u00A0Adresa: ", headText);
             paragraph.AddTab();
             // If any address has TypAdresy 0 but none of those is Platne, FirstOrDefault returns
-            // null and the next line throws; an empty Adresy list also yields null here.
+            // null and the address is left empty; an empty Adresy list also yields null here.
             Adresy adr = Data.Zakaznik.Adresy.Any(a => a.TypAdresy == 0) ?
                 Data.Zakaznik.Adresy.FirstOrDefault(f => f.TypAdresy == 0 && f.Platne) :
                 Data.Zakaznik.Adresy.FirstOrDefault();
-            paragraph.AddFormattedText(adr.Ulice + ", " + adr.Mesto + ",\u00A0" + adr.PSC, boldText);
+            paragraph.AddFormattedText(adr == null ? string.Empty : adr.Ulice + ", " + adr.Mesto + ",\u00A0" + adr.PSC, boldText);
             paragraph.AddTab();
             paragraph = headerFrame.AddParagraph();
             paragraph.Style = "Reference";
