@@ -89,6 +89,7 @@ namespace Bralarex.Controls
                         // A code that matches no item sets SelectedValue to null, which still
                         // raises SelectionChanged with a null value.
                         cbName.SelectedValue = code;
+                        acceptCMBChange = true;
                     }
                     else
                     {
