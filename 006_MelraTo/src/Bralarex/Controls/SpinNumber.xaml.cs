@@ -47,8 +47,7 @@ namespace Bralarex.Controls
         }
 
         /// <summary>
-        /// The text box wins over the incoming value when it parses, so the callback reports what
-        /// is typed rather than what was set.
+        /// The callback reports the value that was set, so the text box follows Value.
         /// </summary>
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -56,18 +55,7 @@ namespace Bralarex.Controls
             SpinNumber numberControl = (SpinNumber)d;
             // Get the old value.
             int oldValue = (int)e.OldValue;
-            // Check the new value.
-            int tbValue = 0;
-            int newValue;
-            if (Int32.TryParse(numberControl.tbValue.Text, out tbValue))
-            {
-                newValue = tbValue;
-            }
-            else
-            {
-                // Falls back to the assigned value when the text is empty or not an integer.
-                newValue = (int)e.NewValue;
-            }
+            int newValue = (int)e.NewValue;
             // Call the ValueChanged method.
             numberControl.OnValueChanged(oldValue, newValue);
         }
@@ -284,8 +272,8 @@ namespace Bralarex.Controls
             if (tbValue.Text != this.Value.ToString())
             {
                 tbValue.Text = tval.ToString();
-                // Setting Value runs OnValueChanged, which reads the text box just written, so
-                // text and Value agree.
+                // Setting Value runs OnValueChanged, which writes the same number to the text box,
+                // so text and Value agree.
                 this.Value = tval;
                 RaiseValueChangedEvent(tval);
             }
