@@ -105,6 +105,9 @@ namespace Bralarex.PropertyPanel
             // The new value goes into the panel's own ObservableCollection, not into the item's
             // original List<string>, so GetCurrentItems reads it back from here.
             enumlists[listid - 1].Add(addItem.tbValue.Text);
+            var pi = _propertyItems.Where(p => p.DPID.Equals(gi)).FirstOrDefault();
+            if (pi != null)
+                pi.Value = new List<string>(this.enumlists[listid - 1]);
 
             // The combo box is rebound to the ObservableCollection because GetItemPanel first
             // bound it to the item's plain list, which raises no change notifications.
@@ -597,11 +600,10 @@ namespace Bralarex.PropertyPanel
 
             for (int i = 0; i < this.GetStackPanel().Children.Count; i++)
             {
-                if (((DockPanel)this.GetStackPanel().Children[i]).Name.StartsWith(curritem))
+                // With no row focused, or a stale id, ppd is null and no row is removed.
+                if (ppd != null && ((DockPanel)this.GetStackPanel().Children[i]).Name.StartsWith(curritem))
                 {
                     this.GetStackPanel().Children.RemoveAt(i);
-                    // With no row focused, or a stale id, ppd is null and this line throws once a
-                    // row matches.
                     if (ppd.DisplayAs == PropertyControlType.EnumBox)
                     {
                         var groupid = enumlistmap[ppd.DPID];
