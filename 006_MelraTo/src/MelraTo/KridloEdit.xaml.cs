@@ -324,10 +324,11 @@ namespace MelraTo
 			bool ok = false;
 			double hodnota = 0;
 
-			// The dot is turned into a comma, and written back into the box, so a value typed with
-			// a dot can parse where the current culture uses a comma as the decimal separator.
+			// The dot is turned into the current culture's decimal separator, and written back into
+			// the box, so a value typed with a dot can parse where the current culture uses a comma
+			// as the decimal separator.
 			// Text that does not parse returns false and never reaches the view model check.
-			tb.Text = tb.Text.Replace('.', ',');
+			tb.Text = tb.Text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
 			if (double.TryParse(tb.Text, out hodnota))
 			{
 				ok = viewModel.CheckZadavanyRozmer(hodnota, index, check);
