@@ -52,6 +52,8 @@ namespace MelraTo
             cbTyp.SelectedValue = VHodnoty.TypSestavy;
             var hs = HotoveSestavy.FirstOrDefault(f => f.HSestavaID.Equals(VHodnoty.HotovaSestava));
             ecbHotovaSestava.SelectedItem = hs;
+            if (hs == null)
+                FirstRun = false;
 
             if (Dorny.Count > 0)
                 cbDorn.SelectedValue = VHodnoty.Dorn;
