@@ -146,7 +146,7 @@ namespace SeldaNor.DataEng
         }
 
         /// <summary>
-        /// The new shape gets the same ID and name, and a new list that holds the same Rozmer
+        /// The new shape gets the same ID and name, and a new list that holds copies of the Rozmer
         /// items.
         /// </summary>
         public override object DeepCopy()
@@ -159,7 +159,7 @@ namespace SeldaNor.DataEng
 
             Rozmer[] arr = new Rozmer[this.Rozmery.Count];
             this.Rozmery.CopyTo(arr);
-            other.Rozmery = arr.ToList();
+            other.Rozmery = arr.Select(r => new Rozmer(r.Nazev, r.Hodnota, r.Zadany, r.Vypocitany) { Alias = r.Alias }).ToList();
 
             return other;
         }

@@ -132,7 +132,7 @@ namespace SeldaNor.DataEng
 
             Rozmer[] arr = new Rozmer[this.Rozmery.Count];
             this.Rozmery.CopyTo(arr);
-            other.Rozmery = arr.ToList();
+            other.Rozmery = arr.Select(r => new Rozmer(r.Nazev, r.Hodnota, r.Zadany, r.Vypocitany) { Alias = r.Alias }).ToList();
 
             return other;
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -122,8 +123,8 @@ namespace SeldaNor.DataEng
         }
 
         /// <summary>
-        /// The new list is built from the same Rozmer objects, so changing a dimension's value on
-        /// the copy also changes it on the source.
+        /// The new list is built from copies of the Rozmer objects, so changing a dimension's value
+        /// on the copy leaves the source as it is.
         /// </summary>
         public override object DeepCopy()
         {
@@ -134,7 +135,7 @@ namespace SeldaNor.DataEng
             };
             Rozmer[] rozmery = new Rozmer[Rozmery.Count];
             Rozmery.CopyTo(rozmery);
-            newShape.Rozmery = new List<Rozmer>(rozmery);
+            newShape.Rozmery = rozmery.Select(r => new Rozmer(r.Nazev, r.Hodnota, r.Zadany, r.Vypocitany) { Alias = r.Alias }).ToList();
 
             return newShape;
         }

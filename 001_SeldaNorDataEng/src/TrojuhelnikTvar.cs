@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 
@@ -155,7 +156,7 @@ namespace SeldaNor.DataEng
             };
             Rozmer[] rozmery = new Rozmer[Rozmery.Count];
             Rozmery.CopyTo(rozmery);
-            newShape.Rozmery = new List<Rozmer>(rozmery);
+            newShape.Rozmery = rozmery.Select(r => new Rozmer(r.Nazev, r.Hodnota, r.Zadany, r.Vypocitany) { Alias = r.Alias }).ToList();
 
             return newShape;
         }
