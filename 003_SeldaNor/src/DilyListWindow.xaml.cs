@@ -67,12 +67,11 @@ namespace SeldaNor
             if (find != tbHledat.Text)
             {
                 find = tbHledat.Text;
-                var lst = (List<DilySimple>)dgDily.DataContext;
+                var lst = dgDily.Items.OfType<DilySimple>().ToList();
                 // Matching is a case-sensitive prefix test on Oznaceni under the current culture.
                 var items = lst.Where(v => v.Oznaceni.StartsWith(find)).ToList();
                 findIndex = new List<int>();
-                // Positions refer to the bound list, not to the sorted view, so they follow list
-                // order.
+                // Positions refer to the grid's sorted view, so they follow row order.
                 items.ForEach(d => findIndex.Add(lst.IndexOf(d)));
             }
             var current = dgDily.SelectedIndex;
