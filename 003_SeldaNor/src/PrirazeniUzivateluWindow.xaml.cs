@@ -28,9 +28,8 @@ namespace SeldaNor
 		{
 			SelbeVanine engine = new SelbeVanine();
 			lblUsers.ItemsSource = engine.GetUzivateleList();
-			// CisloOdberatele.Value throws if a customer has no number, so every customer is
-			// expected to have one.
-			List<Customer> lstCustomers = engine.GetZakazniciList().Select(s => new Customer(s.Nazev, s.CisloOdberatele.Value, s.ZakaznikID)).ToList<Customer>();
+			// A customer without CisloOdberatele is listed by name alone (-1).
+			List<Customer> lstCustomers = engine.GetZakazniciList().Select(s => new Customer(s.Nazev, s.CisloOdberatele ?? -1, s.ZakaznikID)).ToList<Customer>();
 			clbZakaznici.ItemsSource = lstCustomers;
 			// Selecting the first user raises SelectionChanged, which fills the customer ticks for
 			// that user.

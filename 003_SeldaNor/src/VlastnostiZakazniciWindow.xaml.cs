@@ -85,7 +85,7 @@ namespace SeldaNor
             var eng = new SelbeVanine();
             eng.GetSestavaList();
             // Each customer becomes a triple of name, customer number and ID for the combo.
-            var zakaznici = eng.GetZakazniciList().Select(s => new Tuple<string, int, Guid>(s.Nazev, s.CisloOdberatele.Value, s.ZakaznikID)).ToList();
+            var zakaznici = eng.GetZakazniciList().Select(s => new Tuple<string, int, Guid>(s.Nazev, s.CisloOdberatele ?? -1, s.ZakaznikID)).ToList();
             // Uses the ID the caller set through HotovaSestavaID before showing the window.
             HSestava = eng.GetHotovaSestava(this._HotovaSestavaID);
 
