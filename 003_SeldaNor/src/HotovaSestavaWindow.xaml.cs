@@ -2,6 +2,7 @@ using SelbeVan;
 using Bralarex.PropertyPanel;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
@@ -338,10 +339,10 @@ namespace SeldaNor
                     case 2:     //double
                     case 4:     // čp z vazby
                         displayAs = PropertyControlType.FormattedText;
-                        // The value is parsed after replacing '.' with ','. The parse uses the
-                        // current culture, so a stored "2.5" only reads as 2.5 where ',' is the
-                        // decimal separator. If the parse fails, itemValue keeps the raw string.
-                        if (itemValue != null && Double.TryParse(item.Hodnota.Replace('.', ','), out double dv))
+                        // The value is parsed after replacing ',' with '.'. The parse uses the
+                        // invariant culture, so a stored "2.5" or "2,5" reads as 2.5 under any
+                        // culture. If the parse fails, itemValue keeps the raw string.
+                        if (itemValue != null && Double.TryParse(item.Hodnota.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double dv))
                         {
                             itemValue = dv;
                         }
@@ -584,7 +585,7 @@ namespace SeldaNor
                             displayAs = PropertyControlType.FormattedText;
                             // Here a value that fails to parse becomes 0, whereas GetValue keeps
                             // the raw string in the same case.
-                            if (itemValue != null) itemValue = Double.TryParse(item.Hodnota.Replace('.', ','), out double vh) ? vh : 0;
+                            if (itemValue != null) itemValue = Double.TryParse(item.Hodnota.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double vh) ? vh : 0;
                             break;
                         case 3:     //selectOption
                             displayAs = PropertyControlType.ComboBoxReadOnly;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -685,10 +686,10 @@ namespace Bralarex.PropertyPanel
                                 if (DisplayAsSimplyList == false)
                                 {
                                     var txb = (TextBox)dp.Children[1];
-                                    // A '.' is turned into ',' so decimal text parses under a
-                                    // culture that uses the comma. If parsing fails, the copied
-                                    // original value is kept.
-                                    if (double.TryParse(txb.Text.Replace('.', ','), out double v))
+                                    // A '.' is turned into the current culture's decimal
+                                    // separator, so decimal text typed with a dot parses. If
+                                    // parsing fails, the copied original value is kept.
+                                    if (double.TryParse(txb.Text.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out double v))
                                     {
                                         colItem.Value = v;
                                     }
@@ -744,7 +745,7 @@ namespace Bralarex.PropertyPanel
                                     {
                                         var sp1 = (DockPanel)sp0.Children[k];
                                         var sp2 = (TextBox)sp1.Children[1];
-                                        string t = sp2.Text.Replace('.', ',');
+                                        string t = sp2.Text.Replace(".", CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                                         if (k == 0)
                                         {
                                             // Unparsable text gives 0, not the default of 0 to 1.
