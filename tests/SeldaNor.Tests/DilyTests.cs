@@ -38,6 +38,7 @@ namespace SeldaNor.Tests
                 Assert.Equal(("R" + z.S, 5m, "Kování " + z.S, true), (h1.RabatovaSkupinaOznaceni, h1.Rabat.Value, h1.DruhNazev, h1.Oblibeny));
                 Assert.Equal(0.5m, hodnoty[3].Cena);
 
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");   // a decimal point reads "13,9" the same
                 en.EditDil(x1.DilID, "X1-" + z.S, "Pant 2", rabat, "13,9", druh, "3", "ks", "0.4");
                 en.ImportDily(new List<Dily> {
                     new Dily { DilID = Guid.NewGuid(), Oznaceni = "X2-" + z.S, Nazev = "Klika nová", Cena = 7m, Hmotnost = 1m, Jednotka = Zaklad.Kusy },

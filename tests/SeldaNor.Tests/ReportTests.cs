@@ -190,6 +190,13 @@ namespace SeldaNor.Tests
             var row = File.ReadAllLines(csv.FileName).Single().Split(';');
             Assert.Equal(new[] { "P-" + tag, "Pant rámový", "ks" }, new[] { row[0], row[1], row[3] });
             Assert.Equal(4m, decimal.Parse(row[2]));
+
+            // A customer with no address gets an empty address line.
+            var bez = new Zakaznik { Nazev = "Bez adresy " + tag, CisloOdberatele = 43, ICO = "", DIC = "" };
+            en.AddZakaznik(bez, new List<ProfiloveSystemy>(), new List<HotovaSestava>(), new List<Barvy>(), new List<Dorny>());
+            Guid bezID = en.GetZakazniciList().Single(z => z.Nazev == bez.Nazev).ZakaznikID;
+            Guid obj2 = en.AddObjednavka(bezID, "OBJ2-" + tag, 1, DateTime.Now, DateTime.Today.AddDays(14), mistoID, adresa, dopravaID, admin, text, "");
+            AssertTexts(engine.Print(TypTiskSestavy.Objednavky, obj2), "Objednávkový list OBJ2-" + tag, "Bez adresy " + tag);
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace SeldaNor.Tests
         {
             var engine = new AutoUpdateEngine();
             Assert.False(engine.CheckServer());   // entry assembly: testhost 15.0.0.0, server: 1.0.0.0
+            Assert.Equal(new Version(1, 0, 0, 0), new AUResponse("# Stand-in\nVersion=1.0.0.0\n").version);   // LF line endings too
 
             var testhost = Assembly.GetEntryAssembly();
             // The program's assemblies carry 1.0.0.0 (no version set), as Version.txt says.
