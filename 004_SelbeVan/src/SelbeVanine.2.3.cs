@@ -1,9 +1,0 @@
-using System;
-namespace SelbeVan
-{
-    public partial class SelbeVanine : IDisposable
-    {
-        
-
-    }
-}
