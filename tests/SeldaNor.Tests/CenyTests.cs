@@ -9,7 +9,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Net prices and discount groups: the list imports, the spreadsheet imports of the customer
-    // window (Data/*.xlsx) and the price a customer gets (SelbeVanine.9.cs, .11.cs, SelbeVanineMain.cs).
+    // window (Data/*.xlsx) and the price a customer gets (SelbeVanine.NettoCenyAVazby.cs, .RabatoveSkupiny.cs, SelbeVanineMain.cs).
     [Collection("db")]
     public class CenyTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // A lookup list (colours, SelbeVanine.6.cs): all lookup lists share its Add/Exists/IsUsed/Delete pattern.
+    // A lookup list (colours, SelbeVanine.Barvy.cs): all lookup lists share its Add/Exists/IsUsed/Delete pattern.
     [Collection("db")]
     public class CiselnikyTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // Parts and part sets (SelbeVanine.3.cs, .9.cs, .28.cs, SelbeVanine_SadyDilu.cs).
+    // Parts and part sets (SelbeVanine.DilyAHodnotyVariant.cs, .NettoCenyAVazby.cs, .UpravaDiluZakazky.cs, SelbeVanine_SadyDilu.cs).
     [Collection("db")]
     public class DilyTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Finished assemblies: their property values with customer values over the general ones, and
-    // their materials (SelbeVanine.15.cs, .17.cs, .18.cs, _HotovaSestava_Delete.cs,
+    // their materials (SelbeVanine.HotoveSestavy.cs, .ZakazkyAHodnotyHotovychSestav.cs, .DataPropHotoveSestavyPozice.cs, _HotovaSestava_Delete.cs,
     // _PropHotovychSestav_Queries.cs).
     [Collection("db")]
     public class HotoveSestavyTests

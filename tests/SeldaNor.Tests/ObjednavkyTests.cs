@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // Orders (SelbeVan.cs, SelbeVanine.2.4.cs), as the order window adds, saves and deletes them.
+    // Orders (SelbeVan.cs, SelbeVanine.Objednavky.cs), as the order window adds, saves and deletes them.
     [Collection("db")]
     public class ObjednavkyTests
     {

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // A position as PoziceZakazkyEditWindow saves and reloads it (SelbeVanine.22.cs, .23.cs, .24.cs,
-    // .28.cs, selbeVanine_kliky.cs, SelbeVanine_PoziceZakazek.cs), and each wing's opening (SelbeVan.cs).
+    // A position as PoziceZakazkyEditWindow saves and reloads it (SelbeVanine.PodminkyAPridaniPozic.cs, .UpravaPoziceZakazky.cs, .ZmenyPoziceZakazky.cs,
+    // .UpravaDiluZakazky.cs, selbeVanine_kliky.cs, SelbeVanine_PoziceZakazek.cs), and each wing's opening (SelbeVan.cs).
     [Collection("db")]
     public class PoziceTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Assemblies and their groups per wing, a customer's group taking the place of the general
-    // one (SelbeVanine.8.cs, .10.cs, .2.2.cs, .Skupiny.cs).
+    // one (SelbeVanine.SestavyATypySestav.cs, .VlastnostiACiselniky.cs, .SeznamySkupin.cs, .Skupiny.cs).
     [Collection("db")]
     public class SestavyTests
     {

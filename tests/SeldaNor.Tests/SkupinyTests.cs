@@ -7,7 +7,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Groups with subgroups, their property values, variants, handle variants and closures:
-    // copied and deleted whole (SelbeVanine.2.cs, .2.2.cs, .7.cs, .9.cs, .29.cs, _Zavery.cs).
+    // copied and deleted whole (SelbeVanine.KopirovaniSkupiny.cs, .SeznamySkupin.cs, .UpravaSkupin.cs, .NettoCenyAVazby.cs, .KlikySkupin.cs, _Zavery.cs).
     [Collection("db")]
     public class SkupinyTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // Login and users (SelbeVanine.12.cs), as LoginWindow and the users window call them.
+    // Login and users (SelbeVanine.Uzivatele.cs), as LoginWindow and the users window call them.
     [Collection("db")]
     public class UzivateleTests
     {

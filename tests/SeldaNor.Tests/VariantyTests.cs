@@ -7,7 +7,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Variants with their parts, part data and properties; copy in one transaction, and delete
-    // (SelbeVanine.cs, .3.cs, .8.cs, .9.cs).
+    // (SelbeVanine.cs, .DilyAHodnotyVariant.cs, .SestavyATypySestav.cs, .NettoCenyAVazby.cs).
     [Collection("db")]
     public class VariantyTests
     {

@@ -6,8 +6,8 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // Properties, their list values and the values chosen for a variant (SelbeVanine.cs, .2.cs,
-    // .8.cs, .9.cs, .10.cs, .15.cs).
+    // Properties, their list values and the values chosen for a variant (SelbeVanine.cs, .KopirovaniSkupiny.cs,
+    // .SestavyATypySestav.cs, .NettoCenyAVazby.cs, .VlastnostiACiselniky.cs, .HotoveSestavy.cs).
     [Collection("db")]
     public class VlastnostiTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     // Jobs, their positions with the technician's change log, and the job's part totals
-    // (SelbeVanine.16.cs, .22.cs, .23.cs, .27.cs, .28.cs, SelbeVanineMain.cs).
+    // (SelbeVanine.PovoleneHotoveSestavy.cs, .PodminkyAPridaniPozic.cs, .UpravaPoziceZakazky.cs, .DilyZakazky.cs, .UpravaDiluZakazky.cs, SelbeVanineMain.cs).
     [Collection("db")]
     public class ZakazkyTests
     {

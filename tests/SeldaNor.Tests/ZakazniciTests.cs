@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // Customers with their addresses and allowed items (SelbeVanine.4.cs, .5.cs, .28.cs).
+    // Customers with their addresses and allowed items (SelbeVanine.ZalozeniZakaznika.cs, .UpravaZakaznika.cs, .UpravaDiluZakazky.cs).
     [Collection("db")]
     public class ZakazniciTests
     {
