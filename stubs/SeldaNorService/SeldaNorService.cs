@@ -18,7 +18,7 @@ namespace SeldaNorService
         /// Spočítá díly pozice zakázky (SelbeVanine.Vypocet) a uloží je k pozici i s její cenou.
         /// Pozici sestaví jako ZakazkyWindow.PrepareCalcPozice: se změnami technika, s dornem a
         /// otvíráním každého křídla. Rozměry křídel (i se změnami technika) dá GetPoziceZakazkyStore,
-        /// protože ExportEngine.GetRozmeryData bere tvary z WPF (001).
+        /// protože ExportEngine.GetRozmeryData bere tvary z WPF (SeldaNorDataEng).
         /// </summary>
         public void Calc(Guid PoziceID)
         {

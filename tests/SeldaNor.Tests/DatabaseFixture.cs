@@ -8,7 +8,7 @@ using Xunit;
 namespace SeldaNor.Tests
 {
     /// <summary>
-    /// A fresh SQLite database made from the shipped schema (004_SelbeVan/src/SeldaNorModel.sql),
+    /// A fresh SQLite database made from the shipped schema (SelbeVan/src/SeldaNorModel.sql),
     /// at the place the SeldaNorEntities connection string of App.config names. All tests that use
     /// the database join the collection "db", so they share it and never run in parallel.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace SeldaNor.Tests
 {
-    // PDF reports (005). The reports of a position (production sheet, price list, position list)
+    // PDF reports (SeldaNorExportEng). The reports of a position (production sheet, price list, position list)
     // get their sashes from ExportEngine.GetRozmeryData, whose shapes are WPF types: here they run
     // on ED* data built in the test; the order sheet and the properties overview go through the
     // engine on data made through SelbeVanine.
