@@ -64,13 +64,13 @@ namespace SelbeVan
                             // Variant IDs are read first so the Contains below can filter Varianty
                             // by them. Only active variants of this customer count.
                             var vl = new { varIDlist = new List<Guid>(entity.VariantyPodskupinySkupin.Where(x => x.Aktivni == true && x.PodskupinaSkupinID.Equals(podskupina.PodskupinySkupinID) && x.Zakaznik.Equals(pozice.Zakaznik)).Select(xs => xs.Varianta).ToList()) };
-                            List<Varianty> varlist = new List<Varianty>(entity.Varianty.Where(y => vl.varIDlist.Contains((Guid)y.VariantaID)).ToList());
+                            List<Varianty> varlist = new List<Varianty>(entity.Varianty.Where(y => vl.varIDlist.Contains(y.VariantaID)).ToList());
                             // When the customer has no active variant of this subgroup, variants
                             // stored under Guid.Empty as the customer are used instead.
                             if (varlist.Count == 0)
                             {
                                 vl = new { varIDlist = new List<Guid>(entity.VariantyPodskupinySkupin.Where(x => x.Aktivni == true && x.PodskupinaSkupinID.Equals(podskupina.PodskupinySkupinID) && x.Zakaznik.Equals(Guid.Empty)).Select(xs => xs.Varianta).ToList()) };
-                                varlist = new List<Varianty>(entity.Varianty.Where(y => vl.varIDlist.Contains((Guid)y.VariantaID)).ToList());
+                                varlist = new List<Varianty>(entity.Varianty.Where(y => vl.varIDlist.Contains(y.VariantaID)).ToList());
                             }
                             foreach (var varianta in varlist)
                             {

@@ -32,7 +32,7 @@ namespace SeldaNor.Tests
             Assert.Equal((id, z.HotovaSestava, z.Otvirani, 2m), (ulozena.PoziceID, ulozena.HotSestava.HSestavaID, ulozena.Otvirani.OtviraniID, ulozena.Mnozstvi));
             Assert.Equal((800.0, 600.0), (ulozena.Kridla[0].Rozmer1, ulozena.Kridla[1].Rozmer1));
             Assert.Equal(new[] { 600.0, 1200, 0, 0, 0, 0, 0, 0 }, en.RozmeryPoziceZakazekToList(en.GetRozmeryPoziceZakazek(id)[1]));
-            Assert.Equal(new[] { 0L, 1L }, en.GetPoziceZakazekKlikyList(id).Select(k => (long)k.Kridlo));
+            Assert.Equal(new[] { 0L, 1L }, en.GetPoziceZakazekKlikyList(id).Select(k => k.Kridlo));
             Assert.Equal(new[] { 1L, 2L }, en.GetPoziceZakazekDornyList(id).Select(d => (long)d.Kridlo));
 
             // The technician's edit is logged against the stored position, which keeps its values;
