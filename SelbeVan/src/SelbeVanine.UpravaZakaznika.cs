@@ -18,7 +18,7 @@ namespace SelbeVan
                 Z.ICO = zak.ICO;
                 Z.DIC = zak.DIC;
                 var U = entity.Uzivatele;
-                var TU = U.Where(u => entity.Uzivatele2Zakaznici.Where(uz => uz.Zakaznik.Equals(Z.ZakaznikID)).Select(s => s.Uzivatel).Contains(u.UzivatelID) && u.Opravneni > 2 && entity.Objednavky.Select(so => so.Uzivatele.UzivatelID).Contains(u.UzivatelID) == false).ToList();
+                var TU = U.Where(u => entity.Uzivatele2Zakaznici.Where(uz => uz.Zakaznik.Equals(Z.ZakaznikID)).Select(s => s.Uzivatel).Contains(u.UzivatelID) && u.Opravneni > (int)UOpravneni.Technik && entity.Objednavky.Select(so => so.Uzivatele.UzivatelID).Contains(u.UzivatelID) == false).ToList();
                 var uslist = Z.Uzivatele2Zakaznici.ToList();
                 TU.ForEach(tu =>
                  {
@@ -96,7 +96,7 @@ namespace SelbeVan
                 List<Uzivatele2Zakaznici> u2zlist = new List<Uzivatele2Zakaznici>(zak.Uzivatele.Count);
                 zak.Uzivatele.ForEach(new Action<Uzivatel>((Uzivatel u) =>
                 {
-                    if (u.Opravneni > 2)
+                    if (u.Opravneni > (int)UOpravneni.Technik)
                     {
                         Uzivatele newUzivatel = Z.Uzivatele2Zakaznici.Where(uz => uz.Uzivatel == u.UzivatelID).Select(s => s.Uzivatele).FirstOrDefault();
                         if (newUzivatel != null)

@@ -52,7 +52,7 @@ namespace SeldaNor
                 this.Uzivatel = engine.GetUzivatel(this.tbJmeno.Text, this.tbHeslo.Password);
 
                 // Users with a lower permission level must be assigned to a worker
-                if (this.Uzivatel.Opravneni > 2)
+                if (this.Uzivatel.Opravneni > (int)UOpravneni.Technik)
                 {
                     // The &= keeps exists false when the user has no worker assignment, so the
                     // dialog stays open.

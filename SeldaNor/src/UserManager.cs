@@ -26,7 +26,7 @@ namespace SeldaNor
             {
                 // With no user, the null-conditional yields null, and null == 1 is false, so no
                 // user means not admin.
-                return this.LoggedUser?.Opravneni == 1;
+                return this.LoggedUser?.Opravneni == (int)UOpravneni.Administrator;
             }
         }
 
@@ -39,7 +39,7 @@ namespace SeldaNor
             {
                 // Levels 1 and 2 count. LoggedUser must be set, or this throws a
                 // NullReferenceException.
-                return this.LoggedUser.Opravneni < 3;
+                return this.LoggedUser.Opravneni < (int)UOpravneni.Uzivatel1;
             }
         }
 
@@ -51,7 +51,7 @@ namespace SeldaNor
             get
             {
                 // Levels 1 to 3 count. LoggedUser must not be null.
-                return this.LoggedUser.Opravneni < 4;
+                return this.LoggedUser.Opravneni < (int)UOpravneni.Uzivatel2;
             }
         }
 
@@ -87,7 +87,7 @@ namespace SeldaNor
         public static bool IsUserTechAdmin(Uzivatele User)
         {
             // User must not be null.
-            return User.Opravneni < 3;
+            return User.Opravneni < (int)UOpravneni.Uzivatel1;
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace SeldaNor
         public static bool IsUserAdmin(Uzivatele User)
         {
             // A null user returns false.
-            return User?.Opravneni == 1;
+            return User?.Opravneni == (int)UOpravneni.Administrator;
         }
     }
 }

@@ -145,7 +145,7 @@ namespace SeldaNor
                         // The permission checked is the one stored before this edit. Deactivation
                         // or demotion is refused only when IsPosledniAdmin reports true, and then
                         // nothing is saved.
-                        if (Uzivatel.Opravneni==1 && (aktivni==false || opravneni!=1) && k.IsPosledniAdmin())
+                        if (Uzivatel.Opravneni==(int)UOpravneni.Administrator && (aktivni==false || opravneni!=(int)UOpravneni.Administrator) && k.IsPosledniAdmin())
                         {
                             MessageBox.Show("Administrátora nelze označit jako neaktivního, pokud neexistuje jiný aktivní administrátor.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
                             bOK = false;

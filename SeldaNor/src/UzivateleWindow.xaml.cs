@@ -97,7 +97,7 @@ namespace SeldaNor
 
       // Only users with Opravneni 1 go through the last-administrator check; others are deleted
       // straight away.
-      if ( u.Opravneni == 1 && eUzivatele.IsPosledniAdmin())
+      if ( u.Opravneni == (int)UOpravneni.Administrator && eUzivatele.IsPosledniAdmin())
       {
         MessageBox.Show( "Administrátora nelze odstranit, pokud neexistuje jiný aktivní administrátor.", "Varování", MessageBoxButton.OK, MessageBoxImage.Exclamation);
         allow = false;
