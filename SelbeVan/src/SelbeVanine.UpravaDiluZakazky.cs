@@ -282,7 +282,7 @@ namespace SelbeVan
             using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 // True when the customer has an address with TypAdresy 0.
-                ret = entity.Adresy.Where(a => a.Zakaznik.Equals(ZakaznikID)).Any(x => x.TypAdresy == 0);
+                ret = entity.Adresy.Where(a => a.Zakaznik.Equals(ZakaznikID)).Any(x => x.TypAdresy == (int)Adresa.TypAdresyEnum.Sídlo);
             }
             return ret;
         }

@@ -295,7 +295,7 @@ namespace SelbeVan
             using (SeldaNorEntities entity = new SeldaNorEntities())
             {
                 var zak = entity.Zakaznici.Where(z => z.ZakaznikID.Equals(zakaznikID)).FirstOrDefault();
-                sidlo = zak.Adresy.Where(a => a.TypAdresy == 0).FirstOrDefault();
+                sidlo = zak.Adresy.Where(a => a.TypAdresy == (int)Adresa.TypAdresyEnum.Sídlo).FirstOrDefault();
             }
             return sidlo;
         }

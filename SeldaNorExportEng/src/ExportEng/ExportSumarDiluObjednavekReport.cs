@@ -178,8 +178,8 @@ namespace SeldaNor.ExportEng
             paragraph.AddTab();
             // If any address has TypAdresy 0 but none of those is Platne, FirstOrDefault returns
             // null and the address is left empty; an empty Adresy list also yields null here.
-            Adresy adr = Data.Zakaznik.Adresy.Any(a => a.TypAdresy == 0) ?
-                Data.Zakaznik.Adresy.FirstOrDefault(f => f.TypAdresy == 0 && f.Platne) :
+            Adresy adr = Data.Zakaznik.Adresy.Any(a => a.TypAdresy == (int)Adresa.TypAdresyEnum.Sídlo) ?
+                Data.Zakaznik.Adresy.FirstOrDefault(f => f.TypAdresy == (int)Adresa.TypAdresyEnum.Sídlo && f.Platne) :
                 Data.Zakaznik.Adresy.FirstOrDefault();
             paragraph.AddFormattedText(adr == null ? string.Empty : adr.Ulice + ", " + adr.Mesto + ",\u00A0" + adr.PSC, boldText);
             paragraph.AddTab();
