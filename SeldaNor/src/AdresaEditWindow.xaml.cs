@@ -72,12 +72,12 @@ namespace SeldaNor
             byte typadr = ((TypAdresy)cbTypAdresy.SelectedItem).TypAdresyID;
             Guid zem = (Guid)cbStat.SelectedValue;
 
-            // Only new addresses are checked for an existing registered office. Edits skip the
+            // Only new registered-office addresses are checked for an existing one. Edits skip the
             // check.
             if (!EditMode)
             {
                 // test typu adresy SÍDLO
-                if (SelbeVanine.ExistsTypAdresy(ZakaznikID))
+                if (typadr == (byte)Adresa.TypAdresyEnum.Sídlo && SelbeVanine.ExistsTypAdresy(ZakaznikID))
                 {
                     MessageBox.Show("Zákazník musí mít právě jednu adresu sídla. Zadejte jiný typ adresy.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
                     // The dialog stays open and AdresaVal keeps its old value.
