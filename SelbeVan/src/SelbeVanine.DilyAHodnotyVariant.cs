@@ -104,7 +104,7 @@ namespace SelbeVan
             }
         }
 
-        public void EditDil(Guid dilID, String oznaceni, String nazev, Guid rabatovaSkupina, String cena, Guid druh, String mnozstvi, String mernaJednotka, String hmotnost)
+        public void EditDil(Guid dilID, String oznaceni, String nazev, Guid rabatovaSkupina, String cena, Guid druh, String mnozstvi, String mernaJednotka, String hmotnost, Guid JednotkaID)
         {
             using (SeldaNorEntities entities = new SeldaNorEntities())
             {
@@ -118,6 +118,7 @@ namespace SelbeVan
                 dil.Mnozstvi = (int.TryParse(mnozstvi, out int out_mnozstvi)) ? out_mnozstvi : (int?)null;
                 dil.MernaJednotka = mernaJednotka;
                 dil.Hmotnost = Decimal.Parse(NormDecimal(hmotnost));
+                dil.Jednotka = JednotkaID;
                 entities.SaveChanges();
             }
         }

@@ -132,9 +132,7 @@ namespace SeldaNor
                 }
                 else
                 {
-                    // The unit is not passed when editing, so a changed unit is not saved by this
-                    // call.
-                    new SelbeVanine().EditDil(Dil.DilID, oznaceni, nazev, rabatSkupinaID, cena, druhID, mnozstvi, merJednotka, hmotnost);
+                    new SelbeVanine().EditDil(Dil.DilID, oznaceni, nazev, rabatSkupinaID, cena, druhID, mnozstvi, merJednotka, hmotnost, jednotkaID);
                 }
                 // The file cache is cleared after every successful write so readers do not see
                 // outdated part data.

@@ -39,7 +39,9 @@ namespace SeldaNor.Tests
                 Assert.Equal(0.5m, hodnoty[3].Cena);
 
                 CultureInfo.CurrentCulture = new CultureInfo("en-US");   // a decimal point reads "13,9" the same
-                en.EditDil(x1.DilID, "X1-" + z.S, "Pant 2", rabat, "13,9", druh, "3", "ks", "0.4");
+                var metry = new Guid("c0000000-0000-0000-0000-000000000002");   // "m" in the schema
+                en.EditDil(x1.DilID, "X1-" + z.S, "Pant 2", rabat, "13,9", druh, "3", "m", "0.4", metry);
+                Assert.Equal(metry, en.GetDil(x1.DilID).Jednotka);   // the unit picked in the part window is kept
                 en.ImportDily(new List<Dily> {
                     new Dily { DilID = Guid.NewGuid(), Oznaceni = "X2-" + z.S, Nazev = "Klika nová", Cena = 7m, Hmotnost = 1m, Jednotka = Zaklad.Kusy },
                     new Dily { DilID = Guid.NewGuid(), Oznaceni = "X3-" + z.S, Nazev = "Rozeta", Cena = 3m, Hmotnost = 1m, Jednotka = Zaklad.Kusy } });
