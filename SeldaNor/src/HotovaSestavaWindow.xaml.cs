@@ -448,6 +448,7 @@ namespace SeldaNor
         /// Rewrites every stored value of this assembly from the panel. All existing rows are
         /// deleted first, then one row is inserted for each panel item whose value converts to a
         /// non-empty string. An item with a null or empty value is therefore removed from storage.
+        /// Stored rows that the panel does not show are inserted again unchanged.
         /// </summary>
         private void SaveVlastnostiData()
         {
@@ -514,6 +515,10 @@ namespace SeldaNor
             }
 
             SelbeVanine kre = new SelbeVanine();
+            // A customer filter shows only part of the stored rows; those not in the panel are
+            // written back as they stand.
+            kre.GetDataPropHotoveSestavy(_HotoveSestavyID).Where(w => !plist.Any(p => ((VlastnostiDataStruct)p.AdditionalData).Vlastnost == w.VlastnostID && p.ZakaznikID == w.Zakaznik)).ToList()
+                .ForEach(w => hhslist.Add(new HodnotaHotovychSestav(Guid.NewGuid(), HotovaSestava, w.VlastnostID, w.Hodnota, w.Zakaznik)));
             kre.DeleteHodnotyHotovychSestav(_HotoveSestavyID);
             kre.UpdateHodnotyHotovychSestav(hhslist);
         }
@@ -730,8 +735,8 @@ namespace SeldaNor
                 Guid _Zakaznik = ex.Zakaznik;
                 Guid _Vlastnost = ex.Vlastnost;
                 // The new customer value copies the displayed value of the first panel row with
-                // the chosen property. The property is expected to be present in the panel.
-                String value = ppcHotovaSestavaProp.PropertyItems.FirstOrDefault(f => ((VlastnostiDataStruct)f.AdditionalData).Vlastnost == ex.Vlastnost).GetValueAsDisplay();
+                // the chosen property. A property absent from the panel gives no value.
+                String value = ppcHotovaSestavaProp.PropertyItems.FirstOrDefault(f => ((VlastnostiDataStruct)f.AdditionalData).Vlastnost == ex.Vlastnost)?.GetValueAsDisplay();
 
                 // Guid.Empty is passed as the row id, and AddHodnotaHotovychSestav decides the
                 // stored id.
