@@ -35,8 +35,7 @@ namespace SelbeVan
             this.Cena = dil.Cena;
             this.DilID = dil.Dil;
             this.MernaJednotka = string.Empty;
-            // The (int) cast drops the fraction: 2.7 becomes 2.
-            this.Mnozstvi = (int)dil.Mnozstvi;
+            this.Mnozstvi = dil.Mnozstvi;
             this.Nazev = dil.Nazev;
             this.Oznaceni = dil.Oznaceni;
         }

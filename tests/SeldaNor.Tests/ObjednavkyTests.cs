@@ -26,15 +26,16 @@ namespace SeldaNor.Tests
 
             en.AddZakazka("Z-" + z.S, dnes.AddDays(30), dnes, "", z.ProfilovySystem, z.Zakaznik, Zaklad.Admin);
             var zakazka = en.GetZakazkyList(z.Zakaznik).Single().AsZakazky();
-            var dily = new List<DilyCeny> { new DilyCeny { DilID = z.Dil, Cena = 150m, Mnozstvi = 2 }, new DilyCeny { DilID = z.Dil2, Cena = 40m, Mnozstvi = 1 } };
+            // the second line as the window makes it from a job's part, 1.5 m of it
+            var dily = new List<DilyCeny> { new DilyCeny { DilID = z.Dil, Cena = 150m, Mnozstvi = 2 }, new DilyCeny(new DilyPoziceEx { Dil = z.Dil2, Cena = 40m, Mnozstvi = 1.5m }) };
             // the window passes its same sdolist to every save (add of a set, then OK)
             var sady = new List<SadyDilu2Objednavky> { new SadyDilu2Objednavky { SadyDilu2ObjednavkyID = Guid.NewGuid(), Objednavka = o1, SadaDilu = en.AddSadyDilu("Sada " + z.S, z.Zakaznik), Pocet = 3 } };
             for (int i = 0; i < 2; i++)
                 en.EditObjednavka(o1, z.Zakaznik, "OBJ-1", dnes.AddDays(21), z.ObjednaciMisto, z.Adresa, z.Doprava, Zaklad.Admin, z.Text, "", dily,
                     new List<Zakazky> { zakazka }, sady);
             Assert.Equal(3, en.GetSadyDiluObjednavkyList(o1).Single().Pocet);
-            Assert.Equal(340m, en.GetObjednavka(o1).Cena);   // 2 × 150 + 1 × 40
-            Assert.Equal(new[] { 2m, 1m }, en.GetDilyCenyObjednavkyList(o1).OrderByDescending(d => d.Cena).Select(d => d.Mnozstvi.Value));
+            Assert.Equal(360m, en.GetObjednavka(o1).Cena);   // 2 × 150 + 1.5 × 40
+            Assert.Equal(new[] { 2m, 1.5m }, en.GetDilyCenyObjednavkyList(o1).OrderByDescending(d => d.Cena).Select(d => d.Mnozstvi.Value));
             Assert.Equal(o1, en.GetObjednavkyZakazkyList(zakazka.ZakazkaID).Single().ObjednavkaID);
             Assert.True(en.GetZakazkyList(z.Zakaznik).Single().IsInObjednavky);
             Assert.Equal(2, en.GetObjednavkyList(new[] { z.Zakaznik }, dnes, dnes).Count);

@@ -52,8 +52,7 @@ namespace SeldaNor.ExportEng
 		}
 		/// <summary>
 		/// Kridlo -1 matches no sash index, so these items never appear in per-sash lists.
-		/// MnozstviVL 0 turns the price in GetDilyCenovyList into 0. The cast to int drops any
-		/// fraction of the quantity.
+		/// MnozstviVL 0 turns the price in GetDilyCenovyList into 0.
 		/// </summary>
 		public DilyPoziceExportInfo(SelbeVan.DilyPoziceEx dp)
 		{
@@ -64,7 +63,7 @@ namespace SeldaNor.ExportEng
 			this.DilPoziceID = dp.DilPoziceID;
 			this.Kridlo = -1;
 			this.MernaJednotka = string.Empty;
-			this.Mnozstvi = (int)dp.Mnozstvi;
+			this.Mnozstvi = dp.Mnozstvi;
 			this.MnozstviVL = (decimal)0;
 			this.Nazev = dp.Nazev;
 			this.Oznaceni = dp.Oznaceni;
