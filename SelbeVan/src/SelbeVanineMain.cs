@@ -108,13 +108,15 @@ namespace SelbeVan
                 // sečtení stejných dilu
                 sumar.ToList().ForEach(x =>
                 {
-                    // Dil, Cena and Nazev come from the first part in the group, so parts sharing
-                    // a marking are expected to share these values.
+                    // Dil, Cena, Nazev and the group numbers come from the first part in the
+                    // group, so parts sharing a marking are expected to share these values.
                     var d = new DilyPoziceEx();
                     d.Dil = x.Ids[0].Dil;
                     d.Oznaceni = x.Oznaceni;
                     d.Cena = x.Ids[0].Cena;
                     d.Nazev = x.Ids[0].Nazev;
+                    d.CisloSkupiny = x.Ids[0].CisloSkupiny;
+                    d.CisloPodskupiny = x.Ids[0].CisloPodskupiny;
                     decimal mnozstvi = 0;
 
                     x.Ids.ForEach(item =>

@@ -86,7 +86,7 @@ namespace SeldaNor.Tests
             {
                 e.DilyPozice.Add(new DilyPozice { DilPoziceID = Guid.NewGuid(), PoziceZakazky = p1, Dil = z.Dil, Oznaceni = "D1-" + z.S, Nazev = "Díl 1", Mnozstvi = 2, Cena = 10m });
                 e.DilyPozice.Add(new DilyPozice { DilPoziceID = Guid.NewGuid(), PoziceZakazky = p2, Dil = z.Dil, Oznaceni = "D1-" + z.S, Nazev = "Díl 1", Mnozstvi = 3, Cena = 10m });
-                e.DilyPozice.Add(new DilyPozice { DilPoziceID = Guid.NewGuid(), PoziceZakazky = p2, Dil = z.Dil2, Oznaceni = "D2-" + z.S, Nazev = "Díl 2", Mnozstvi = 1, Cena = 4m });
+                e.DilyPozice.Add(new DilyPozice { DilPoziceID = Guid.NewGuid(), PoziceZakazky = p2, Dil = z.Dil2, Oznaceni = "D2-" + z.S, Nazev = "Díl 2", Mnozstvi = 1, Cena = 4m, CisloSkupiny = "S1", CisloPodskupiny = "P1" });
                 e.SaveChanges();
             }
             Assert.Equal(new[] { 50m, 4m }, en.GetDilyZakazkyList(zakazka).Select(d => d.Cena));
@@ -94,8 +94,9 @@ namespace SeldaNor.Tests
             en.ResetSumarZakazky(zakazka);
             Assert.Equal(54m, en.GetZakazka(zakazka).Cena);   // 5 × 10 + 1 × 4
             Assert.Equal(new[] { 5m, 1m }, en.GetSumarZakazkyJednotky(zakazka).Select(s => s.Mnozstvi));
-            var d2 = en.GetSumarZakazky(zakazka).Single(s => s.Dil == z.Dil2).DilZakazkyID;
-            en.EditDilSumareZakazky(d2, 2);
+            var d2 = en.GetSumarZakazky(zakazka).Single(s => s.Dil == z.Dil2);
+            Assert.Equal(("S1", "P1"), (d2.CisloSkupiny, d2.CisloPodskupiny));   // the summary keeps the part's group numbers
+            en.EditDilSumareZakazky(d2.DilZakazkyID, 2);
             Assert.Equal(58m, en.GetZakazka(zakazka).Cena);
 
             en.ResetSumarZakazky(zakazka);
