@@ -355,6 +355,8 @@ namespace SeldaNor
             SelbeVan.SelbeVanine en = new SelbeVan.SelbeVanine();
             var dlist = en.GetDilyJednotkyPoziceZakazkyList(PoziceID, 1);
             this.dgDily.ItemsSource = dlist;
+            // The hits of an earlier search point into the old list, so the next search starts anew.
+            this.find = null;
             if (dlist.Count > 0)
             {
                 this.dgDily.SelectedIndex = 0;
@@ -370,6 +372,7 @@ namespace SeldaNor
             SelbeVan.SelbeVanine en = new SelbeVan.SelbeVanine();
             var dlist = en.GetSumarZakazkyJednotky(this.ZakazkaID);
             this.dgSumar.ItemsSource = dlist;
+            this.find = null;
             if (dlist.Count() > 0)
             {
                 this.dgSumar.SelectedIndex = 0;

@@ -912,6 +912,8 @@ namespace SeldaNor
             // The grid binds through DataContext via ItemsSource="{Binding}". The search reads the
             // list back from there.
             dgOPolozky.DataContext = dilyList;
+            // The hits of an earlier search point into the old list, so the next search starts anew.
+            find = null;
             if (dilyList.Count > 0)
                 dgOPolozky.SelectedIndex = 0;
 
