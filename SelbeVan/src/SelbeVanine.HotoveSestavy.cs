@@ -134,9 +134,11 @@ namespace SelbeVan
         public void EditSkupinaTvaryLimitRozmery(Guid SkupinaID, List<TvaryLimitRozmery > list)
         {
             using (var entity = new SeldaNorEntities())
+            using (var dbContextTransaction = entity.Database.BeginTransaction())
             {
                 // The group's limits are replaced wholesale: the old rows are removed and saved
-                // first, then every entry of the list is added again with a new id.
+                // first, then every entry of the list is added again with a new id. Both saves
+                // are kept only together.
                 List<TvaryLimitRozmery> rmlist = entity.TvaryLimitRozmery.Where(t => t.Skupina.CompareTo(SkupinaID) == 0).ToList<TvaryLimitRozmery>();
                 entity.TvaryLimitRozmery.RemoveRange(rmlist);
                 entity.SaveChanges();
@@ -153,6 +155,7 @@ namespace SelbeVan
                     entity.TvaryLimitRozmery.Add(tt);
                 }
                 entity.SaveChanges();
+                dbContextTransaction.Commit();
             }
         }
 

@@ -110,7 +110,9 @@ namespace SelbeVan
         /// </summary>
         public void AddZakaznik(Zakaznik zak, List<ProfiloveSystemy> povProfiloveSystemy, List<HotovaSestava> povHotoveSestavy, List<Barvy> povBarvy, List<Dorny> povDorny)
         {
+            // The customer row and its configuration are kept only together.
             using (SeldaNorEntities ctx = new SeldaNorEntities())
+            using (var dbContextTransaction = ctx.Database.BeginTransaction())
             {
                 Zakaznici z = new Zakaznici();
                 z.ZakaznikID = Guid.NewGuid();
@@ -210,6 +212,7 @@ namespace SelbeVan
                 ctx.Dorny2Zakaznici.AddRange(d2zlist);
 
                 ctx.SaveChanges();
+                dbContextTransaction.Commit();
             }
         }
     }

@@ -33,6 +33,11 @@ namespace SeldaNor.Tests
             Assert.Single(en.GetPovoleneProfiloveSystemy(id));
             Assert.Single(en.GetPovoleneHotoveSestavy(id));
             Assert.True(en.ExistsAktivniJmenoHeslo("z" + z.S, "heslo"));   // the customer's user can log in
+
+            // a colour removed meanwhile fails the save, and no customer without its configuration is left
+            Assert.ThrowsAny<Exception>(() => en.AddZakaznik(new Zakaznik { Nazev = "Dveře " + z.S }, new List<ProfiloveSystemy>(), new List<HotovaSestava>(),
+                new List<Barvy> { new Barvy { BarvaID = Guid.NewGuid() } }, new List<Dorny>()));
+            Assert.False(SelbeVanine.ExistsZakaznikNazev("Dveře " + z.S));
         }
 
         [Fact]
