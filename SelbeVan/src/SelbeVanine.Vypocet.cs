@@ -99,7 +99,9 @@ namespace SelbeVan
                         if (split.Count() == 2)
                         {
                             string poms = split[0];
-                            pomps = entity.Podskupiny.FirstOrDefault(f => f.Klic == poms);
+                            // A prefix that names no subgroup keeps the empty one, and the entry
+                            // below then gets an empty subgroup.
+                            pomps = entity.Podskupiny.FirstOrDefault(f => f.Klic == poms) ?? pomps;
                             pomdp = entity.vw_PodskupinySkupiny.FirstOrDefault(f => f.Klic == poms && f.Podskupina.Equals(pomps.PodskupinaID));
                             if (pomdp == null)
                             {

@@ -81,16 +81,29 @@ namespace SeldaNor.Tests
                 en.GetDilyPoziceZakazkyPerKridloList(poziceID).OrderBy(d => d.Kridlo).ThenBy(d => d.Oznaceni).Select(d => (d.Oznaceni, (int)d.Kridlo)));
         }
 
+        // A handle variant whose key "X.1" names no subgroup is calculated with an empty one.
+        [Fact]
+        public async Task Calc_takes_a_handle_whose_key_names_no_subgroup()
+        {
+            var en = new SelbeVanine();
+            var (zakazkaID, poziceID) = MakeJob(en, 0, 1, "X.1");
+            SeldaNorServiceClient clinet = new SeldaNorServiceClient();
+            await clinet.CalcAsync(poziceID);
+            clinet.Close();
+            Assert.Equal(new[] { "SVC-A", "SVC-B" }, en.GetDilyPoziceZakazkyList(poziceID).Select(d => d.Oznaceni));
+        }
+
         // A job with one position (3 pieces, opening L, pin 35, the second wing's pin 40) of an
         // assembly of `kridel` wings of one group (opening "protilehlé"); the group has a subgroup
         // with one active variant of two parts, a subgroup (part "SVC-C") for wings 1000..2000 wide,
         // and a subgroup whose variant's part "SVC-P" is for pin 40 and opening P. The customer is
-        // allowed both pins. The catalogue rows are written as the catalogue windows store them.
-        private static (Guid, Guid) MakeJob(SelbeVanine en, double sirka = 0, int kridel = 1)
+        // allowed both pins. The catalogue rows are written as the catalogue windows store them; with
+        // `klikaKlic` the first wing has a handle variant of that key.
+        private static (Guid, Guid) MakeJob(SelbeVanine en, double sirka = 0, int kridel = 1, string klikaKlic = null)
         {
             string k = Guid.NewGuid().ToString("N").Substring(0, 8);
             Guid N() => Guid.NewGuid();
-            Guid hsID = N(), psID = N(), otvID = N(), barvaID = N(), typID = N(), otvP = N(), dorn35 = N(), dorn40 = N(), d2vP = Guid.Empty;
+            Guid hsID = N(), psID = N(), otvID = N(), barvaID = N(), typID = N(), otvP = N(), dorn35 = N(), dorn40 = N(), d2vP = Guid.Empty, klikaID = N();
             using (var e = new SeldaNorEntities())
             {
                 var ps = new ProfiloveSystemy() { ProfilovySystemID = psID, Nazev = "PS " + k, Material = N(), Vule = N(), Osa = N(), Nalehavka = N(), Polodrazka = N() };
@@ -151,6 +164,12 @@ namespace SeldaNor.Tests
                 e.Otvirani.Add(new Otvirani() { OtviraniID = otvID, Hodnota = "L" });
                 e.Otvirani.Add(new Otvirani() { OtviraniID = otvP, Hodnota = "P" });
                 e.Barvy.Add(new Barvy() { BarvaID = barvaID, Nazev = "B " + k });
+                if (klikaKlic != null)
+                {
+                    var kv = new Varianty() { VariantaID = N(), Klic = klikaKlic };
+                    e.Varianty.Add(kv);
+                    e.Varianty2Kliky.Add(new Varianty2Kliky() { Varianty2KlikyID = klikaID, Varianta = kv.VariantaID });
+                }
                 e.SaveChanges();
             }
             en.AddZakaznik(new Zakaznik() { Nazev = "Zákazník " + k, CisloOdberatele = 1 }, new List<ProfiloveSystemy>(), new List<HotovaSestava>(), new List<Barvy>(),
@@ -160,11 +179,12 @@ namespace SeldaNor.Tests
             Guid zakazkaID;
             using (var e = new SeldaNorEntities())
                 zakazkaID = e.Zakazky.Single(z => z.Oznaceni == "Z" + k).ZakazkaID;
-            var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Dorn = dorn35, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID };
+            var pozice = new PoziceZakazkyStore() { Oznaceni = "1", HotSestava = en.GetHotovaSestava(hsID), Otvirani = new Otvirani() { OtviraniID = otvID }, Dorn = dorn35, Barva = barvaID, Mnozstvi = 3, TypSestavy = typID, Klika = klikaKlic != null };
             pozice.Kridla[0].Rozmer1 = sirka;
             // Per-wing pins as DornyKridlaWindow returns them (wings from 1).
             var dorny = new List<PoziceZakazekDorny>() { new PoziceZakazekDorny() { Dorn = dorn35, Kridlo = 1 }, new PoziceZakazekDorny() { Dorn = dorn40, Kridlo = 2 } };
-            Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, new List<PoziceZakazekKliky>(), dorny);
+            var kliky = klikaKlic == null ? new List<PoziceZakazekKliky>() : new List<PoziceZakazekKliky>() { new PoziceZakazekKliky() { Klika = klikaID, Kridlo = 0 } };
+            Guid poziceID = en.AddPoziceZakazky(zakazkaID, pozice, kliky, dorny);
             return (zakazkaID, poziceID);
         }
     }
