@@ -902,10 +902,13 @@ namespace Bralarex.PropertyPanel
                 case PropertyControlType.EnumBox:
                     {
                         var l = this.Value as PropertyList;
-                        var id = (int)l.SelectedValue;
+                        var id = l != null ? (int)l.SelectedValue : -1;
                         // -1 means no selection and leaves the result empty.
                         if (id > -1)
                             ret = ((Guid)l.Items[id].Val).ToString();
+                        // The panel itself keeps an EnumBox value as a list of strings, given one per line.
+                        else if (this.Value is IEnumerable<string> s)
+                            ret = String.Join("\n", s);
                     }
                     break;
             }
