@@ -93,7 +93,7 @@ namespace SelbeVan
                                   RabatovaSkupina = rabatovaSkupina,
                                   Cena = Decimal.Parse(NormDecimal(cena)),
                                   Druh = druh,
-                                  Mnozstvi = (int.TryParse(mnozstvi, out int out_mnozstvi)) ? out_mnozstvi : (int?)null,
+                                  Mnozstvi = (Decimal.TryParse(mnozstvi, out decimal out_mnozstvi)) ? out_mnozstvi : (decimal?)null,
                                   MernaJednotka = mernaJednotka,
                                   Hmotnost = Decimal.Parse(NormDecimal(hmotnost)),
                                   Jednotka = JednotkaID
@@ -115,7 +115,7 @@ namespace SelbeVan
                 dil.RabatovaSkupina = rabatovaSkupina;
                 dil.Cena = Decimal.Parse(NormDecimal(cena));
                 dil.Druh = druh;
-                dil.Mnozstvi = (int.TryParse(mnozstvi, out int out_mnozstvi)) ? out_mnozstvi : (int?)null;
+                dil.Mnozstvi = (Decimal.TryParse(mnozstvi, out decimal out_mnozstvi)) ? out_mnozstvi : (decimal?)null;
                 dil.MernaJednotka = mernaJednotka;
                 dil.Hmotnost = Decimal.Parse(NormDecimal(hmotnost));
                 dil.Jednotka = JednotkaID;

@@ -40,8 +40,8 @@ namespace SeldaNor.Tests
 
                 CultureInfo.CurrentCulture = new CultureInfo("en-US");   // a decimal point reads "13,9" the same
                 var metry = new Guid("c0000000-0000-0000-0000-000000000002");   // "m" in the schema
-                en.EditDil(x1.DilID, "X1-" + z.S, "Pant 2", rabat, "13,9", druh, "3", "m", "0.4", metry);
-                Assert.Equal(metry, en.GetDil(x1.DilID).Jednotka);   // the unit picked in the part window is kept
+                en.EditDil(x1.DilID, "X1-" + z.S, "Pant 2", rabat, "13,9", druh, "2.5", "m", "0.4", metry);
+                Assert.Equal((metry, 2.5m), (en.GetDil(x1.DilID).Jednotka, en.GetDil(x1.DilID).Mnozstvi));   // the unit picked and a quantity in metres are kept
                 en.ImportDily(new List<Dily> {
                     new Dily { DilID = Guid.NewGuid(), Oznaceni = "X2-" + z.S, Nazev = "Klika nová", Cena = 7m, Hmotnost = 1m, Jednotka = Zaklad.Kusy },
                     new Dily { DilID = Guid.NewGuid(), Oznaceni = "X3-" + z.S, Nazev = "Rozeta", Cena = 3m, Hmotnost = 1m, Jednotka = Zaklad.Kusy } });
