@@ -750,9 +750,12 @@ namespace SeldaNor
         private void btDeleteCustomData_Click(object sender, RoutedEventArgs e)
         {
             // The item is found in pom_pplist by DPID, meaning among the rows from the last load.
+            // With no row selected, or a row that Load Data rebuilt since, nothing is deleted.
             // A general row with Guid.Empty as its customer is refused, because only customer data
             // may be deleted here.
-            PropertyPanelDataEx ppd = pom_pplist.FirstOrDefault(f => f.DPID == ppcHotovaSestavaProp.GetCurrentItem().DPID);
+            PropertyPanelDataEx ppd = pom_pplist.FirstOrDefault(f => f.DPID == ppcHotovaSestavaProp.GetCurrentItem()?.DPID);
+            if (ppd == null)
+                return;
             if (ppd.ZakaznikID.Equals(Guid.Empty))
             {
                 MessageBox.Show("Vybraná položka nejsou zákaznická data.", "Varování", MessageBoxButton.OK, MessageBoxImage.Warning);
