@@ -239,10 +239,13 @@ namespace SelbeVan
                     isInsert = true;
                 }
                 dpz.Barva = defaultPoziceZakazek.Barva;
-                dpz.Dorn = entity.Dorny.FirstOrDefault().DornID;
+                // A mandrel or assembly that was not chosen (Guid.Empty) falls to the first one
+                // stored, as both columns need one. An unchosen handle stays Guid.Empty, which a new
+                // position reads as the assembly's default handle.
+                dpz.Dorn = defaultPoziceZakazek.Dorn.Equals(Guid.Empty) ? entity.Dorny.FirstOrDefault().DornID : defaultPoziceZakazek.Dorn;
                 dpz.Klika = defaultPoziceZakazek.Klika;
-                dpz.KlikaID = entity.Varianty2Kliky.FirstOrDefault().Varianty2KlikyID;
-                dpz.HotovaSestava = entity.HotoveSestavy.FirstOrDefault().HotovaSestavaID;
+                dpz.KlikaID = defaultPoziceZakazek.KlikaID;
+                dpz.HotovaSestava = defaultPoziceZakazek.HotovaSestava.Equals(Guid.Empty) ? entity.HotoveSestavy.FirstOrDefault().HotovaSestavaID : defaultPoziceZakazek.HotovaSestava;
                 dpz.Krytky = defaultPoziceZakazek.Krytky;
                 dpz.Mnozstvi = defaultPoziceZakazek.Mnozstvi;
                 dpz.Otvirani = defaultPoziceZakazek.Otvirani;

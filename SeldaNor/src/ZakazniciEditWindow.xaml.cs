@@ -421,7 +421,10 @@ namespace SeldaNor
                         DodaciMisto = idodaci,
                         Doprava = (Guid)cbDoprava.SelectedValue,
                         VolitelnyText = (cbVolitelnyText.SelectedValue != null) ? (Guid)cbVolitelnyText.SelectedValue : Guid.Empty,
-                        TypSestavy = (Guid)cbTypSestavy.SelectedValue
+                        TypSestavy = (Guid)cbTypSestavy.SelectedValue,
+                        Dorn = (cbDorn.SelectedValue != null) ? (Guid)cbDorn.SelectedValue : Guid.Empty,
+                        HotovaSestava = (ucHotovaSestava.SelectedItem != null) ? ((HotovaSestava)ucHotovaSestava.SelectedItem).HSestavaID : Guid.Empty,
+                        KlikaID = (cbKlika.SelectedValue != null) ? (Guid)cbKlika.SelectedValue : Guid.Empty
                     };
                     ke.EditZakaznik(zak, clist.ToList(), chlbProfiloveSystemy.SelectedItems.Cast<ProfiloveSystemy>().ToList(), chlbHotoveSestavy.SelectedItems.Cast<HotovaSestava>().ToList(), chlbBarvy.SelectedItems.Cast<Barvy>().ToList(), chlbDorny.SelectedItems.Cast<Dorny>().ToList(), dpz, rlist.AsEnumerable().ToList(), lvh);
                 }

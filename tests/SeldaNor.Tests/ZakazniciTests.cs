@@ -67,6 +67,11 @@ namespace SeldaNor.Tests
             Assert.Single(en.GetPovoleneBarvy(z2.Zakaznik));
             Assert.Single(en.GetPovoleneDorny(z2.Zakaznik));
             Assert.Equal(2, en.GetDefaultPoziceZakazek(z.Zakaznik).Mnozstvi);
+            foreach (var c in new[] { z, z2 })   // each keeps the mandrel, assembly and handle chosen for it
+            {
+                var d = en.GetDefaultPoziceZakazek(c.Zakaznik);
+                Assert.Equal(new[] { c.Dorn, c.HotovaSestava, c.Klika }, new[] { d.Dorn, d.HotovaSestava, d.KlikaID });
+            }
             Assert.Equal(z.HotovaSestava, en.GetVychoziHodnoty(z.Zakaznik, z.HotovaSestava, z.TypSestavy).HotovaSestava);
         }
 
@@ -100,7 +105,8 @@ namespace SeldaNor.Tests
                 new NettoCeny { NettoCenyID = Guid.NewGuid(), Zakaznik = z.Zakaznik, OznaceniDilu = "D2-" + z.S, Cena = 33m } };
             var rabaty = new List<RabatovaSkupinaZakaznik> { new RabatovaSkupinaZakaznik { RabatovaSkupinaID = rabat, Zakaznik = z.Zakaznik, Rabat = 15m } };
             var vychozi = new DefaultPoziceZakazek2Zakaznici { Barva = z.Barva, Otvirani = z.Otvirani, Mnozstvi = 2, ProfilovySystem = z.ProfilovySystem,
-                ObjednaciMisto = z.ObjednaciMisto, DodaciMisto = z.Adresa, Doprava = z.Doprava, VolitelnyText = z.Text, TypSestavy = z.TypSestavy };
+                ObjednaciMisto = z.ObjednaciMisto, DodaciMisto = z.Adresa, Doprava = z.Doprava, VolitelnyText = z.Text, TypSestavy = z.TypSestavy,
+                Dorn = z.Dorn, HotovaSestava = z.HotovaSestava, KlikaID = z.Klika };
             var hodnoty = new List<VychoziHodnoty> { new VychoziHodnoty { VychoziHodnotaID = Guid.NewGuid(), Zakaznik = z.Zakaznik, TypSestavy = z.TypSestavy, HotovaSestava = z.HotovaSestava } };
             en.EditZakaznik(zak, ceny, new List<ProfiloveSystemy> { new ProfiloveSystemy { ProfilovySystemID = z.ProfilovySystem } },
                 new List<HotovaSestava> { new HotovaSestava { HSestavaID = z.HotovaSestava } }, new List<Barvy> { new Barvy { BarvaID = z.Barva } },
